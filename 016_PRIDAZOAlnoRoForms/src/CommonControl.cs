@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace PRIDAZO.AlnoRo.Forms
 {
-    public class CommonControl
+    namespace CommonControl
     {
         public class ListViewHelper
         {
