@@ -7,7 +7,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters;
-using MLWLogManagerLightLibrary;
+using PRIDAZO.AlnoRo.LogManagerLightLibrary;
 
 namespace PRIDAZO.SecureStorage.RemoteTaskManagerLibrary
 {
