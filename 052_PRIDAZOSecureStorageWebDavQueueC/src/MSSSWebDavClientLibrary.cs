@@ -3,9 +3,9 @@ using System.Collections;
 using System.Text;
 using System.IO;
 using PRIDAZO.SecureStorage.WebDavLibrary;
-using MLW.StringRecordLibrary;
-using MSSS.HashCodeLibrary;
-using MSSS.ZipLibrary;
+using PRIDAZO.AlnoRo.StringRecordLibrary;
+using PRIDAZO.SecureStorage.HashCodeLibrary;
+using PRIDAZO.SecureStorage.ZipLibrary;
 
 namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 {

@@ -3067,7 +3067,7 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
                     // EndMessage leaves the loop without clearing anything queued after it.
                     // Everything queued before it has already been processed in order, which is
                     // what lets QueueThreadEnd act as a drain-and-stop.
-                    if(MsgObject.QueueType == MSSSBaseMessageQueueDataClass.MessageType.EndMessage)
+                    if(MsgObject.QueueType == MSSSBaseMessageQueueDataClass.MessageType.EndEvent)
                     {
 		                break;
                     }

@@ -31,7 +31,8 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 			NoCompress = 0,
 			DefaultZip,
 			SevenZip,
-			_enum_end_
+			_enum_end_,
+			COMMON = DefaultZip, PHOTO = SevenZip, STORE = NoCompress
 		}
 
 
