@@ -96,7 +96,7 @@ namespace PRIDAZO.SecureStorage.WebDavService
             try
             {
                 //config配置パスを設定
-                string vPath = AppDomain.CurrentDomain.BaseDirectory + "MSSSWebDavService.exe.config";
+                string vPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MSSSWebDavService.exe.config");
 
                 /* キャッシュの利用件数の設定読み込み */
                 // 文字列    

@@ -368,7 +368,7 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 				string[] SplitFiles = null;
 				try
 				{
-					string TempSourceFile = System.IO.Path.Combine(this.InstallPathName , @"Temp\_MSSSArchive.tmp");
+					string TempSourceFile = System.IO.Path.Combine(this.InstallPathName, "Temp", "_MSSSArchive.tmp");
 					string TempDir = System.IO.Path.GetDirectoryName(TempSourceFile);
 
 					if(!System.IO.Directory.Exists(TempDir))
