@@ -4,3 +4,5 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 mono bin/MSSSSleep.exe "${1:-2}"
+bash stubs/datacenter/start.sh
+mono-service -l:/tmp/MSSSWebDavService.lock -d:"$PWD/bin" bin/MSSSWebDavService.exe
