@@ -69,7 +69,7 @@ namespace PRIDAZO.SecureStorage.WebDavService
 		{
 			try
 			{
-				string ConfigPath = System.AppDomain.CurrentDomain.BaseDirectory + "MSSSWebDavService.exe.config";
+				string ConfigPath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "MSSSWebDavService.exe.config");
 				string ReqCacheNum = "";
 				int RequestCacheNum = 0;
 				string version = "1.0+";
