@@ -75,6 +75,22 @@ namespace PRIDAZO.AlnoRo.Library
         public const decimal ReportLineMax_Lower = 100;
 
         /// <summary>
+        /// 戻り値・エラーコード (MLWErrorDefineClass.Common/DB と同じ値)
+        /// </summary>
+        public const int RETURN_OK = 0;
+        public const int MLW_DATA_NODATA = -9999;
+        public const int MLW_DATABASE_READ_ERROR = -9998;
+        public const int MLW_DATABASE_WRITE_ERROR = -9997;
+
+        /// <summary>
+        /// スケジュールの実行間隔 (ScheduleSetting.ExecType、SC_TYPE と同じ番号、未設定は -1)
+        /// </summary>
+        public const int SS_INTERVAL_NONE = -1;
+        public const int SS_INTERVAL_MINUTE = 1;
+        public const int SS_INTERVAL_WEEK = 2;
+        public const int SS_INTERVAL_MONTH = 3;
+
+        /// <summary>
         /// 復元時のパス
         /// </summary>
         public enum ES_RESTORE : int
@@ -101,6 +117,7 @@ namespace PRIDAZO.AlnoRo.Library
             NONE = 0,
             WIN = 1,
             PRIDAZO = 2,
+            ES_LOGIN_AUTHENTICATION = NONE,
         }
 
         /// <summary>
@@ -149,6 +166,7 @@ namespace PRIDAZO.AlnoRo.Library
         {
             OFF = 0,
             ON = 1,
+            NonExist = OFF,
         }
 
         /// <summary>
@@ -160,6 +178,7 @@ namespace PRIDAZO.AlnoRo.Library
             /// 2000 ms is a 2-second wait between tries.
             /// </summary>
             DEFAULT = 2000,
+            Standard = DEFAULT,
         }
 
         /// <summary>
@@ -169,6 +188,7 @@ namespace PRIDAZO.AlnoRo.Library
         {
             OFF = 0,
             ON = 1,
+            NonExist = OFF,
         }
 
         /// <summary>
@@ -180,6 +200,7 @@ namespace PRIDAZO.AlnoRo.Library
             /// With the default interval this gives 30 tries spaced 2 s apart.
             /// </summary>
             DEFAULT = 30,
+            Standard = DEFAULT,
         }
 
         /// <summary>
@@ -189,6 +210,9 @@ namespace PRIDAZO.AlnoRo.Library
         {
             HTTP = 0,
             HTTPS = 1,
+            SSL = HTTPS,
+            SSL_ENABLE = HTTPS,
+            SSL_DISABLE = HTTP,
         }
 
         /// <summary>
@@ -199,7 +223,8 @@ namespace PRIDAZO.AlnoRo.Library
             /// <summary>
             /// 600000 ms is 10 minutes, which lies inside the TimeOut_Upper limit of 30 minutes.
             /// </summary>
-            DEFAULT = 600000
+            DEFAULT = 600000,
+            Standard = DEFAULT,
         }
 
         /// <summary>

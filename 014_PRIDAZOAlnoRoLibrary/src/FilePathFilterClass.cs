@@ -1,4 +1,4 @@
-using MLWFundamental.MLW.Library.FundamentalClass;
+using PRIDAZO.AlnoRo.Library;
 using System;
 using System.Collections.Generic;
 

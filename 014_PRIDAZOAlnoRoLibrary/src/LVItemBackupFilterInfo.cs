@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
  
-using static MLWFundamental.MLW.Library.FundamentalClass.MLWFundamentalFSClass;
+using static PRIDAZO.AlnoRo.Library.MLWFundamentalFSClass;
 
 namespace PRIDAZO.AlnoRo.Library
 {

@@ -21,6 +21,9 @@ namespace PRIDAZO.AlnoRo.Library
 			RegularExp,
 			Extension,
 			FullPath,
+			REGEXP = RegularExp, RegExpMode = RegularExp, NoFilterRegexp = RegularExp,
+			EXT = Extension, WILD = Extension, NoFilterExt = Extension,
+			ABS = FullPath, Path = FullPath, FilePathOnly = FullPath, NoFilterPath = FullPath,
 		};
 		
 		public enum FilterType
@@ -28,6 +31,7 @@ namespace PRIDAZO.AlnoRo.Library
 			NoFilter,
 			File,
 			Folder,
+			DIRECTORY = Folder,
 		};
 
 		public struct FilterSetting

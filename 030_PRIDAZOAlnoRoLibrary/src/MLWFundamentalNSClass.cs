@@ -10,6 +10,9 @@ namespace PRIDAZO.AlnoRo.Library
 	/// </summary>
 	public class MLWFundamentalNSClass : MLWFundamentalBaseClass
 	{
+		// プロキシの使用 (NetworkSetting.Proxy)
+		public enum UseProxy { NotUse, Use }
+
 		private	MLWNetworkSettingClass			db;
 
 		// 変更データ設定
