@@ -3,4 +3,22 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+
+# Install folder (what the installer would make) under $MJSSSS3_STATE, with the built programs and
+# Preset/FCSetting.xml; Mono's registry HKLM\SOFTWARE\PRIDAZO\MJSSSS3 points at it.
+STATE="${MJSSSS3_STATE:-/tmp/mjssss3}"
+INSTALL="$STATE/install"
+export MONO_REGISTRY_PATH="$STATE/registry"
+REGKEY="$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjssss3"
+mkdir -p "$INSTALL"/{DataBase,Preset,Log,Temp,Cache,Manual} "$REGKEY"
+find bin -maxdepth 1 -type f \( -name '*.exe' -o -name '*.dll' -o -name '*.config' \) \
+  ! -name 'xunit*' ! -name 'PRIDAZO.Tests*' -exec cp {} "$INSTALL"/ \;
+cp -n stubs/install/Preset/FCSetting.xml "$INSTALL/Preset/"
+[ -f "$REGKEY/values.xml" ] || cat > "$REGKEY/values.xml" <<XML
+<values>
+<value name="InstallPath" type="string">$INSTALL/</value>
+<value name="Version" type="string">3.0.0</value>
+</values>
+XML
+
 mono bin/MSSSSleep.exe "${1:-2}"
