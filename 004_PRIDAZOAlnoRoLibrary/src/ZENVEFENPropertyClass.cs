@@ -21,6 +21,10 @@ namespace PRIDAZO.AlnoRo.Library
                                                           "UsedSizeExpCA","SizeCheckMode","SizeBorderLine","EMailAddress","EMailFlags","SupportMessage","MessageAttach","EMailSendFlags",
                                                           "DCMaintenanceFlag","DCMaintenanceMode","DCMaintenanceMsg","SpecialCommand","EMailWarnTerm","SettingUpdateDate","DCUsedSize","BackupSize","CanOptimizeSize"};
 
+        /// <summary>
+        /// ccInfoNamesの添字
+        /// </summary>
+        public enum CCINFO_INFOSEQ { TOTAL_SIZE = 18 }
 
         /// <summary>
         /// アカウント情報としてサーバに送信する情報リスト

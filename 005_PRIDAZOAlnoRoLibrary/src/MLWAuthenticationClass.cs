@@ -25,7 +25,7 @@ namespace PRIDAZO.AlnoRo.Library
         private MLWFundamentalNSClass ClsNetworkSetting = new MLWFundamentalNSClass(true);
         private MLWFundamentalESClass ClsEnvSetting = new MLWFundamentalESClass(true);
         private MLWLogUploadClass ClsLogUpload = null;
-        private MLWPropertyClass ClsPropInfo = new MLWPropertyClass();
+        private ZENVEFENPropertyClass ClsPropInfo = new ZENVEFENPropertyClass();
         private MLWLogManagerClass ClsLogFile = null;
         private bool IsExist = false;
         private string ErrorMessage = string.Empty;
@@ -70,7 +70,7 @@ namespace PRIDAZO.AlnoRo.Library
             }
             if (ClsPropInfo == null)
             {
-                ClsPropInfo = new MLWPropertyClass();
+                ClsPropInfo = new ZENVEFENPropertyClass();
             }
         }
 

@@ -33,7 +33,7 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
         /// </summary>
         MSSSWebDavQueueClientClass QueueDavClient = null;
         MLWBackupInfoParamClass ParamInfo = null;
-        MLWPropertyClass PropertyInfo = null;
+        ZENVEFENPropertyClass PropertyInfo = null;
         /// <summary>
         /// Used only as a row factory for the FileListRow returned by the single-name GetFileInfo
         /// overload.
@@ -95,7 +95,7 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
             // The constructor creates the cache folder if it is missing. An unusable install path
             // therefore surfaces here as an IO exception, not through szErrorStr.
             ParamInfo = param;
-            PropertyInfo = new MLWPropertyClass();
+            PropertyInfo = new ZENVEFENPropertyClass();
 
             QueueClient = new MSSSWebDavQueueClientClass();
             QueueClient.SetEnvironmentEx(
@@ -3233,7 +3233,7 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
         {
             ArrayList ExpandInfoList = null;
             ArrayList ActivityList = null;
-            String[] vchSetPropertyName = new String[] { PropertyInfo.ccInfoNames[(int)MLWPropertyClass.CCINFO_INFOSEQ.TOTAL_SIZE] };
+            String[] vchSetPropertyName = new String[] { PropertyInfo.ccInfoNames[(int)ZENVEFENPropertyClass.CCINFO_INFOSEQ.TOTAL_SIZE] };
             String[] vchSetPropertyValue = null;
             String szActivityString = "";
             long lnTotalSize = -1;

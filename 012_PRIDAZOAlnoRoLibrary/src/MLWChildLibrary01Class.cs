@@ -56,7 +56,7 @@ namespace PRIDAZO.AlnoRo.Library
         private MLWFundamentalESClass EnvSetting = new MLWFundamentalESClass(true);
         private MLWFundamentalFCClass FCSetting = new MLWFundamentalFCClass(true);
         private MLWFundamentalNSClass NetSetting = new MLWFundamentalNSClass(true);
-        private MLWPropertyClass PropDef = new MLWPropertyClass();
+        private ZENVEFENPropertyClass PropDef = new ZENVEFENPropertyClass();
         private MLWUpdateInfoClass UpdateInfo = new MLWUpdateInfoClass();
 
         private string PropVal = String.Empty;

@@ -9,9 +9,9 @@ namespace PRIDAZO.AlnoRo.Library
 {
     public class LandaRenClass
     {
-        private ZENVEFENBaseInfoClass BaseInfo;
-        private ZENVEFENLogManagerClass ClsLogManager;
-        private ZENVEFENLogManagerDataSet DsLogManager = null;
+        private MLWBaseInfoClass BaseInfo;
+        private MLWLogManagerClass ClsLogManager;
+        private MLWLogManagerDataSet DsLogManager = null;
         private string logFileName = string.Empty;
         private string logReadPath = string.Empty;
         private string LastError = string.Empty;
@@ -22,7 +22,7 @@ namespace PRIDAZO.AlnoRo.Library
         public LandaRenClass( string LogFileName, string LogReadPath )
         {
             if (BaseInfo == null)
-                BaseInfo = new ZENVEFENBaseInfoClass();
+                BaseInfo = new MLWBaseInfoClass();
 
             logFileName = LogFileName;
             logReadPath = LogReadPath;
@@ -42,14 +42,14 @@ namespace PRIDAZO.AlnoRo.Library
         /// 로그 데이터를 조회하는 부분
         /// </summary>
         /// <returns>작업결과</returns>
-        public ZENVEFENLogManagerDataSet GetLogData( ref ZENVEFENLogManagerDataSet DsLogManager )
+        public MLWLogManagerDataSet GetLogData( ref MLWLogManagerDataSet DsLogManager )
         {
             // The caller's variable is cleared first, so after a failure it holds null rather than
             // older data; the field of the same name is not touched by this method.
             DsLogManager = null;
             try
             {
-                ClsLogManager = new ZENVEFENLogManagerClass( logFileName, logReadPath );
+                ClsLogManager = new MLWLogManagerClass( logFileName, logReadPath );
                 DsLogManager = ClsLogManager.GetLogDataSet();
             }
             catch (Exception ex)
@@ -80,8 +80,8 @@ namespace PRIDAZO.AlnoRo.Library
             {
                 // This uses the parameterless constructor, not the file name and folder given to
                 // this class, so the rows may come from a different source than GetLogData.
-                ClsLogManager = new ZENVEFENLogManagerClass();
-                DsLogManager = new ZENVEFENLogManagerDataSet();
+                ClsLogManager = new MLWLogManagerClass();
+                DsLogManager = new MLWLogManagerDataSet();
 
                 // The instance built just above is replaced here, so only the returned set is
                 // used; a null result means the manager reported an error, which is copied for
@@ -97,8 +97,8 @@ namespace PRIDAZO.AlnoRo.Library
                 // ListViewItemIndex is used directly as a row position, so the list must show rows
                 // in table order; an out-of-range index throws and is caught below, returning
                 // false.
-                ReportFileName = DsLogManager.ZENVEFENLogTable[ListViewItemIndex].ReportFileName;
-                ReportIndex = DsLogManager.ZENVEFENLogTable[ListViewItemIndex].ReportIndex;
+                ReportFileName = DsLogManager.MLWLogTable[ListViewItemIndex].ReportFileName;
+                ReportIndex = DsLogManager.MLWLogTable[ListViewItemIndex].ReportIndex;
 
                 ret = true;
             }

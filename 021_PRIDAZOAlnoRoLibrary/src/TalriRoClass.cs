@@ -4,7 +4,7 @@ namespace PRIDAZO.AlnoRo.Library
 {
     public class TalriRoClass
     {
-        private PRIDAZO.AlnoRo.LogManagerLibrary.ZENVEFENLogManagerClass LogManager;
+        private PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerClass LogManager;
 
         private long Index;
         
@@ -29,15 +29,15 @@ namespace PRIDAZO.AlnoRo.Library
             }
         }
 
-        public PRIDAZO.AlnoRo.LogManagerLibrary.ZENVEFENLogManagerDataSet GetReportData(ref PRIDAZO.AlnoRo.LogManagerLibrary.ZENVEFENLogManagerDataSet logMgrDataSet)
+        public PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerDataSet GetReportData(ref PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerDataSet logMgrDataSet)
         {
             // The caller's dataset is cleared first, so any failure leaves both the ref argument
             // and the return value null; on success both hold the same dataset.
             logMgrDataSet = null;
             try
             {
-                LogManager = new PRIDAZO.AlnoRo.LogManagerLibrary.ZENVEFENLogManagerClass();
-                logMgrDataSet = new PRIDAZO.AlnoRo.LogManagerLibrary.ZENVEFENLogManagerDataSet();
+                LogManager = new PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerClass();
+                logMgrDataSet = new PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerDataSet();
 
                 logMgrDataSet = LogManager.GetReportDataSet(FileName, Index);
             }

@@ -9,7 +9,10 @@ namespace PRIDAZO.AlnoRo.LogManagerLibrary
 {
 	public class MLWLogManagerClass
 	{
-		public enum LogType:int {Normal, Warning, Error}
+		public enum LogType:int {Normal, Warning, Error,
+			NORMAL = Normal, INFO = Normal, Information = Normal, ltNORMAL = Normal,
+			ltWARNING = Warning, DetailWARNING = Warning,
+			ERROR = Error, ltERROR = Error, DetailERROR = Error}
 
 		MLWBaseInfoClass			BaseInfo;
 		MLWFundamentalESClass		EnvSetting;
@@ -179,19 +182,19 @@ namespace PRIDAZO.AlnoRo.LogManagerLibrary
 			{
 				MLWLogManagerDataSet LogMgrData = new MLWLogManagerDataSet();
 
-				ReportEventType = MLWReportClass.EventType.Normal;
+				ReportEventType = MLWReportClass.EventType.N;
 				// Each LogType maps one to one onto the report event type. Normal is the default
 				// if no case matches.
 				switch (OutType)
 				{
 					case LogType.Normal :
-						ReportEventType = MLWReportClass.EventType.Normal;
+						ReportEventType = MLWReportClass.EventType.N;
 						break;
 					case LogType.Warning :
-						ReportEventType = MLWReportClass.EventType.Warning;
+						ReportEventType = MLWReportClass.EventType.W;
 						break;
 					case LogType.Error :
-						ReportEventType = MLWReportClass.EventType.Error;
+						ReportEventType = MLWReportClass.EventType.E;
 						break;
 				}
 				// A new report object is created on every call with the current report folder, and
@@ -279,17 +282,17 @@ namespace PRIDAZO.AlnoRo.LogManagerLibrary
 
 				ReportInfo = new MLWReportClass(ReportOutPath);
 
-				ReportEventType = MLWReportClass.EventType.Normal;
+				ReportEventType = MLWReportClass.EventType.N;
 				switch (OutType)
 				{
 					case LogType.Normal :
-						ReportEventType = MLWReportClass.EventType.Normal;
+						ReportEventType = MLWReportClass.EventType.N;
 						break;
 					case LogType.Warning :
-						ReportEventType = MLWReportClass.EventType.Warning;
+						ReportEventType = MLWReportClass.EventType.W;
 						break;
 					case LogType.Error :
-						ReportEventType = MLWReportClass.EventType.Error;
+						ReportEventType = MLWReportClass.EventType.E;
 						break;
 				}
 
