@@ -124,7 +124,24 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 			Optimize = 101,
 			Repair = 102,
 			Notify = 103,			// 通知メッセージ（通知だけして何もしない）
-			UploadTextData = 104	// テキストデータをアップロードする
+			UploadTextData = 104,	// テキストデータをアップロードする
+			// Names the other folders use: those the worker raises under another name are aliases
+			// (a skipped upload still advances the upload progress), the rest have their own value.
+			UploadFileCompleted = UploadFile,
+			UploadFileProgress = UploadFileSkip,
+			DeleteFileCompleted = FileDelete,
+			MakeCollectionCompleted = MakeCollection,
+			Download = DownloadFile,
+			DAV_される_PUT = UploadFile,
+			DAV_される_PUT_RETRY = UploadFileSkip,
+			CacheProgress = 105,
+			BackupInfoMessage = 106,
+			LogClearMessage = 107,
+			ABORT = 108,
+			CHCECK = 109,
+			Log = 110,
+			DirectEvent = 111,
+			BACKUPINFO_BACKGROUND_PROGRESS = 112
 		};
 	}
 

@@ -15,6 +15,8 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 	public class MSSSWebDavQueueClientClass
 	{       
         public static           int FileAttrNoCompress = 0x10000000;
+        // リストアの接続種別 (バックアップと同じくバージョン管理URLとファイルリポジトリを使う)
+        public static           MSSSWebDavClass.WebDAVType DAV_RESTORE = MSSSWebDavClass.WebDAVType.SUBVERSION;
         
         private Queue           MessageQueue;
         private AutoResetEvent  AddQueueEvent;
