@@ -20,7 +20,7 @@ namespace PRIDAZO.Tests
     /// <summary>Starts the data center stand-in and MSSSWebDavService under mono-service.</summary>
     public class WebDavServiceHost : IDisposable
     {
-        public const string DavUrl = "http://127.0.0.1:18080/dav/";
+        public static readonly string DavUrl = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("DATACENTER_PORT") ?? "18080") + "/dav/";
         private readonly string LockFile = Path.Combine(Path.GetTempPath(), "MSSSWebDavService.test.lock");
 
         public WebDavServiceHost()

@@ -134,11 +134,12 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
         //----------------------------------------------------------------------------
         // URLと要求
         //----------------------------------------------------------------------------
-        // With an open activity (SetActivityInfo) the versioning side is its working collection.
+        // With an open activity (SetActivityInfo) the versioning URL is read and written through
+        // its working collection; a fixed revision's baseline collection (/!svn/bc/N) is read as is.
         private string RootURL()
         {
             if (FileRepositoryAccess && DavURL.Length > 0) return DavURL;
-            return WorkspacePath.Length > 0 ? VersioningURL(WorkspacePath) : BaseURL;
+            return WorkspacePath.Length > 0 && BaseURL.IndexOf("/!svn/") < 0 ? VersioningURL(WorkspacePath) : BaseURL;
         }
 
         // Joins the root and a relative path, escaping each segment; a trailing '/' is kept.

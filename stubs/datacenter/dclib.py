@@ -1,6 +1,6 @@
 # Shared part of the data center's CGI stand-ins (cgi/*.cgi): the posted form, the folders of a
 # collection and the HTML replies the client parsers of 052 read.
-# DC_ROOT holds svn/ (repositories), dump/, cache/, mail/ and userinfo/; DC_DAV the WebDAV folders.
+# DATACENTER_DIR holds dav/ (WebDAV folders), svn/ (repositories), dump/, cache/, mail/, userinfo/.
 import base64
 import html
 import os
@@ -8,8 +8,8 @@ import subprocess
 import sys
 import urllib.parse
 
-ROOT = os.environ.get("DC_ROOT", "/var/lib/datacenter")
-DAV = os.environ.get("DC_DAV", os.path.join(ROOT, "dav"))
+ROOT = os.environ.get("DATACENTER_DIR", "/tmp/mjsss3-datacenter")
+DAV = os.path.join(ROOT, "dav")
 
 
 def job():

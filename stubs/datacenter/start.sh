@@ -5,12 +5,14 @@ set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 export DATACENTER_DIR="${DATACENTER_DIR:-/tmp/mjsss3-datacenter}"
 export DATACENTER_PORT="${DATACENTER_PORT:-18080}"
+export DATACENTER_STUBS="$HERE"
 export DATACENTER_USER="$(id -un)" DATACENTER_GROUP="$(id -gn)"
 if [ "$(id -u)" = 0 ]; then export DATACENTER_USER=www-data DATACENTER_GROUP=www-data; fi
 if [ -f "$DATACENTER_DIR/apache2.pid" ] && kill -0 "$(cat "$DATACENTER_DIR/apache2.pid")" 2>/dev/null; then
   exit 0
 fi
 mkdir -p "$DATACENTER_DIR"/{dav,lobby,www}
+mkdir -p "$DATACENTER_DIR/svn"
 htpasswd -cb "$DATACENTER_DIR/htpasswd" mlwuser mlwpass 2>/dev/null
 chown -R "$DATACENTER_USER:$DATACENTER_GROUP" "$DATACENTER_DIR"
 /usr/sbin/apache2 -f "$HERE/apache2.conf" -k start

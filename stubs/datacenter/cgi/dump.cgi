@@ -17,6 +17,8 @@ def dump_file(name, data):
 def handle(data):
     name, kind = collection(data), job()
     dumps, svn = folder("dump", name), folder("svn", name)
+    if not os.path.isdir(svn):
+        raise FileNotFoundError("リポジトリがありません: " + name)
     if kind == "DUMP_LIST_SUBVERSION":
         files = sorted(os.listdir(dumps)) if os.path.isdir(dumps) else []
         table(["ファイル名", "サイズ"], [[f, os.path.getsize(os.path.join(dumps, f))] for f in files])
