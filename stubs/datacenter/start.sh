@@ -13,6 +13,7 @@ if [ -f "$DATACENTER_DIR/apache2.pid" ] && kill -0 "$(cat "$DATACENTER_DIR/apach
 fi
 mkdir -p "$DATACENTER_DIR"/{dav,lobby,www}
 mkdir -p "$DATACENTER_DIR/svn"
+cp -r "$HERE/cgi" "$HERE/dclib.py" "$DATACENTER_DIR/"
 htpasswd -cb "$DATACENTER_DIR/htpasswd" mlwuser mlwpass 2>/dev/null
 chown -R "$DATACENTER_USER:$DATACENTER_GROUP" "$DATACENTER_DIR"
 /usr/sbin/apache2 -f "$HERE/apache2.conf" -k start
