@@ -11,7 +11,7 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
     /// WebDAV (RFC 4918) client of the data center. Every request method returns false on a
     /// failure and keeps the reason for GetLastErrorMessage and the HTTP status for GetStatusCode.
     /// </summary>
-    public class MSSSWebDavClass
+    public partial class MSSSWebDavClass
     {
         // WebDAV種別 (0: 通常のWebDAV, 2: Subversionのバージョン管理付き)
         public enum WebDAVType
@@ -134,9 +134,12 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
         //----------------------------------------------------------------------------
         // URLと要求
         //----------------------------------------------------------------------------
+        // With an open activity (SetActivityInfo) the versioning URL is read and written through
+        // its working collection; a fixed revision's baseline collection (/!svn/bc/N) is read as is.
         private string RootURL()
         {
-            return (FileRepositoryAccess && DavURL.Length > 0) ? DavURL : BaseURL;
+            if (FileRepositoryAccess && DavURL.Length > 0) return DavURL;
+            return WorkspacePath.Length > 0 && BaseURL.IndexOf("/!svn/") < 0 ? VersioningURL(WorkspacePath) : BaseURL;
         }
 
         // Joins the root and a relative path, escaping each segment; a trailing '/' is kept.
@@ -193,6 +196,7 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
                     if (Response == null) throw;
                 }
                 StatusCode = Response.StatusCode;
+                ResponseLocation = Response.Headers["Location"] ?? "";
                 using (Stream In = Response.GetResponseStream())
                 using (MemoryStream Buffer = new MemoryStream())
                 {
@@ -598,21 +602,5 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
                 FileRepositoryAccess = SavedAccess;
             }
         }
-
-        //----------------------------------------------------------------------------
-        // バージョン管理 (Subversion/DeltaV): not written yet; a call fails with
-        // NotImplementedException, which the queue service reports as an error result.
-        //----------------------------------------------------------------------------
-        public bool GetActivityCollectionSet(string TargetFile, out string ActivityCollection) { throw new NotImplementedException(); }
-        public bool MakeActivity(string ActivityCollection, string Name, out string Path) { throw new NotImplementedException(); }
-        public bool GetVersionControlled(string TargetFile, out string VersionControlled) { throw new NotImplementedException(); }
-        public bool GetCheckedIn(string TargetFile, out string CheckedIn) { throw new NotImplementedException(); }
-        public bool GetBaseLineCollection(string TargetFile, string Label, out string BaseLineCollection, out string VersionName) { throw new NotImplementedException(); }
-        public bool CheckOut(string VersionHref, string Activity, out string WorkingHref) { throw new NotImplementedException(); }
-        public bool SetUpdateLogMessage(string TargetFile, string LogMessage) { throw new NotImplementedException(); }
-        public bool MergeActivity(string TargetFile, string Activity) { throw new NotImplementedException(); }
-        public MSSSWebDavFileListSet ReportList(string BaseLineCollection, string NewVersion, string OldVersion, bool ChangePaths) { throw new NotImplementedException(); }
-        public bool VersioningPropFind(string TargetFile, out bool Collection, out string OriginalStamp, out string OriginalSize, out string OriginalHash, out string DavFilePath, out string ActivityName, out string ArchiveSize, out VersionUpdateType UpdateType, out string FileAttributes, out string ArchiveMode) { throw new NotImplementedException(); }
-        public bool VersioningPropFindList(ref MSSSWebDavFileListSet VersionPropList) { throw new NotImplementedException(); }
     }
 }
