@@ -28,7 +28,8 @@ namespace PRIDAZO.SecureStorage.TaskManagerClientLibrary
             Nothing = 0,
             System = 1,
             Task = 2,
-            NameBase = 3
+            NameBase = 3,
+            Read = Task
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace PRIDAZO.SecureStorage.TaskManagerService
         {
             try
             {
-                string  ConfigFile = AppDomain.CurrentDomain.BaseDirectory + "MSSSTaskManagerService.exe.config";
+                string  ConfigFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MSSSTaskManagerService.exe.config");
 
                 // ログファイル
                 LogFile = new MLWLogManagerClass(MSSSTaskAccessManageClass.LogFileName, AppDomain.CurrentDomain.BaseDirectory);
