@@ -57,6 +57,8 @@ namespace System.ServiceProcess
             if (ReadPid() > 0)
                 throw new InvalidOperationException("Service " + ServiceName + " is already running.");
             string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            if (!File.Exists(Path.Combine(dir, exe + ".exe")))
+                throw new InvalidOperationException("Cannot start service " + ServiceName + ": " + exe + ".exe is not installed.");
             ProcessStartInfo info = new ProcessStartInfo("mono-service",
                 "\"-l:" + LockFile(exe) + "\" \"-d:" + dir + "\" \"" + Path.Combine(dir, exe + ".exe") + "\"");
             info.UseShellExecute = false;
