@@ -4,7 +4,8 @@
  * <dllmap> in PRIDAZO.AlnoRo.Library.dll.config. Each task is a file <dir>/<job>.job, where
  * <dir> is $MSSS_TASK_DIR (default /var/tmp/MSSSTasks). Built with -DMSSS_TASK_RUNNER it is
  * MSSSTaskRunner, the scheduler's loop (the start script starts it): at each task's times it
- * runs the task's command under mono, e.g. mono "<InstallPath>MLWBackup.exe" 12.
+ * runs the task's command under mono, e.g. mono "<InstallPath>MLWBackup.exe" 12, and logs each
+ * start in <dir>/SchedLgU.txt as the Task Scheduler's log does.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -149,12 +150,19 @@ int main(void)
         while (d && (e = readdir(d))) {
             char path[4096];
             task_t t;
+            FILE *log;
             size_t n = strlen(e->d_name);
             if (n < 5 || strcmp(e->d_name + n - 4, ".job") != 0) continue;
             snprintf(path, sizeof path, "%s/%s", task_dir(), e->d_name);
             if (task_read(path, &t) != 0 || t.lastrun == clock / 60 || !task_due(&t, now)) continue;
             t.lastrun = clock / 60;
             task_write(path, &t);
+            snprintf(path, sizeof path, "%s/SchedLgU.txt", task_dir());
+            if ((log = fopen(path, "a"))) {
+                fprintf(log, "\"%s\" (%s) Started %04d/%02d/%02d %02d:%02d:%02d\n", e->d_name, t.command,
+                        now.tm_year + 1900, now.tm_mon + 1, now.tm_mday, now.tm_hour, now.tm_min, now.tm_sec);
+                fclose(log);
+            }
             if (fork() == 0) {
                 char line[4200];
                 setsid();
