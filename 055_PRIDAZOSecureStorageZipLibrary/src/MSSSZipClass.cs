@@ -31,7 +31,8 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 			NoCompress = 0,
 			DefaultZip,
 			SevenZip,
-			_enum_end_
+			_enum_end_,
+			COMMON = DefaultZip, PHOTO = SevenZip, STORE = NoCompress
 		}
 
 
@@ -367,7 +368,7 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 				string[] SplitFiles = null;
 				try
 				{
-					string TempSourceFile = System.IO.Path.Combine(this.InstallPathName , @"Temp\_MSSSArchive.tmp");
+					string TempSourceFile = System.IO.Path.Combine(this.InstallPathName, "Temp", "_MSSSArchive.tmp");
 					string TempDir = System.IO.Path.GetDirectoryName(TempSourceFile);
 
 					if(!System.IO.Directory.Exists(TempDir))
