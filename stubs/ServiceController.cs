@@ -59,6 +59,8 @@ namespace System.ServiceProcess
             string dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             if (!File.Exists(Path.Combine(dir, exe + ".exe")))
                 throw new InvalidOperationException("Cannot start service " + ServiceName + ": " + exe + ".exe is not installed.");
+            // mono-service refuses to start while a lock file is left from a process that died.
+            File.Delete(LockFile(exe));
             ProcessStartInfo info = new ProcessStartInfo("mono-service",
                 "\"-l:" + LockFile(exe) + "\" \"-d:" + dir + "\" \"" + Path.Combine(dir, exe + ".exe") + "\"");
             info.UseShellExecute = false;

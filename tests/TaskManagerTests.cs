@@ -17,6 +17,7 @@ namespace PRIDAZO.Tests
 
         public static int Start(string exe)
         {
+            File.Delete(LockFile(exe)); // left by a service killed before it handled SIGTERM
             Process.Start("mono-service", "-l:" + LockFile(exe) + " -d:" + TestHost.BinDir + " " + Path.Combine(TestHost.BinDir, exe + ".exe")).WaitForExit();
             for (int i = 0; i < 100 && !File.Exists(LockFile(exe)); i++) Thread.Sleep(100);
             Thread.Sleep(1000);
