@@ -11,7 +11,7 @@ INSTALL="$STATE/install"
 export MONO_REGISTRY_PATH="$STATE/registry"
 REGKEY="$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjssss3"
 mkdir -p "$INSTALL"/{DataBase,Preset,Log,Temp,Cache,Manual} "$REGKEY"
-find bin -maxdepth 1 -type f \( -name '*.exe' -o -name '*.dll' -o -name '*.config' \) \
+find bin -maxdepth 1 -type f \( -name '*.exe' -o -name '*.dll' -o -name '*.config' -o -name '*.so' \) \
   ! -name 'xunit*' ! -name 'PRIDAZO.Tests*' -exec cp {} "$INSTALL"/ \;
 cp -n stubs/install/Preset/FCSetting.xml "$INSTALL/Preset/"
 [ -f "$REGKEY/values.xml" ] || cat > "$REGKEY/values.xml" <<XML
@@ -23,4 +23,12 @@ XML
 
 mono bin/MSSSSleep.exe "${1:-2}"
 bash stubs/datacenter/start.sh
-mono-service -l:/tmp/MSSSWebDavService.lock -d:"$INSTALL" "$INSTALL/MSSSWebDavService.exe"
+# Services run from the install folder with their lock files there (the ServiceController stand-in finds them so)
+for SERVICE in MSSSWebDavService MSSSTaskManagerService; do
+  mono-service -l:"$INSTALL/$SERVICE.lock" -d:"$INSTALL" "$INSTALL/$SERVICE.exe"
+done
+# Task Scheduler stand-in: the loop that starts due tasks ($MSSS_TASK_DIR, default /var/tmp/MSSSTasks)
+if ! { [ -f "$STATE/MSSSTaskRunner.pid" ] && kill -0 "$(cat "$STATE/MSSSTaskRunner.pid")" 2>/dev/null; }; then
+  nohup bin/MSSSTaskRunner >>"$INSTALL/Log/MSSSTaskRunner.log" 2>&1 &
+  echo $! > "$STATE/MSSSTaskRunner.pid"
+fi
