@@ -5,7 +5,6 @@ using PRIDAZO.AlnoRo.Library;
 using PRIDAZO.SecureStorage.WebDavLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
 using PRIDAZO.AlnoRo.DataBaseLibrary;
-using PRIDAZO.AlnoRo.ParameterLibrary;
 using PRIDAZO.AlnoRo.LogManagerLightLibrary;
 
 namespace PRIDAZO.AlnoRo.Library

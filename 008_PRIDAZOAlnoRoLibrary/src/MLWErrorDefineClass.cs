@@ -42,6 +42,17 @@ namespace PRIDAZO.AlnoRo.Library
             TOO_LONG_FILESIZE       = -33,  // １ファイルのサイズが２GB超えている
             INVALID_TEMPFILE_LENGTH = -32,  // ファイル名も含めたバックアップ対象ファイルのフルパスが長すぎてバックアップできない
 
+            // 別名 (同じ値)
+            COMPLTED                = NO_ERROR,
+            COMPLTED_ERROR          = (int)Authentication.NOT_AUTHORIZED,    // 認証クラスの処理失敗
+            CHECK_ERR_CONNECT       = (int)Dav.FAIL_DAV_THREAD,
+            M38_BUSY_ERROR          = STARTING_BY_ANOTHER,
+            M45_TASKMANAGER_UNREGIST = FAIL_TERMINATE,
+            M46_TASKMANAGER         = FAIL_INITIALIZE,
+            M48_TASKMANAGER_RELEASE = FAIL_END_EXCLUSIVE,
+            M49_TASKMANAGER_LOCK    = FAIL_START_EXCLUSIVE,
+            M50_INTERNAL_ERROR      = DATA_UNDEFINED,
+
         }
 
         /// <summary>DB関連エラーコード定義</summary>
@@ -72,6 +83,17 @@ namespace PRIDAZO.AlnoRo.Library
             FAIL_ENCRYPTION_STRING  = -8993, // 文字列の暗号化に失敗
             FAIL_SET_PROPPERTY      = -8992, // プロパティを設定できなかった
             EXP_LIMIT_OVER = -8991, // 体験版使用期限を過ぎている
+
+            // 別名 (同じ値)
+            CHECK_ERR_NOT_SERIAL    = NOT_ENTER_CODE,
+            CHECK_ERR_SERIAL        = FAIL_ENCRYPTION_STRING,
+            CHECK_ERR_NON_REGIST    = NOT_EXIST_CODE,
+            CHECK_ERR_EXIST_PROPERTIES = FAIL_GET_PROPERTY,
+            CHECK_ERR_DECODE        = FAIL_DECRYPTION_STRING,
+            CHECK_ERR_UPDATE_PROPERTIES = FAIL_SET_PROPPERTY,
+            CHECK_ERR_REGIST_USER   = ALREADY_REGISTRATION,
+            CHECK_ERR_REGIST_MISMATCH = ALREADY_REGISTRATION,
+            ERROR_AUTHENTICATION_INVALID_KEY = NOT_EXIST_CODE,
         }
 
         /// <summary>DAVエラーコード範囲</summary>
@@ -114,6 +136,7 @@ namespace PRIDAZO.AlnoRo.Library
             FAIL_DELETE_FILE        = -7971,    // ファイル削除失敗
             FAIL_REPAIR_CHECK       = -7970,    // リペアチェック失敗
             FAIL_DC_MAINTENANCE     = -7969,    // サーバーメインテナンス
+            CHECK_ERR_CONNECT       = FAIL_DAV_THREAD,    // 別名 (同じ値)
 
         }
         #endregion

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using PRIDAZO.AlnoRo.Library;
-using MySscException = PRIDAZO.SSS.Shared.MLWSSSBaseFormLibrary.MSSSBaseFormLibraryException;
 
 namespace PRIDAZO.AlnoRo.Controls
 {

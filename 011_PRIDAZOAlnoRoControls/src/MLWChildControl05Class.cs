@@ -1257,7 +1257,7 @@ namespace PRIDAZO.AlnoRo.Controls
                     {
                         return;
                     }
-                    BackupInfo = ChildObject.GetBackupHistoryList();
+                    BackupInfo = (MLWBackupInfoList)ChildObject.GetBackupHistoryList();
                     if (AbortControl())
                     {
                         return;
@@ -1630,7 +1630,7 @@ namespace PRIDAZO.AlnoRo.Controls
                 {
                     // StartVersionName, VersionCreateDateTime and GroupBaseActivityName come from
                     // the row selected in lvBackupInfoList_SelectedIndexChanged.
-                    BackupInfo = ChildObject.GetFolderAndFileList(
+                    BackupInfo = (MLWBackupInfoList)ChildObject.GetFolderAndFileList(
                          StartVersionName,
                          VersionCreateDateTime,
                          GroupBaseActivityName);
@@ -1752,7 +1752,7 @@ namespace PRIDAZO.AlnoRo.Controls
                                 MLWPridazoDBInfoDataSet PridazoData = null;
                                 
                                 // データベース情報を取得する
-                                PridazoData = ChildObject.GetPridazoDBInfo(FileListRow.FileName);
+                                PridazoData = (MLWPridazoDBInfoDataSet)ChildObject.GetPridazoDBInfo(FileListRow.FileName);
 
                                 if (PridazoData == null)
                                 {

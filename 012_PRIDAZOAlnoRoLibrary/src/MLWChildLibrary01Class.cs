@@ -65,6 +65,9 @@ namespace PRIDAZO.AlnoRo.Library
         /// cleared on success, so it may hold an older message.
         /// </summary>
         private string LastError = string.Empty;
+
+        /// <summary>ログインパスワードの使用 (MLWFundamentalESClass の Login 値)</summary>
+        public enum LoginFlag { OFF = 0, ON = 1 }
         #endregion
 
         #region Method, Function

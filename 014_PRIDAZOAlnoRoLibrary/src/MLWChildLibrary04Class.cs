@@ -8,7 +8,6 @@ using System.IO;
 
 using PRIDAZO.SecureStorage;
 using PRIDAZO.AlnoRo.PridazoDatabaseLibrary;
-using PRIDAZO.SecureStorage.MailLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
 
 namespace PRIDAZO.AlnoRo.Library
@@ -121,6 +120,8 @@ namespace PRIDAZO.AlnoRo.Library
 			REMOTE = 4,
 			CD_ROM = 5,
 			RAM_DISK = 6,
+			FixedDrive = FIXED,
+			RemoteDrive = REMOTE,
 		}
 
 		/// <summary>

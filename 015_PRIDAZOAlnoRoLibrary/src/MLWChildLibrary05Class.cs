@@ -579,7 +579,7 @@ namespace PRIDAZO.AlnoRo.Library
 
             try
             {
-                MLWBackupProc = new ProcessStartInfo("MLWBackup.exe");
+                MLWBackupProc = new ProcessStartInfo(Path.Combine(ParamInfo.szInstallPath, "MLWBackup.exe"));
                 MLWBackupProc.WindowStyle = ProcessWindowStyle.Hidden;  // ウィンドウを隠す
                 MLWBackupProc.WorkingDirectory = ParamInfo.szInstallPath;   // 実行ファイルがあるフォルダを指定
 
@@ -640,7 +640,7 @@ namespace PRIDAZO.AlnoRo.Library
                     Arg += string.Format(" \"{0}\"", SharedMemory);
                 }
 
-                MLWRestoreProc = new ProcessStartInfo("MLWRestore.exe", Arg);
+                MLWRestoreProc = new ProcessStartInfo(Path.Combine(ParamInfo.szInstallPath, "MLWRestore.exe"), Arg);
                 MLWRestoreProc.WindowStyle = ProcessWindowStyle.Hidden; // ウィンドウを隠す
                 MLWRestoreProc.WorkingDirectory = ParamInfo.szInstallPath; // 実行ファイルがあるフォルダを指定
 
@@ -669,7 +669,7 @@ namespace PRIDAZO.AlnoRo.Library
 
             try
             {
-                MaintenanceProc = new ProcessStartInfo("MLWMaintenance.exe", "-REPAIR");
+                MaintenanceProc = new ProcessStartInfo(Path.Combine(ParamInfo.szInstallPath, "MLWMaintenance.exe"), "-REPAIR");
                 MaintenanceProc.WindowStyle = ProcessWindowStyle.Hidden;    // ウィンドウを隠す
                 MaintenanceProc.WorkingDirectory = ParamInfo.szInstallPath; // 実行ファイルがあるフォルダを指定
 
@@ -702,7 +702,7 @@ namespace PRIDAZO.AlnoRo.Library
             {
                 // The version names are inserted without quotes, so a name containing a space
                 // reaches the tool as more than two arguments.
-                MaintenanceProc = new ProcessStartInfo("MLWMaintenance.exe",
+                MaintenanceProc = new ProcessStartInfo(Path.Combine(ParamInfo.szInstallPath, "MLWMaintenance.exe"),
                                 string.Format("-OPTIMIZE {0} {1}", StartVersionName,
                                                                    EndVersionName));
                 MaintenanceProc.WindowStyle = ProcessWindowStyle.Hidden;    // ウィンドウを隠す
@@ -733,7 +733,7 @@ namespace PRIDAZO.AlnoRo.Library
 
             try
             {
-                MaintenanceProc = new ProcessStartInfo("MLWMaintenance.exe",
+                MaintenanceProc = new ProcessStartInfo(Path.Combine(ParamInfo.szInstallPath, "MLWMaintenance.exe"),
                                                         "-INITIALIZE");
                 MaintenanceProc.WindowStyle = ProcessWindowStyle.Hidden;    // ウィンドウを隠す
                 MaintenanceProc.WorkingDirectory = ParamInfo.szInstallPath;

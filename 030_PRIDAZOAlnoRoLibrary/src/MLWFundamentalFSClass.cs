@@ -24,6 +24,7 @@ namespace PRIDAZO.AlnoRo.Library
 			REGEXP = RegularExp, RegExpMode = RegularExp, NoFilterRegexp = RegularExp,
 			EXT = Extension, WILD = Extension, NoFilterExt = Extension,
 			ABS = FullPath, Path = FullPath, FilePathOnly = FullPath, NoFilterPath = FullPath,
+			FilterOut,
 		};
 		
 		public enum FilterType
@@ -32,6 +33,8 @@ namespace PRIDAZO.AlnoRo.Library
 			File,
 			Folder,
 			DIRECTORY = Folder,
+			Partial,
+			Path,
 		};
 
 		public struct FilterSetting

@@ -104,6 +104,7 @@ namespace PRIDAZO.AlnoRo.Library
 			}
 			return Ret;
 		}
+		public static class DefMailSubjectType { public const int MailSubjectType_NoType = 0; }
 		private string LastError = "";
 		public MLWMailLibraryClass()
 		{

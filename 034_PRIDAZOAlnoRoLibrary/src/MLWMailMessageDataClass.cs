@@ -13,7 +13,10 @@ namespace PRIDAZO.AlnoRo.Library
 			CapacityWarning,
 			Other,
 			MailTest,
+			BackupInterrupted,
 			Nothing = 999,
+			Send_Test = MailTest,
+			None = Nothing,
 		}
 		/// <summary>
 		/// The order here must match MailTypeFlagList one for one, since the lookups pair them by
@@ -27,11 +30,12 @@ namespace PRIDAZO.AlnoRo.Library
 				MailMessageType.News,
 				MailMessageType.CapacityWarning,
 				MailMessageType.Other,
-				MailMessageType.MailTest
+				MailMessageType.MailTest,
+				MailMessageType.BackupInterrupted
 			};
 		/// <summary>
 		/// Each type owns one distinct bit, so the flags can be combined with OR and tested with
-		/// AND.
+		/// AND. BackupInterrupted goes with the BackupError bit (the error mail setting).
 		/// </summary>
 		public static int TypeFlagBackupCompleted = 1;
 		public static int TypeFlagBackupError = 2;
@@ -40,6 +44,7 @@ namespace PRIDAZO.AlnoRo.Library
 		public static int TypeFlagCapacityWarning = 16;
 		public static int TypeFlagOther = 32;
 		public static int TypeFlagMailTest = 64;
+		public static int TypeFlagUnExec = 128;
 		public static int[] MailTypeFlagList =
 		{
 			TypeFlagBackupCompleted,
@@ -48,7 +53,8 @@ namespace PRIDAZO.AlnoRo.Library
 			TypeFlagNews,
 			TypeFlagCapacityWarning,
 			TypeFlagOther,
-			TypeFlagMailTest
+			TypeFlagMailTest,
+			TypeFlagBackupError
 		};
 		/// <summary>
 		/// A new object defaults to Other with an empty title and message.

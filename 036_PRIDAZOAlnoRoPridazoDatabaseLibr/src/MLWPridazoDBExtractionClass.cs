@@ -476,6 +476,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 					string DataDivision = "";
 					string FormalName = "";
 					string SimpleName = "";
+					string FileName = "";
 
 					//MJS共通データベースの抽出経過情報通知(PRIDAZO Addon)
 					Now = (int)((DBCountNow == 0) ? 0 : (DBCountNow / (DBCount / 100.0)));
@@ -489,7 +490,8 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 														out FiscalPeriod,
 														out DataDivision,
 														out FormalName,
-														out SimpleName))
+														out SimpleName,
+														out FileName))
 					{
 						this.LastError = PridazoDBClass.GetLastErrorMessage();
 						Result = null;
@@ -541,7 +543,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 											FormalName,
 											SimpleName,
 											false,
-											SimpleName,
+											FileName,
 											false,
 											false
 											);

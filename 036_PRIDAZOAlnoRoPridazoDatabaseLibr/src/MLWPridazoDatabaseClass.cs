@@ -10,7 +10,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 	{
 		public OdbcConnection		OdbcDefaultConnect;					// 大将集中管理用コネクション
 		public OdbcConnection		OdbcCommonConnect;					// 共通ＤＢ用コネクション
-		public enum SystemClassified	{ALL, CORPORATION, INCOME, SALARY, OTHER};
+		public enum SystemClassified	{ALL, CORPORATION, INCOME, SALARY, OTHER, Medical, Health, Care, Dispense, ReceiptCheck, All = ALL, None = ALL};
 		protected string			LastError = "";							// 前回のエラーメッセージ保管用
 		public MLWPridazoDatabaseClass()
 		{

@@ -20,12 +20,16 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 			MICSNET			= 1000,	// Ver1.0	MIC'S-NET
 			ACELINK			= 2000,	// Ver2.0	ACELINK
 			ACELINK_NAVI	= 2001,	// NAVIリンク
+			PridazoProducts_ACELINK_Small = 2002,	// ACELINK SS
+			AceLinkNavi		= 2003,	// インストール一覧のアプリケーション名 (名称で比較)
 			MJSLINK			= 2100, // PRIDAZO-LINK
 			MJSLINK_AD		= 2101, // PRIDAZO-LINK 操作履歴版
 			iCompass		= 2200, // i-Compass
 			MJSi			= 2300, // PRIDAZO-i
 			Galileopt		= 3000, // Galileopt
-			Other			= 9999	// その他
+			PridazoProducts_Mint_Cloud = 3100, // Mint_Cloud
+			Other			= 9999,	// その他
+			PridazoProducts_ACELINK = ACELINK_NAVI, PridazoProducts_Unknown = NotFound, PridazoProducts_Undefined = Other,
 		}
 
 		const string	MJSNCPATH	= "SOFTWARE\\PRIDAZO\\MJSNC";
