@@ -980,7 +980,7 @@ namespace PRIDAZO.AlnoRo.Library
 				}
 
 				//ACELINK版か？チェック
-				if( this.PridazoEnvInfo.ProductsType != MLWPridazoEnvironmentClass.PridazoProductsType.PridazoProducts_ACELINK )
+				if( this.PridazoEnvInfo.ProductsType != MLWPridazoEnvironmentClass.PridazoProductsType.ACELINK_NAVI )
 				{
 					this.LastError = "ACELINK Navi がインストールされていません。" ;
 					return null ;

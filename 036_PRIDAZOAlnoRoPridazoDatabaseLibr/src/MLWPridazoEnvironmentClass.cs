@@ -28,8 +28,12 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 			MJSi			= 2300, // PRIDAZO-i
 			Galileopt		= 3000, // Galileopt
 			PridazoProducts_Mint_Cloud = 3100, // Mint_Cloud
+			// CheckEnvironment sets only NotFound, ACELINK_NAVI and Other, and their names go into DAV paths
+			// (ProductsType.ToString()), so no other name may share those values.
+			PridazoProducts_Unknown = 9997,		// 不明
+			PridazoProducts_Undefined = 9998,	// 該当なし
 			Other			= 9999,	// その他
-			PridazoProducts_ACELINK = ACELINK_NAVI, PridazoProducts_Unknown = NotFound, PridazoProducts_Undefined = Other,
+			PridazoProducts_ACELINK = ACELINK,
 		}
 
 		const string	MJSNCPATH	= "SOFTWARE\\PRIDAZO\\MJSNC";
