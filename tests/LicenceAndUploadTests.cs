@@ -52,6 +52,7 @@ namespace PRIDAZO.Tests
             Install(WebDavServiceHost.DavUrl, coll, "");
             MLWBackupInfoParamClass p = null;
             Assert.True(new MLWGenericDSClass(true).LoadData(ref p, false));
+            System.IO.Directory.CreateDirectory(p.szInstallPath + "Log");
             new MLWLogManagerClass(p.szInstallPath + "Log").DetailLogOut("MLWBackup", "0", "バックアップ <開始>", "詳細", MLWLogManagerClass.LogType.Normal);
             dav = Dav(p.szConnectUrl);
             return p;
@@ -98,7 +99,7 @@ namespace PRIDAZO.Tests
             dav.QueueThreadStart(null, null);
             dav.MakeCollection("/" + coll);
             dav.MakeCollection("/" + coll + "/UDInfo");
-            string history = "<MLWUpdateHistoryDataSet><History><Version>3.1.0</Version><Level>1</Level><Title>t</Title><Comment>c</Comment></History></MLWUpdateHistoryDataSet>";
+            string history = "<MLWUpdateHistoryDataSet xmlns=\"http://tempuri.org/MLWUpdateHistoryDataSet.xsd\"><History><Version>3.1.0</Version><Level>1</Level><Title>t</Title><Comment>c</Comment></History></MLWUpdateHistoryDataSet>";
             dav.SetProperty("/" + coll + "/UDInfo", new[] { "UpdateVersion", "UpdateUrl", "Comment", "History" },
                 new[] { "3.1.0", "http://127.0.0.1/update", "修正", SecurityElement.Escape(history) });
             dav.QueueThreadEnd();

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Net;
+using System.Security;
 using System.Text;
 using PRIDAZO.SecureStorage.WebDavLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
@@ -108,7 +108,7 @@ namespace PRIDAZO.AlnoRo.Library
                     MLWLogManagerDataSet.MLWLogTableRow Row = LogData.MLWLogTable[i];
                     Html.AppendFormat("<tr><td>{0:yyyy/MM/dd HH:mm:ss}</td><td>{1}</td><td>{2}</td><td>{3}</td></tr>\n",
                         Row.MessageTime, Row.OutType >= 0 && Row.OutType < TypeNames.Length ? TypeNames[Row.OutType] : Row.OutType.ToString(),
-                        WebUtility.HtmlEncode(Row.TaskName), WebUtility.HtmlEncode(Row.OutMessage));
+                        SecurityElement.Escape(Row.TaskName), SecurityElement.Escape(Row.OutMessage));
                 }
                 Html.Append("</table>\n</body></html>\n");
 
