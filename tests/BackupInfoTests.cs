@@ -19,7 +19,7 @@ namespace PRIDAZO.Tests
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("/dav/", "/");
         private readonly ArrayList Errors = new ArrayList();
 
-        private static MLWBackupInfoParamClass Param(string coll)
+        internal static MLWBackupInfoParamClass Param(string coll)
         {
             MLWBackupInfoParamClass p = new MLWBackupInfoParamClass();
             p.szInstallPath = TestInstall.Create();
@@ -37,7 +37,7 @@ namespace PRIDAZO.Tests
         }
 
         // One backup session on the repository of p: an activity, optionally one file, merged as complete.
-        private void Backup(MLWBackupInfoParamClass p, string activity, string text, bool create)
+        internal void Backup(MLWBackupInfoParamClass p, string activity, string text, bool create)
         {
             MSSSWebDavQueueClientClass client = new MSSSWebDavQueueClientClass();
             client.SetEnvironmentEx(p.szInstallPath, p.szWorkFolder, 1, p.szConnectUrl, p.szConnectVersioningUrl, p.szConnectCgiUrl,

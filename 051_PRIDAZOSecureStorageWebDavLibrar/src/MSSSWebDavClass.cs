@@ -502,7 +502,7 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
                 while (Collections.Count > 0)
                 {
                     string Collection = (string)Collections.Dequeue();
-                    XmlDocument Doc = PropFindXml(MakeURL(Collection.TrimEnd('/') + "/"), "1", new string[0]);
+                    XmlDocument Doc = PropFindXml(MakeURL(Collection.TrimEnd('/') + "/"), "1", DetailInfo ? VersioningPropertyNames : new string[0]);
                     if (Doc == null) return null;
                     XmlNamespaceManager Manager = Names(Doc);
                     foreach (XmlNode Response in Doc.SelectNodes("/D:multistatus/D:response", Manager))
@@ -513,12 +513,16 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
                         if (IsCollection && Name != RelativeName(MakeURL(Collection)) && RecursiveSearch) Collections.Enqueue(Name);
                         DateTime Stamp = new DateTime(0);
                         long Size = 0;
+                        // Detail: the versioning properties where the file has them (else its own stamp and length).
+                        string[] Values = new string[VersioningPropertyNames.Length];
+                        for (int i = 0; i < Values.Length; i++) Values[i] = DetailInfo ? PropertyValue(Response, Manager, VersioningPropertyNames[i], "C").Replace("&amp;", "&") : "";
                         if (DetailInfo)
                         {
-                            DateTime.TryParse(PropertyValue(Response, Manager, "getlastmodified", "D"), out Stamp);
+                            if (!DateTime.TryParse(Values[1], out Stamp)) DateTime.TryParse(PropertyValue(Response, Manager, "getlastmodified", "D"), out Stamp);
                             long.TryParse(PropertyValue(Response, Manager, "getcontentlength", "D"), out Size);
                         }
-                        FileListSet.WebDavFileList.AddWebDavFileListRow(Name, IsCollection, "", Stamp, Size, "", "", Size, 0, 0, "");
+                        FileListSet.WebDavFileList.AddWebDavFileListRow(Name, IsCollection, Values[0], Stamp, Values[2].Length > 0 ? ToLong(Values[2]) : Size, Values[3], Values[4],
+                            Values[5].Length > 0 ? ToLong(Values[5]) : Size, (int)ToLong(Values[6]), (int)ToLong(Values[7]), Values[8]);
                         if (CallBack != null && !CallBack(CallBackParam, Name, FileListSet.WebDavFileList.Count, 0, TimeOut, Retry))
                         {
                             LastError = "FileList : " + Name + " : 通知に失敗しました。";
