@@ -7,6 +7,7 @@ using PRIDAZO.AlnoRo.BackupInfoLibrary;
 using PRIDAZO.AlnoRo.Library;
 using PRIDAZO.AlnoRo.LogManagerLibrary;
 using PRIDAZO.AlnoRo.OptimizationLibrary;
+using PRIDAZO.SecureStorage.RemoteTaskManagerLibrary;
 using PRIDAZO.SecureStorage.TaskManagerClientLibrary;
 using PRIDAZO.SecureStorage.WebDavLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
@@ -20,6 +21,7 @@ namespace PRIDAZO.Tests
         private static readonly Type Program = Assembly.Load("MLWMaintenance").GetType("PRIDAZO.AlnoRo.Maintenance.MLWMaintenance");
         private readonly BackupInfoTests Dc = new BackupInfoTests();
 
+        // A registered task client; locked: it holds the Task lock a running MLWMaintenance takes (lock name per process name).
         private static MSSSTaskManagerClientClass Task(bool locked)
         {
             MSSSTaskManagerClientClass task = new MSSSTaskManagerClientClass();
@@ -27,24 +29,27 @@ namespace PRIDAZO.Tests
             Assert.True(task.RegisterTask("test"), task.GetLastErrorMessage());
             if (locked)
             {
-                Assert.True(task.LockWait(MSSSTaskManagerClientClass.LockType.Task, "", 1, out busy));
+                string key = task.GetTaskInfoList().TaskClientInfoTable.Rows.Cast<MSSSTaskManagerClientInfoSet.TaskClientInfoTableRow>()
+                    .Last(r => r.ProcessID == Process.GetCurrentProcess().Id).AccessKey;
+                Assert.True(((MSSSRemoteTaskManagerClass)Activator.GetObject(typeof(MSSSRemoteTaskManagerClass), "tcp://127.0.0.1:50300/MSSSRemoteTaskManagerClass")).LockWait(key, "_MSSS300_TaskAccess_Mtx_Task_" + Environment.MachineName.ToUpper() + "_MLWMaintenance", 1, out busy));
                 Assert.False(busy);
             }
             return task;
         }
 
         // 035 ExecRepair(mode, start, end) for p with the program's statics set as Main sets them.
-        private static bool Job(MLWBackupInfoParamClass p, params string[] args)
+        private static void Job(MLWBackupInfoParamClass p, params string[] args)
         {
             Directory.CreateDirectory(p.szInstallPath + "Log");
             MSSSTaskManagerClientClass task = Task(false);
-            object[] statics = { "log", new MLWLogManagerClass(), "err", new MLWErrorDefineClass(), "biPrm", p, "tcTaskClient", task, "sMode", args[0] };
+            object[] statics = { "log", new MLWLogManagerClass(), "err", new MLWErrorDefineClass(), "biPrm", p, "tcTaskClient", task, "sMode", args[0], "sProcName", args[0] };
             for (int i = 0; i < statics.Length; i += 2)
-                Program.GetField((string)statics[i], BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, statics[i + 1]);
+                Program.GetField((string)statics[i], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, statics[i + 1]);
             try
             {
-                return (bool)Program.GetMethod("ExecRepair", BindingFlags.Static | BindingFlags.NonPublic)
+                bool done = (bool)Program.GetMethod("ExecRepair", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { args[0], args.Length > 2 ? args[1] : "", args.Length > 2 ? args[2] : "" });
+                Assert.True(done, string.Join("\n", Directory.GetFiles(p.szInstallPath + "Log").Select(f => File.ReadAllText(f).Replace("\0", ""))));
             }
             finally
             {
@@ -95,9 +100,11 @@ namespace PRIDAZO.Tests
 
             MLWLogManagerDataSet logs = new MLWLogManagerClass(install + "Log").GetLogDataSet();
             string[] events = logs.MLWLogTable.Rows.Cast<MLWLogManagerDataSet.MLWLogTableRow>().Select(r => r.EventID).ToArray();
-            Assert.True(events.Contains("-38"), string.Join("|", logs.MLWLogTable.Rows.Cast<MLWLogManagerDataSet.MLWLogTableRow>().Select(r => r.EventID + " " + r.OutMessage)));
+            Assert.Contains("-38", events);
             Assert.Equal(((int)MLWErrorDefineClass.Authentication.CHECK_ERR_NON_REGIST).ToString(), events.Last());
-            Task(true).UnregisterTask();
+            MSSSTaskManagerClientClass after = Task(true); // the lock was released
+            after.LockRelease();
+            after.UnregisterTask();
         }
 
         [Fact]
@@ -120,11 +127,11 @@ namespace PRIDAZO.Tests
             stale.Comment = "stale";
             Assert.True(info.WriteCacheBackupInfo(stale, ref error), error);
 
-            Assert.True(Job(p, "-REPAIR"));
+            Job(p, "-REPAIR");
             Assert.Equal("backup 20240401000000001", info.GetBackupInfo(ref error).ReportList[0].Comment);
             Assert.True(File.Exists(Path.Combine(p.szInstallPath, "Cache", "FILE_20240401000000001.dat")));
 
-            Assert.True(Job(p, "-CONVERT"));
+            Job(p, "-CONVERT");
             MLWBackupInfoList.ReportListRow converted = info.GetBackupInfo(ref error).ReportList[0];
             Assert.Equal("2", converted.VersionName);
             MLWBackupInfoList files = info.GetFileList("2", converted.ActivityName, true, ref error);
@@ -141,9 +148,10 @@ namespace PRIDAZO.Tests
             Dc.Backup(p, "20240501000000002", "second!", false);
             MSSSWebDavQueueClientClass dav = Dav(p);
             Assert.True(dav.UploadTextData("/CCInfo", System.Text.Encoding.UTF8, ""));
+            Assert.True(dav.UploadTextData("/ExpandList", System.Text.Encoding.UTF8, "")); // account files (007 reads ExpandList unchecked)
             dav.QueueThreadEnd();
 
-            Assert.True(Job(p, "-CALC"));
+            Job(p, "-CALC");
             long[] sizes = new[] { "DCUsedSize", "BackupSize", "CanOptimizeSize" }.Select(name =>
             {
                 string value;
@@ -154,14 +162,14 @@ namespace PRIDAZO.Tests
             Assert.True(sizes[2] > 0);
             Assert.Equal(sizes[0], sizes[1] + sizes[2]);
 
-            Assert.True(Job(p, "-OPTIMIZE", "1", "1"));
+            Job(p, "-OPTIMIZE", "1", "1");
             string version, activity;
             int count;
             MLWOptimizationClass opt = new MLWOptimizationClass(p, null, null);
             Assert.True(opt.GetOptimizeInfo(out version, out activity, out count), opt.GetLastErrorMessage());
             Assert.Equal(new object[] { "2", "20240501000000002", 1 }, new object[] { version, activity, count });
 
-            Assert.True(Job(p, "-INITIALIZE"));
+            Job(p, "-INITIALIZE");
             Assert.Equal(new[] { "/", "/CCInfo" }, dav.FileList("/", "", false, false).WebDavFileList.Rows.Cast<MSSSWebDavFileListSet.WebDavFileListRow>().Select(r => r.FileName));
             string error = "";
             Assert.Equal(0, new MLWBackupInfoClass(p).GetBackupInfo(ref error).ReportList.Count);
