@@ -21,11 +21,12 @@ namespace PRIDAZO.Tests
     public class WebDavServiceHost : IDisposable
     {
         public static readonly string DavUrl = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("DATACENTER_PORT") ?? "18080") + "/dav/";
-        private readonly string LockFile = Path.Combine(Path.GetTempPath(), "MSSSWebDavService.test.lock");
+        private readonly string LockFile = Path.Combine(TestHost.BinDir, "MSSSWebDavService.test.lock");
 
         public WebDavServiceHost()
         {
             Run("bash", "\"" + Path.Combine(TestHost.BinDir, "..", "stubs", "datacenter", "start.sh") + "\"");
+            if (File.Exists(LockFile)) File.Delete(LockFile); // left by a service killed before it handled SIGTERM
             Run("mono-service", "-l:\"" + LockFile + "\" -d:\"" + TestHost.BinDir + "\" \"" + Path.Combine(TestHost.BinDir, "MSSSWebDavService.exe") + "\"");
             for (int i = 0; i < 100 && !Listening(); i++) Thread.Sleep(200);
             if (ChannelServices.GetChannel("tcp") == null)
