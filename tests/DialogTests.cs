@@ -1,0 +1,149 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using PRIDAZO.AlnoRo.Controls;
+using PRIDAZO.AlnoRo.Library;
+using PRIDAZO.AlnoRo.LogManagerLibrary;
+using Xunit;
+
+namespace PRIDAZO.Tests
+{
+    /// <summary>Dialogs and the Report screen (P6), shown under Xvfb.</summary>
+    public class DialogTests
+    {
+        /// <summary>Clicks the button of the next modal box whose window is named button.</summary>
+        public static Process Answer(string button)
+        {
+            return Process.Start("bash", "-c \"W=$(timeout 60 xdotool search --sync --onlyvisible --name '^" + button + "$' | head -1) && xdotool mousemove --window $W 10 10 click 1\"");
+        }
+
+        public static void Click(Form form, string button, string answer)
+        {
+            Process box = answer == null ? null : Answer(answer);
+            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+            if (box != null)
+            {
+                Assert.True(box.WaitForExit(70000));
+                Assert.Equal(0, box.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void LoginDialogAcceptsOnlyTheStoredPassword()
+        {
+            TestInstall.Create();
+            MLWFundamentalESClass es = new MLWFundamentalESClass(true);
+            es.Row.LoginPassword = "secret";
+            Assert.True(es.SetParam());
+            using (MLWDialogControl01Class dialog = new MLWDialogControl01Class())
+            {
+                dialog.Show();
+                dialog.Controls["txtPassword"].Text = "wrong";
+                Click(dialog, "btnOK", "OK");
+                Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+                dialog.Controls["txtPassword"].Text = "secret";
+                Click(dialog, "btnOK", null);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void FilterDialogSavesTheExtensionAndKeepsTheOtherFilters()
+        {
+            string install = TestInstall.Create();
+            MLWFundamentalFSClass.FilterSetting folder = new MLWFundamentalFSClass.FilterSetting();
+            folder.sFilter = "/data/skip";
+            folder.nMode = MLWFundamentalFSClass.FilterMode.FullPath;
+            folder.nType = MLWFundamentalFSClass.FilterType.Folder;
+            Assert.True(new MLWFundamentalFSClass(install).SetParams(new ArrayList { folder }));
+            using (MLWDialogControl53Class dialog = new MLWDialogControl53Class(MLWFundamentalFSClass.FilterMode.EXT))
+            {
+                dialog.Show();
+                dialog.Controls["txtFilter"].Text = "*.tmp";
+                Click(dialog, "btnAdd", null);
+                Click(dialog, "btnOK", null);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.Contains("<Filter>tmp</Filter>", File.ReadAllText(install + "DataBase/FilterSetting.xml"));
+            ArrayList read = null;
+            Assert.True(new MLWFundamentalFSClass(install).GetParams(ref read));
+            Assert.Equal(2, read.Count);
+            MLWFundamentalFSClass.FilterSetting ext = (MLWFundamentalFSClass.FilterSetting)read[0];
+            Assert.Equal("tmp", ext.sFilter);
+            Assert.Equal(MLWFundamentalFSClass.FilterMode.Extension, ext.nMode);
+            Assert.True(ext.bCheckFilter);
+            Assert.Equal("/data/skip", ((MLWFundamentalFSClass.FilterSetting)read[1]).sFilter);
+        }
+
+        [Fact]
+        public void ReportScreenListsEveryLogRecord()
+        {
+            string install = TestInstall.Create();
+            Directory.CreateDirectory(install + "Log");
+            MLWLogManagerClass log = new MLWLogManagerClass();
+            Assert.True(log.DetailLogOut("Backup", "1", "start", "report 1", MLWLogManagerClass.LogType.Normal));
+            Assert.True(log.DetailLogOut("Backup", "2", "skipped", "report 2", MLWLogManagerClass.LogType.Warning));
+            Assert.True(log.DetailLogOut("Backup", "3", "failed", "report 3", MLWLogManagerClass.LogType.Error));
+            using (MLWChildControl03Class screen = new MLWChildControl03Class())
+            {
+                Assert.Equal(3, screen.ListViewItemCount);
+                Assert.Equal("警告", ((ListView)screen.Controls["lvReport"]).Items[1].Text);
+            }
+        }
+    }
+
+    public class SerialDialogTests : IClassFixture<WebDavServiceHost>
+    {
+        [Fact]
+        public void SerialDialogIsRefusedByTheRegistrationSiteAndKeepsNoSerial()
+        {
+            TestInstall.Create();
+            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
+            fc.Row.DomainFC = WebDavServiceHost.DavUrl.Replace("dav/", "");
+            fc.Row.CollectionFC = "lobby";
+            fc.Row.DavIdFC = "mlwuser";
+            fc.Row.DavPwdFC = "mlwpass";
+            Assert.True(fc.SetParam());
+            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
+            ns.Row.SSL = 0;
+            Assert.True(ns.SetParam());
+            using (MLWDialogControl51Class dialog = new MLWDialogControl51Class())
+            {
+                dialog.Show();
+                string[] parts = { "ABCD", "EFGH", "1234", "5678" };
+                for (int i = 0; i < 4; i++) dialog.Controls["txtSerialCode" + (i + 1)].Text = parts[i];
+                DialogTests.Click(dialog, "btnOK", "OK");
+                Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.Equal("", new MLWFundamentalESClass(true).Row.SerialCode);
+        }
+    }
+
+    public class TaskDialogTests : IClassFixture<TaskManagerService>
+    {
+        [Fact]
+        public void RunningDialogShowsTheRegisteredTaskAndAbortsIt()
+        {
+            Process worker = TaskManagerService.Worker("bool a;\nc.SendProgressInfo(\"Backup\", \"file 1\", \"S\", \"R\", 1, 9, 1, false, false, out a);\n" +
+                "Console.WriteLine(a); Console.ReadLine();\nc.SendProgressInfo(\"Backup\", \"file 2\", \"S\", \"R\", 2, 9, 1, false, false, out a);\nConsole.WriteLine(a);");
+            worker.StandardOutput.ReadLine();
+            Assert.Equal("False", worker.StandardOutput.ReadLine());
+            using (MLWDialogControl80Class dialog = new MLWDialogControl80Class())
+            {
+                dialog.Show();
+                ListView list = (ListView)dialog.Controls["lvTask"];
+                ListViewItem item = null;
+                foreach (ListViewItem i in list.Items) if (i.SubItems[3].Text == "Backup : file 1") item = i;
+                Assert.Equal("worker", item.Text);
+                Assert.Equal("1 / 9", item.SubItems[2].Text);
+                item.Selected = true;
+                DialogTests.Click(dialog, "btnAbort", "Yes");
+                dialog.Close();
+            }
+            worker.StandardInput.WriteLine();
+            Assert.Equal("True", worker.StandardOutput.ReadLine());
+        }
+    }
+}
