@@ -126,8 +126,8 @@ namespace PRIDAZO.Tests
         [Fact]
         public void RunningDialogShowsTheRegisteredTaskAndAbortsIt()
         {
-            Process worker = TaskManagerService.Worker("bool a;\nc.SendProgressInfo(\"Backup\", \"file 1\", \"S\", \"R\", 1, 9, 1, false, false, out a);\n" +
-                "Console.WriteLine(a); Console.ReadLine();\nc.SendProgressInfo(\"Backup\", \"file 2\", \"S\", \"R\", 2, 9, 1, false, false, out a);\nConsole.WriteLine(a);");
+            Process worker = TaskManagerService.Worker("bool a;\nbool r = c.SendProgressInfo(\"Backup\", \"file 1\", \"S\", \"R\", 1, 9, 1, false, false, out a);\n" +
+                "Console.WriteLine(a); string l = Console.ReadLine();\nr = c.SendProgressInfo(\"Backup\", \"file 2\", \"S\", \"R\", 2, 9, 1, false, false, out a);\nConsole.WriteLine(a);");
             worker.StandardOutput.ReadLine();
             Assert.Equal("False", worker.StandardOutput.ReadLine());
             using (MLWDialogControl80Class dialog = new MLWDialogControl80Class())
