@@ -21,6 +21,19 @@ cp -n stubs/install/Preset/FCSetting.xml "$INSTALL/Preset/"
 </values>
 XML
 
+# The partner product (036): its database stand-in and server folder, registered as its installer
+# does (HKLM\SOFTWARE\PRIDAZO\MJSNC\MJSOFFE1); HKCU's Internet Settings key (014, 027 read the proxy there).
+export PARTNERDB_DIR="${PARTNERDB_DIR:-$STATE/mjsnc-server}"
+bash stubs/partnerdb/start.sh
+mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjsnc/mjsoffe1" \
+  "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/internet settings"
+cat > "$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjsnc/mjsoffe1/values.xml" <<XML
+<values>
+<value name="EnvKey" type="string">ENV1</value>
+<value name="ServerPath" type="string">$PARTNERDB_DIR</value>
+</values>
+XML
+
 mono bin/MSSSSleep.exe "${1:-2}"
 bash stubs/datacenter/start.sh
 # Services run from the install folder with their lock files there (the ServiceController stand-in finds them so)

@@ -112,11 +112,11 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				bool		bFindPRIDAZO= false;
 				// 設定値名称配列
 				foreach(string keyname in aryKeyNames) {
-					// Matches any subkey whose name begins with MJSOFFE, ordinal-case as CompareTo
-					// is culture-sensitive; the first match holding both EnvKey and ServerPath
-					// wins and later ones are ignored.
+					// Matches any subkey whose name begins with MJSOFFE in any case (key names are
+					// case-insensitive, and Mono's registry gives them in lower case); the first
+					// match holding both EnvKey and ServerPath wins and later ones are ignored.
 					if(MJSOFFEKEY.Length <= keyname.Length && 
-						0 == MJSOFFEKEY.CompareTo(keyname.Substring(0,MJSOFFEKEY.Length))) {
+						0 == MJSOFFEKEY.CompareTo(keyname.Substring(0,MJSOFFEKEY.Length).ToUpperInvariant())) {
 						string fullname = MJSNCPATH + "\\" + keyname;
 
 						envkey = "";
@@ -159,7 +159,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				}
 				aryKeyNames = hSub.GetSubKeyNames();
 				foreach(string keyname in aryKeyNames) {
-					if(0 == MJSKEY.CompareTo(keyname)) {
+					if(0 == MJSKEY.CompareTo(keyname.ToUpperInvariant())) {
 						bFindPRIDAZO = true;
 					}
 				}

@@ -5,7 +5,8 @@
 # code asks for, "Adaptive Server Anywhere 7.0", and the system DSN <host name><EnvKey> that 036
 # derives (Environment.MachineName + EnvKey). It also makes the partner product's server folder
 # $PARTNERDB_DIR (default /tmp/mjsnc-server): <EnvKey>/PRIDAZOServerInfo.ini (an ACELINK NAVI
-# install) and a sample file for each seeded row under <EnvKey>/DATA/. Run as root.
+# install), sample files for the standard databases (MJSDEFAULT.DB, DATA/MJSCOMMON.DB) and for
+# each seeded row (DATA/<DBFolder>/...), and the empty special folders DATA/KSM, MOS, ETX. Run as root.
 set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 PORT="${PARTNERDB_PORT:-2638}"
@@ -37,7 +38,10 @@ Port=$PORT
 Database=mjscommon
 INI
 
-mkdir -p "$SERVER/$ENVKEY/DATA"
+mkdir -p "$SERVER/$ENVKEY/DATA"/{KSM,MOS,ETX}
+for FILE in MJSDEFAULT.DB DATA/MJSCOMMON.DB; do
+  [ -f "$SERVER/$ENVKEY/$FILE" ] || echo "sample database file $FILE" >"$SERVER/$ENVKEY/$FILE"
+done
 printf '[SERVER]\r\nAceLinkType=2\r\nObjectType=0\r\n' >"$SERVER/$ENVKEY/PRIDAZOServerInfo.ini"
 runuser -u postgres -- psql -X -At -F ' ' -p "$PORT" -d mjscommon -c \
   "SELECT m.DBFolder, m.DBFolder || 'DT' || to_char(s.DTCD, 'FM00000000') || to_char(s.DBCD, 'FM00000000') || '.DB'
