@@ -1,0 +1,19 @@
+using PRIDAZO.AlnoRo.Library;
+using Xunit;
+
+namespace PRIDAZO.Tests
+{
+    /// <summary>The drives offered for the backup tree and the check of a chosen folder (014 over GetDriveType).</summary>
+    public class BackupDriveTests
+    {
+        [Fact]
+        public void RootIsAFixedDriveAndMemoryIsRefused()
+        {
+            MLWChildLibrary04Class lib = new MLWChildLibrary04Class();
+            Assert.Contains("/", lib.GetLogicalDrives3());
+            Assert.Equal(MLWChildLibrary04Class.DriveType.FIXED, lib.GetDriveTypeEx("/"));
+            Assert.True(lib.IsFixed(TestHost.BinDir));
+            Assert.False(lib.IsFixed("/dev/shm"));
+        }
+    }
+}
