@@ -31,7 +31,11 @@ namespace PRIDAZO.Tests
 
         static TaskManagerService()
         {
-            System.Runtime.Remoting.RemotingConfiguration.Configure(Config, false);
+            // Another fixture (WebDavServiceHost) may have registered the tcp channel in this process already.
+            if (System.Runtime.Remoting.Channels.ChannelServices.GetChannel("tcp") == null)
+                System.Runtime.Remoting.RemotingConfiguration.Configure(Config, false);
+            else
+                System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownClientType(typeof(MSSSRemoteTaskManagerClass), "tcp://127.0.0.1:50300/MSSSRemoteTaskManagerClass");
         }
 
         public TaskManagerService() { Start("MSSSTaskManagerService"); }
