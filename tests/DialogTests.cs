@@ -14,12 +14,12 @@ namespace PRIDAZO.Tests
     public class DialogTests
     {
         /// <summary>Clicks the button of the next modal box whose window is named button.</summary>
-        public static Process Answer(string button)
+        private static Process Answer(string button)
         {
             return Process.Start("bash", "-c \"W=$(timeout 60 xdotool search --sync --onlyvisible --name '^" + button + "$' | head -1) && xdotool mousemove --window $W 10 10 click 1\"");
         }
 
-        public static void Click(Form form, string button, string answer)
+        internal static void Click(Form form, string button, string answer)
         {
             Process box = answer == null ? null : Answer(answer);
             ((Button)form.Controls.Find(button, true)[0]).PerformClick();
