@@ -1789,12 +1789,14 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
         {
             // Label states: disabled, or buttons off, gives image 4 in white regular text; not
             // selected gives image 5 on hover, otherwise image 4, in dark blue regular text;
-            // selected gives image 3 in white bold text.
+            // selected gives image 3 in white bold text. The font is set only when its style
+            // changes (here and in the three handlers below): Mono repaints a label on every Font
+            // assignment, so a paint that sets it repaints forever and DoEvents never returns.
             if (this.lbHome.Enabled == false || TopMenuEnable == false)
             {
                 this.lbHome.ImageIndex = 4;
                 this.lbHome.ForeColor = Color.White;
-                this.lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
+                if (lbHome.Font.Style != FontStyle.Regular) this.lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
                 return;
             }
 
@@ -1808,20 +1810,20 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                     // never sets the flag for the selected one.
                     this.lbHome.ImageIndex = 5;
                     this.lbHome.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
+                    if (lbHome.Font.Style != FontStyle.Regular) lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
                 }
                 else
                 {
                     this.lbHome.ImageIndex = 4;
                     this.lbHome.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
+                    if (lbHome.Font.Style != FontStyle.Regular) lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Regular);
                 }
             }
             else
             {
                 this.lbHome.ImageIndex = 3;
                 this.lbHome.ForeColor = Color.White;
-                lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Bold);
+                if (lbHome.Font.Style != FontStyle.Bold) lbHome.Font = new Font(lbHome.Font.FontFamily, lbHome.Font.Size, FontStyle.Bold);
             }
         }
 
@@ -1834,7 +1836,7 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
             {
                 lbDataCenterInfo.ImageIndex = 4;
                 lbDataCenterInfo.ForeColor = Color.White;
-                lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
+                if (lbDataCenterInfo.Font.Style != FontStyle.Regular) lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
                 return;
             }
 
@@ -1845,20 +1847,20 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 {
                     this.lbDataCenterInfo.ImageIndex = 5;
                     this.lbDataCenterInfo.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
+                    if (lbDataCenterInfo.Font.Style != FontStyle.Regular) lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
                 }
                 else
                 {
                     this.lbDataCenterInfo.ImageIndex = 4;
                     this.lbDataCenterInfo.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
+                    if (lbDataCenterInfo.Font.Style != FontStyle.Regular) lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Regular);
                 }
             }
             else
             {
                 this.lbDataCenterInfo.ImageIndex = 3;
                 this.lbDataCenterInfo.ForeColor = Color.White;
-                lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Bold);
+                if (lbDataCenterInfo.Font.Style != FontStyle.Bold) lbDataCenterInfo.Font = new Font(lbDataCenterInfo.Font.FontFamily, lbDataCenterInfo.Font.Size, FontStyle.Bold);
             }
 
         }
@@ -1872,7 +1874,7 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
             {
                 lbSetting.ImageIndex = 4;
                 lbSetting.ForeColor = Color.White;
-                lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
+                if (lbSetting.Font.Style != FontStyle.Regular) lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
                 return;
             }
 
@@ -1882,20 +1884,20 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 {
                     this.lbSetting.ImageIndex = 5;
                     this.lbSetting.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
+                    if (lbSetting.Font.Style != FontStyle.Regular) lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
                 }
                 else
                 {
                     this.lbSetting.ImageIndex = 4;
                     this.lbSetting.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
+                    if (lbSetting.Font.Style != FontStyle.Regular) lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Regular);
                 }
             }
             else
             {
                 this.lbSetting.ImageIndex = 3;
                 this.lbSetting.ForeColor = Color.White;
-                lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Bold);
+                if (lbSetting.Font.Style != FontStyle.Bold) lbSetting.Font = new Font(lbSetting.Font.FontFamily, lbSetting.Font.Size, FontStyle.Bold);
             }
         }
 
@@ -1908,7 +1910,7 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
             {
                 lbReport.ImageIndex = 4;
                 lbReport.ForeColor = Color.White;
-                lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
+                if (lbReport.Font.Style != FontStyle.Regular) lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
                 return;
             }
 
@@ -1918,20 +1920,20 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 {
                     this.lbReport.ImageIndex = 5;
                     this.lbReport.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
+                    if (lbReport.Font.Style != FontStyle.Regular) lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
                 }
                 else
                 {
                     this.lbReport.ImageIndex = 4;
                     this.lbReport.ForeColor = Color.FromArgb(24, 63, 124);
-                    lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
+                    if (lbReport.Font.Style != FontStyle.Regular) lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Regular);
                 }
             }
             else
             {
                 this.lbReport.ImageIndex = 3;
                 this.lbReport.ForeColor = Color.White;
-                lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Bold);
+                if (lbReport.Font.Style != FontStyle.Bold) lbReport.Font = new Font(lbReport.Font.FontFamily, lbReport.Font.Size, FontStyle.Bold);
             }
         }
 
