@@ -1082,6 +1082,8 @@ namespace PRIDAZO.AlnoRo.Controls
 		private LVItemBackupFilterInfo CheckFilterItem(ArrayList filterArray, string path)
 		{
 			LVItemBackupFilterInfo info = new LVItemBackupFilterInfo();
+			// パスはツリーと同じ「\」区切りで扱う（Mono の DirectoryInfo.FullName は「/」区切り）
+			path = path.Replace(Path.DirectorySeparatorChar, '\\');
 			info.sFullPath = path;
 			info.bFolder = Directory.Exists(path);
 			if (filterArray == null)

@@ -31,7 +31,7 @@ namespace PRIDAZO.AlnoRo.Controls
 				childNode.Nodes.Clear();
 
 				// フォルダー以下の子フォルダー提示
-				DirectoryInfo dir = new DirectoryInfo( childNode.FullPath );
+				DirectoryInfo dir = new DirectoryInfo( childNode.FullPath.Replace("\\\\", "\\") );
 				if(dir.Exists)
 				{
 					// A folder that cannot be listed throws here and is swallowed by the outer

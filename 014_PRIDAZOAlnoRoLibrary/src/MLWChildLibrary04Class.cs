@@ -1419,7 +1419,8 @@ namespace PRIDAZO.AlnoRo.Library
 				foreach( System.IO.DriveInfo drive in drives )
 				{
 					string str = drive.Name;
-					str = str.Replace( "\\" , String.Empty );
+					// "C:\" becomes "C:"; on Mono the root "/" becomes "" (the tree appends "\", and "/\" would read as a UNC path).
+					str = str.Replace( "\\" , String.Empty ).TrimEnd( System.IO.Path.DirectorySeparatorChar );
 					result[i] = str;
 					i++;
 				}
