@@ -200,11 +200,10 @@ namespace PRIDAZO.AlnoRo.Controls
 		#region 設定グループの切替
 
 		/// <summary>
-		/// 設定グループを切り替える。表示中のグループは切替前に保存する。
+		/// 設定グループを切り替える（入力中の項目はボタンへのフォーカス移動で保存される）
 		/// </summary>
 		private void ChangeTab(TabControlType tabType)
 		{
-			UpdateSettingData();
 			SelectTab = tabType;
 
 			pnlConnectSetting.Visible = (tabType == TabControlType.ConnectSetting);
