@@ -95,13 +95,16 @@ namespace PRIDAZO.Tests
             Xdotool("mousemove --window " + window + " 8 6 click 1");
         }
 
-        /// <summary>Waits for the main window and the home screen's labels; returns the main window.</summary>
-        private static string Home()
+        /// <summary>Waits for the main window and the home screen's state shown by the label named so; returns the main window.</summary>
+        private static string Home(string state)
         {
             string main = Window("PRIDAZO セキュアストレージサービス - 3.0.0");
-            Window("PRIDAZO セキュアストレージサービス  -  ホーム  -");
+            Window(state);
             return main;
         }
+
+        private const string NoSerial = "シリアルコードの入力";
+        private const string Refused = "データセンターとの接続が失敗しました。以下の原因が考えられます。";
 
         [Fact]
         public void StartsBehindTheSplashAtTheHomeScreenWhereTheSerialCodeIsRefused()
@@ -110,13 +113,13 @@ namespace PRIDAZO.Tests
             Process client = Start(install);
             try
             {
-                Home();
+                Home(NoSerial);
                 Assert.Empty(Windows(n => n == "起動しています。しばらくお待ち下さい..."));
                 // not registered: the home screen's link opens the serial dialog, and the registration site refuses
-                string link = Window("シリアルコードの入力");
+                string link = Window(NoSerial);
                 Click(link);
                 Window("データセンターへ認証する為のシリアルコード(16桁)を入力して下さい。");
-                string dialog = Windows(n => n == "シリアルコードの入力").First(id => id != link);
+                string dialog = Windows(n => n == NoSerial).First(id => id != link);
                 Xdotool("type --window " + dialog + " ABCDEFGH12345678");
                 Click(Window("OK(&O)"));
                 Window("エラー");
@@ -137,7 +140,7 @@ namespace PRIDAZO.Tests
             Process client = Start(install);
             try
             {
-                string main = Home();
+                string main = Home(Refused);
                 Xdotool("key --window " + main + " alt+h");
                 Xdotool("key --window " + main + " a");
                 Window("バージョン情報");
@@ -166,7 +169,7 @@ namespace PRIDAZO.Tests
             Process client = Start(install);
             try
             {
-                string main = Home();
+                string main = Home(Refused);
                 Xdotool("key --window " + main + " alt+r");
                 Xdotool("key --window " + main + " e");
                 Click(Window("Yes"));
@@ -196,7 +199,7 @@ namespace PRIDAZO.Tests
             Process client = Start(install);
             try
             {
-                string main = Home();
+                string main = Home(NoSerial);
                 Xdotool("windowsize " + main + " 900 700");
                 Xdotool("key --window " + main + " alt+f");
                 Xdotool("key --window " + main + " x");

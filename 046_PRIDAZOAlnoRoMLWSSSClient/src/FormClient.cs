@@ -2504,9 +2504,8 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
 
             try
             {
-                // With the shell launch used by default here, the working directory set below is
-                // where the executable is found. That is why WorkingDirectory is assigned before
-                // Process.Start.
+                // The program is started from the install folder, by its absolute path there (set
+                // below once the settings are read): Mono does not look for it in WorkingDirectory.
                 ExecInfo = new ProcessStartInfo("MLWMaintenance.exe", "-INITIALIZE");
                 ExecInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
@@ -2524,6 +2523,7 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 }
 
                 ExecInfo.WorkingDirectory = BackupInfo.szInstallPath;
+                ExecInfo.FileName = Path.Combine(BackupInfo.szInstallPath, ExecInfo.FileName);
                 // Start does not wait for the program to exit, so a true return means it was
                 // launched, not that initialization has finished.
                 Process.Start(ExecInfo);
