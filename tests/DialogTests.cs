@@ -127,7 +127,7 @@ namespace PRIDAZO.Tests
         public void RunningDialogShowsTheRegisteredTaskAndAbortsIt()
         {
             Process worker = TaskManagerService.Worker("bool a;\nbool r = c.SendProgressInfo(\"Backup\", \"file 1\", \"S\", \"R\", 1, 9, 1, false, false, out a);\n" +
-                "Console.WriteLine(a); string l = Console.ReadLine();\nr = c.SendProgressInfo(\"Backup\", \"file 2\", \"S\", \"R\", 2, 9, 1, false, false, out a);\nConsole.WriteLine(a);");
+                "Console.WriteLine(a); string l = Console.ReadLine();\nbool r2 = c.SendProgressInfo(\"Backup\", \"file 2\", \"S\", \"R\", 2, 9, 1, false, false, out a);\nConsole.WriteLine(a);");
             worker.StandardOutput.ReadLine();
             Assert.Equal("False", worker.StandardOutput.ReadLine());
             using (MLWDialogControl80Class dialog = new MLWDialogControl80Class())
