@@ -19,7 +19,7 @@ namespace PRIDAZO.Tests
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("/dav/", "/");
         private readonly ArrayList Errors = new ArrayList();
 
-        private static MLWBackupInfoParamClass Param(string coll)
+        internal static MLWBackupInfoParamClass Param(string coll)
         {
             MLWBackupInfoParamClass p = new MLWBackupInfoParamClass();
             p.szInstallPath = TestInstall.Create();

@@ -15,7 +15,7 @@ namespace PRIDAZO.Tests
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("dav/", "");
 
         /// <summary>Install folder whose settings point at domain + collection, plain http.</summary>
-        private static string Install(string domain, string collection, string serial)
+        internal static string Install(string domain, string collection, string serial)
         {
             string install = TestInstall.Create();
             MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);

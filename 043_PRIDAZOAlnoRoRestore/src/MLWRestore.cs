@@ -229,7 +229,7 @@ namespace PRIDAZO.AlnoRo.Restore
 				if(EventType == MSSSBaseMessageQueueDataClass.MessageType.Download)
 				{
 					// ハッシュの事前定義値があれば比較
-					string sStr = hashTbl[EventInfo].ToString();
+					string sStr = hashTbl[Path.GetFullPath( EventInfo )].ToString();
 					if(sStr != sCONVERT_STR )
 					{
 						string sHashCodeStr = hc.GenerateHash( EventInfo );
@@ -421,8 +421,8 @@ namespace PRIDAZO.AlnoRo.Restore
 		{
 			try
 			{
-				string sBase = Path.GetFullPath( sBaseFolder + "\\" );
-				if(!sBase.EndsWith( "\\" )) sBase += "\\";
+				string sBase = Path.GetFullPath( sBaseFolder + Path.DirectorySeparatorChar );
+				if(!sBase.EndsWith( Path.DirectorySeparatorChar.ToString() )) sBase += Path.DirectorySeparatorChar;
 				string sFull = Path.GetFullPath( sPath );
 				return sFull.StartsWith( sBase, StringComparison.OrdinalIgnoreCase );
 			}
@@ -598,7 +598,7 @@ namespace PRIDAZO.AlnoRo.Restore
 				}
 
 				// ハッシュの事前定義
-				hashTbl[sDownFileName] = dsBackupListInfo.FileList[i].OriginalFileHash;
+				hashTbl[Path.GetFullPath( sDownFileName )] = dsBackupListInfo.FileList[i].OriginalFileHash;
 
 				// Download開始
 				ReportOutN( string.Format( "Download({0}) Dav[{1}] LocalFolder[{2}]", i, dsBackupListInfo.FileList[i].DavFilePath, sLocalFolder ) );

@@ -136,9 +136,11 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
         //----------------------------------------------------------------------------
         // With an open activity (SetActivityInfo) the versioning URL is read and written through
         // its working collection; a fixed revision's baseline collection (/!svn/bc/N) is read as is.
+        // On the file repository an open activity's files go into its collection (/<ActivityName>),
+        // the path the versioning info's DavFilePath names and MLWBackup's verify looks up.
         private string RootURL()
         {
-            if (FileRepositoryAccess && DavURL.Length > 0) return DavURL;
+            if (FileRepositoryAccess && DavURL.Length > 0) return ActivityName.Length > 0 ? MakeURL(DavURL, ActivityName) : DavURL;
             return WorkspacePath.Length > 0 && BaseURL.IndexOf("/!svn/") < 0 ? VersioningURL(WorkspacePath) : BaseURL;
         }
 
