@@ -58,35 +58,51 @@ namespace PRIDAZO.Tests
             window.UnregisterTask();
         }
 
-        [Fact]
-        public void RestoreMainBringsBackTheSelectedFilesOfAVersionWithTheirHashChecked()
+        private readonly ArrayList Errors = new ArrayList();
+
+        private MSSSWebDavQueueClientClass Client(MLWBackupInfoParamClass p, string versioningUrl, MSSSWebDavClass.WebDAVType type)
+        {
+            MSSSWebDavQueueClientClass client = new MSSSWebDavQueueClientClass();
+            client.SetEnvironmentEx(p.szInstallPath, p.szWorkFolder, 1, p.szConnectUrl, versioningUrl, p.szConnectCgiUrl,
+                "mlwuser", "mlwpass", 30000, "", 0, "", "", 0, 100, false, type);
+            client.QueueThreadStart((s, error, t, info) => { lock (Errors) Errors.Add(t + " " + error + " " + info); }, null);
+            return client;
+        }
+
+        // Local file of the backup source (content names the file) and the version 1 holding four of them.
+        private static readonly DateTime Stamp = new DateTime(2024, 3, 31, 12, 0, 0);
+
+        private string Source(MLWBackupInfoParamClass p, string name, string text)
+        {
+            string local = Path.Combine(p.szWorkFolder, "src" + name);
+            Directory.CreateDirectory(Path.GetDirectoryName(local));
+            File.WriteAllText(local, text);
+            File.SetLastWriteTime(local, Stamp);
+            return local;
+        }
+
+        private MLWBackupInfoParamClass Backup()
         {
             MLWBackupInfoParamClass p = BackupInfoTests.Param("re" + Guid.NewGuid().ToString("N").Substring(0, 12));
             p.iRetry = 1;
-            ArrayList errors = new ArrayList();
-            MSSSWebDavQueueClientClass client = new MSSSWebDavQueueClientClass();
-            client.SetEnvironmentEx(p.szInstallPath, p.szWorkFolder, 1, p.szConnectUrl, p.szConnectVersioningUrl, p.szConnectCgiUrl,
-                "mlwuser", "mlwpass", 30000, "", 0, "", "", 0, 100, false, MSSSWebDavClass.WebDAVType.SUBVERSION);
-            client.QueueThreadStart((s, error, t, info) => { lock (errors) errors.Add(t + " " + error + " " + info); }, null);
+            MSSSWebDavQueueClientClass client = Client(p, p.szConnectVersioningUrl, MSSSWebDavClass.WebDAVType.SUBVERSION);
             Assert.True(client.CGICallCreateDAVandSVN(p.szConnectUrl.Substring(p.szConnectUrl.LastIndexOf('/') + 1)), client.GetLastErrorMessage());
             string act, ws;
             long size;
             string[] parts;
             Assert.True(client.MakeActivity("/", "20240401000000001", "restore me", out act, out ws), client.GetLastErrorMessage());
             Assert.True(client.SetActivityInfo("20240401000000001", act, ws));
-            DateTime stamp = new DateTime(2024, 3, 31, 12, 0, 0);
             foreach (string name in new[] { "/docs/a.txt", "/docs/sub/b.txt", "/other/c.txt", "/other/d.txt" })
-            {
-                string local = Path.Combine(p.szWorkFolder, "src" + name);
-                Directory.CreateDirectory(Path.GetDirectoryName(local));
-                File.WriteAllText(local, "content of " + name);
-                File.SetLastWriteTime(local, stamp);
-                Assert.True(client.UploadFile(local, Path.GetDirectoryName(name), false, true, out size, out parts), client.GetLastErrorMessage());
-            }
+                Assert.True(client.UploadFile(Source(p, name, "content of " + name), Path.GetDirectoryName(name), false, true, out size, out parts), client.GetLastErrorMessage());
             client.QueueThreadEnd();
-            Assert.True(errors.Count == 0, string.Join("\n", errors.ToArray()));
+            Assert.True(Errors.Count == 0, string.Join("\n", Errors.ToArray()));
             Assert.True(client.MergeActivity("/", act, DateTime.Now, DateTime.Now, true), client.GetLastErrorMessage());
+            return p;
+        }
 
+        // MLWRestore's own steps behind the licence check: its statics as Main sets them, InitDav, RestoreMain.
+        private static string Restore(MLWBackupInfoParamClass p, MSSSTaskManagerSharedMemory selection)
+        {
             Directory.CreateDirectory(p.szInstallPath + "Log");
             Set("log", new MLWLogManagerClass());
             Set("err", new MLWErrorDefineClass());
@@ -95,20 +111,49 @@ namespace PRIDAZO.Tests
             MSSSTaskManagerClientClass task = new MSSSTaskManagerClientClass();
             Assert.True(task.RegisterTask("リストア処理"));
             Set("tcTaskClient", task);
-            MSSSTaskManagerSharedMemory selection = new MSSSTaskManagerSharedMemory();
-            selection.ResotreFileList.AddResotreFileListRow("/docs/", true);
-            selection.ResotreFileList.AddResotreFileListRow("/other/c.txt", false);
             string target = Path.Combine(p.szInstallPath, "restored");
-
             Assert.True((bool)Call("InitDav"));
             bool done = (bool)Call("RestoreMain", target, "1", selection);
             task.UnregisterTask();
             Assert.True(done);
-            Assert.Empty(Log(p.szInstallPath).Where(r => r.OutType != (sbyte)MLWLogManagerClass.LogType.Normal).Select(r => r.EventID + " " + r.OutMessage));
+            return target;
+        }
+
+        private static string[] Problems(MLWBackupInfoParamClass p)
+        {
+            return Log(p.szInstallPath).Where(r => r.OutType != (sbyte)MLWLogManagerClass.LogType.Normal).Select(r => r.EventID + " " + r.OutMessage).ToArray();
+        }
+
+        [Fact]
+        public void RestoreMainBringsBackTheSelectedFilesOfAVersionWithTheirHashChecked()
+        {
+            MLWBackupInfoParamClass p = Backup();
+            MSSSTaskManagerSharedMemory selection = new MSSSTaskManagerSharedMemory();
+            selection.ResotreFileList.AddResotreFileListRow("/docs/", true);
+            selection.ResotreFileList.AddResotreFileListRow("/other/c.txt", false);
+            string target = Restore(p, selection);
+            Assert.Empty(Problems(p));
             Assert.Equal("content of /docs/sub/b.txt", File.ReadAllText(target + "/docs/sub/b.txt"));
-            Assert.Equal(stamp, File.GetLastWriteTime(target + "/docs/a.txt"));
+            Assert.Equal(Stamp, File.GetLastWriteTime(target + "/docs/a.txt"));
             Assert.True(File.Exists(target + "/other/c.txt"));
             Assert.False(File.Exists(target + "/other/d.txt"));
+        }
+
+        [Fact]
+        public void RestoredFileUnlikeItsRecordedHashIsReported()
+        {
+            MLWBackupInfoParamClass p = Backup();
+            // The stored archive of a.txt is replaced (plain WebDAV upload into the activity's collection).
+            MSSSWebDavQueueClientClass dav = Client(p, "", MSSSWebDavClass.WebDAVType.DAV);
+            long size;
+            string[] parts;
+            Assert.True(dav.UploadFile(Source(p, "/x/a.txt", "changed"), "/20240401000000001/docs", false, true, out size, out parts), dav.GetLastErrorMessage());
+            dav.QueueThreadEnd();
+            MSSSTaskManagerSharedMemory selection = new MSSSTaskManagerSharedMemory();
+            selection.ResotreFileList.AddResotreFileListRow("/docs/a.txt", false);
+            string target = Restore(p, selection);
+            Assert.Equal("changed", File.ReadAllText(target + "/docs/a.txt"));
+            Assert.Equal(new[] { "-7991" }, Problems(p).Select(e => e.Split(' ')[0]));
         }
     }
 }
