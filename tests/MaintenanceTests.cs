@@ -137,7 +137,7 @@ namespace PRIDAZO.Tests
             MLWBackupInfoList files = info.GetFileList("2", converted.ActivityName, true, ref error);
             MLWBackupInfoList.FileListRow old = files.FileList.Rows.Cast<MLWBackupInfoList.FileListRow>().Single(r => r.FileName == "/old/b.txt");
             Assert.Equal(new object[] { "/old/b.txt", size, converted.ActivityName }, new object[] { old.DavFilePath, old.ArchiveSize, old.ActivityName });
-            Assert.Contains(files.FileList.Rows.Cast<MLWBackupInfoList.FileListRow>(), r => r.FileName == "/docs/a.txt" && r.OriginalFileSize == 5);
+            Assert.Contains(files.FileList.Rows.Cast<MLWBackupInfoList.FileListRow>(), r => r.FileName == "/docs/a.txt" && r.DavFilePath == "/20240401000000001/docs/a.txt" && r.OriginalFileSize == 5);
         }
         [Fact]
         public void CalcSendsTheSizesOptimizeDropsTheFirstVersionAndInitializeEmptiesTheRepository()

@@ -21,7 +21,7 @@ namespace PRIDAZO.AlnoRo.RepairLibrary{
 		string	LastError = "";
 		bool	AbortFlag = false;
 		bool	BackgroundErrorFlag = false;
-		// 元ファイル毎のアーカイブモード（キー：VersioningFilePath）
+		// 元ファイル毎のアーカイブモード（キー：DavFilePath）
 		Hashtable	ArchiveModeList = new Hashtable();
 
 		private MSSSBackGroundErrorEvent	BackGroundErrorHandler;
@@ -149,20 +149,23 @@ namespace PRIDAZO.AlnoRo.RepairLibrary{
 		/// <summary>
 		/// 機能
 		///		ファイルリポジトリの分割ファイルを元のファイル毎にまとめる
+		///		（履歴のコレクション /<ActivityName>/ 内のファイルは、その下のパスをバージョン管理のパスとし、
+		///		　同じパスが複数あれば新しい履歴のものを使う）
 		/// 戻り値
 		///		ZENVEFENRepairFileVersionInfoClassのリスト（null：失敗）
 		/// </summary>
 		private ArrayList	GetRepairFileList(){
+			ArrayList	ActivityList = QueueClient.CGICallActivityList(ParamInfo.szCollection);
 			MSSSWebDavFileListSet	DavList = QueueDavClient.FileList("/","",true,true);
-			if(DavList == null){
-				LastError = QueueDavClient.GetLastErrorMessage();
+			if(ActivityList == null || DavList == null){
+				LastError = ActivityList == null ? QueueClient.GetLastErrorMessage() : QueueDavClient.GetLastErrorMessage();
 				return(null);
 			}
 			Hashtable	PartSize = new Hashtable();
 			foreach(MSSSWebDavFileListSet.WebDavFileListRow Row in DavList.WebDavFileList){
 				PartSize[Row.FileName] = Row.ArchiveSize;
 			}
-			SortedList	FileList = new SortedList();
+			SortedList	DavFileList = new SortedList();
 			foreach(MSSSWebDavFileListSet.WebDavFileListRow Row in DavList.WebDavFileList){
 				if(!Row.Collection){
 					continue;
@@ -177,21 +180,33 @@ namespace PRIDAZO.AlnoRo.RepairLibrary{
 					if(Prop.Collection || Prop.PropertyValues[0].Length == 0 || !PartSize.ContainsKey(Prop.FileName)){
 						continue;
 					}
-					string	VersioningFilePath = Prop.FileName.Substring(0,Prop.FileName.LastIndexOf('/')) + "/" + Prop.PropertyValues[0].Replace("&amp;","&");
-					ZENVEFENRepairFileVersionInfoClass	Info = (ZENVEFENRepairFileVersionInfoClass)FileList[VersioningFilePath];
+					string	DavFilePath = Prop.FileName.Substring(0,Prop.FileName.LastIndexOf('/')) + "/" + Prop.PropertyValues[0].Replace("&amp;","&");
+					ZENVEFENRepairFileVersionInfoClass	Info = (ZENVEFENRepairFileVersionInfoClass)DavFileList[DavFilePath];
 					if(Info == null){
 						Info = new ZENVEFENRepairFileVersionInfoClass();
-						Info.VersioningFilePath = VersioningFilePath;
-						Info.DavFilePath = VersioningFilePath;
+						Info.DavFilePath = DavFilePath;
+						Info.VersioningFilePath = DavFilePath;
+						int	Separator = DavFilePath.IndexOf('/',1);
+						if(Separator > 0 && ActivityList.Contains(DavFilePath.Substring(1,Separator - 1))){
+							Info.VersioningFilePath = DavFilePath.Substring(Separator);
+						}
 						Info.OriginalStamp = Prop.PropertyValues[1];
 						long.TryParse(Prop.PropertyValues[2],out Info.OriginalSize);
 						Info.OriginalHash = Prop.PropertyValues[3];
 						int.TryParse(Prop.PropertyValues[4],out Info.FileAttributes);
-						FileList[VersioningFilePath] = Info;
-						ArchiveModeList[VersioningFilePath] = Prop.PropertyValues[5].Length > 0 ? Prop.PropertyValues[5] : MSSSWebDavClass.ArchiveModeList[2];
+						DavFileList[DavFilePath] = Info;
+						ArchiveModeList[DavFilePath] = Prop.PropertyValues[5].Length > 0 ? Prop.PropertyValues[5] : MSSSWebDavClass.ArchiveModeList[2];
 					}
 					Info.ArchiveSize += (long)PartSize[Prop.FileName];
 				}
+			}
+			// 履歴名（日時）順に上書きし、最新の履歴のファイルを残す（履歴外のファイルは最も古い扱い）
+			SortedList	FileList = new SortedList();
+			foreach(ZENVEFENRepairFileVersionInfoClass Info in DavFileList.Values){
+				if(Info.DavFilePath == Info.VersioningFilePath && FileList.ContainsKey(Info.VersioningFilePath)){
+					continue;
+				}
+				FileList[Info.VersioningFilePath] = Info;
 			}
 			return(new ArrayList(FileList.Values));
 		}
@@ -227,7 +242,7 @@ namespace PRIDAZO.AlnoRo.RepairLibrary{
 					ZENVEFENRepairFileVersionInfoClass	Info = (ZENVEFENRepairFileVersionInfoClass)RepairList[Index];
 					BackGroundProgress(this,MSSSBaseMessageQueueDataClass.MessageType.Repair,Index,RepairList.Count,Info.VersioningFilePath);
 					if(!QueueClient.UploadVersioningFile(Info.VersioningFilePath,Info.DavFilePath,Info.OriginalStamp,Info.OriginalSize,Info.ArchiveSize,
-						Info.OriginalHash,Info.FileAttributes,(string)ArchiveModeList[Info.VersioningFilePath])){
+						Info.OriginalHash,Info.FileAttributes,(string)ArchiveModeList[Info.DavFilePath])){
 						LastError = QueueClient.GetLastErrorMessage();
 						return(false);
 					}
