@@ -45,3 +45,8 @@ if ! { [ -f "$STATE/MSSSTaskRunner.pid" ] && kill -0 "$(cat "$STATE/MSSSTaskRunn
   nohup bin/MSSSTaskRunner >>"$INSTALL/Log/MSSSTaskRunner.log" 2>&1 &
   echo $! > "$STATE/MSSSTaskRunner.pid"
 fi
+
+# The client window, from the install folder (it reads MLWSSSClient.exe.config there); under Xvfb without a display.
+cd "$INSTALL"
+if [ -n "${DISPLAY:-}" ]; then exec mono MLWSSSClient.exe; fi
+exec xvfb-run -a -s "-screen 0 1280x1024x24" mono MLWSSSClient.exe
