@@ -8,6 +8,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
 using PRIDAZO.AlnoRo.Backup;
+using PRIDAZO.AlnoRo.BackupInfoLibrary;
 using PRIDAZO.AlnoRo.Library;
 using PRIDAZO.AlnoRo.LogManagerLibrary;
 using PRIDAZO.SecureStorage.TaskManagerClientLibrary;
@@ -102,6 +103,84 @@ namespace PRIDAZO.Tests
             return !busy;
         }
 
+        private static object Step(string name, params object[] args)
+        {
+            foreach (MethodInfo m in Backup.GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static))
+                if (m.Name == name && m.GetParameters().Length == args.Length) return m.Invoke(null, args);
+            throw new MissingMethodException(name);
+        }
+
+        /// <summary>Runs a step that returns bool; a failure shows the errors MLWBackup logged.</summary>
+        private static void Ok(string name, params object[] args)
+        {
+            string errors = "";
+            if (!(bool)Step(name, args))
+                foreach (MLWLogManagerDataSet.MLWLogTableRow row in new MLWLogManagerClass().GetLogDataSet().MLWLogTable)
+                    if (row.OutType != 0) errors += row.EventID + " " + row.OutMessage + "\n";
+            if (errors != "")
+                foreach (string f in Directory.GetFiles(new MLWBaseInfoClass().GetInstallPath() + "Log", "*.dat"))
+                {
+                    string r = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(f).Replace("\0", ""), @"\s{3,}E?", "\n");
+                    errors += r.Substring(Math.Max(0, r.Length - 3000));
+                }
+            Assert.True(errors == "", name + ": " + errors);
+        }
+
+        private static void Set(string name, object value)
+        {
+            Backup.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, value);
+        }
+
+        private static MSSSWebDavQueueClientClass Dav(string coll, MSSSWebDavClass.WebDAVType type = MSSSWebDavClass.WebDAVType.DAV)
+        {
+            MSSSWebDavQueueClientClass dav = new MSSSWebDavQueueClientClass();
+            dav.SetEnvironmentEx(TestHost.BinDir, Path.GetTempPath() + Guid.NewGuid().ToString("N"), 1, Root + "dav/" + coll, Root + "svn/" + coll,
+                Root + "cgi-bin/", "mlwuser", "mlwpass", 30000, "", 0, "", "", 0, 100, false, type);
+            return dav;
+        }
+
+        /// <summary>
+        /// An account on the data center (repository, CCInfo, mail templates) and the param an authenticated load
+        /// would give for it (the load itself stops at the licence refusal), set into MLWBackup as Main leaves it.
+        /// </summary>
+        private static MLWBackupInfoParamClass Account(string folder, params MLWMailMessageDataClass.MailMessageType[] mails)
+        {
+            string coll = "bk" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            MSSSWebDavQueueClientClass svn = Dav(coll, MSSSWebDavClass.WebDAVType.SUBVERSION);
+            Assert.True(svn.CGICallCreateDAVandSVN(coll), "create " + svn.GetLastErrorMessage());
+            MSSSWebDavQueueClientClass dav = Dav(coll);
+            dav.QueueThreadStart(null, null);
+            Assert.True(dav.UploadTextData("/CCInfo", System.Text.Encoding.UTF8, ""), "ccinfo " + dav.GetLastErrorMessage());
+            Assert.True(dav.MakeCollection("/UDInfo"), dav.GetLastErrorMessage());
+            dav.QueueThreadEnd();
+            Install(Root + "dav/", coll, folder, false);
+            MLWFundamentalFSClass.FilterSetting tmp = new MLWFundamentalFSClass.FilterSetting { bCheckFilter = true, sFilter = "tmp", nMode = MLWFundamentalFSClass.FilterMode.WILD };
+            Assert.True(new MLWGenericDSClass(true).SetFilterSetting(new[] { tmp }));
+
+            MLWBackupInfoParamClass p = null;
+            Assert.True(new MLWGenericDSClass(false).LoadData(ref p, false));
+            p.szConnectVersioningUrl = Root + "svn/" + coll;
+            p.szConnectCgiUrl = Root + "cgi-bin/";
+            p.lCapacityMax = 1000;
+            p.iRetry = 1;
+            MLWMailLibraryClass mail = new MLWMailLibraryClass();
+            Assert.True(mail.Initialize(p));
+            foreach (MLWMailMessageDataClass.MailMessageType type in mails)
+                Assert.True(mail.SetMailFixedMessage(new MLWMailMessageDataClass { Type = type, Title = type + " " + coll, Message = "本文" }), mail.GetLastErrorMessage());
+
+            MSSSTaskManagerClientClass task = new MSSSTaskManagerClientClass();
+            Assert.True(task.RegisterTask("バックアップ処理"));
+            Set("log", new MLWLogManagerClass());
+            Set("err", new MLWErrorDefineClass());
+            Set("tcTaskClient", task);
+            Set("biPrm", p);
+            Set("biLobbyPrm", p);
+            Set("dtStartDate", DateTime.Now);
+            Ok("GetParamInfo", false);
+            Ok("InitDav");
+            return p;
+        }
+
         [Fact]
         public void ManualRunRestartsTheWebDavServiceAndStopsAtTheLicenceRefusal()
         {
@@ -133,6 +212,75 @@ namespace PRIDAZO.Tests
             Assert.True(sc.GetScXMLs(ref list));
             Assert.InRange(list[0].LastExecTime, start.AddSeconds(-1), DateTime.Now);
             Assert.True(LockFree());
+        }
+        [Fact]
+        public void BackupStepsPutTheFolderIntoACompleteRevisionRebuildTheCacheAndMailTheResult()
+        {
+            string src = Path.Combine(Path.GetTempPath(), "src" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(src, "sub"));
+            File.WriteAllText(Path.Combine(src, "a.txt"), "alpha");
+            File.WriteAllText(Path.Combine(src, "skip.tmp"), "excluded");
+            byte[] data = new byte[1200000];
+            new Random(1).NextBytes(data);
+            File.WriteAllBytes(Path.Combine(src, "sub", "b.bin"), data);
+            MLWBackupInfoParamClass p = Account(src, MLWMailMessageDataClass.MailMessageType.BackupCompleted, MLWMailMessageDataClass.MailMessageType.CapacityWarning);
+            p.EMailFlags = MLWMailMessageDataClass.TypeFlagBackupCompleted | MLWMailMessageDataClass.TypeFlagCapacityWarning;
+
+            Ok("CheckActivity", false);
+            long usage = (long)Step("GetUsageSize");
+            // 2-3 MB free at the start, above the 2 MB warning line; the 1.2 MB upload crosses it
+            p.lCapacityMax = usage / 1000000 + 3;
+            p.lSizeBorderLine = 2;
+            object[] act = { null };
+            Ok("MakeActivity", act);
+            Step("CacheThread", true);
+            Ok("PickupFiles", false);
+            Ok("MakeCollections", false);
+            Ok("MergeActivity", act[0], false);
+            Ok("MakeActivity", act);
+            object[] upload = { usage, act[0], false };
+            Ok("UploadFiles", upload);
+            Ok("MergeActivity", upload[1], false);
+            Ok("MakeActivity", act);
+            Ok("MergeActivity", act[0], true);
+            Step("CacheThread", true);
+            long recount; // the data center recounts its usage (the stand-in's figure is kept until then)
+            Assert.True(Dav(p.szCollection, MSSSWebDavClass.WebDAVType.SUBVERSION).CGICallDiskUsageSizeDAV(p.szCollection, out recount, false));
+            Ok("UpdateAccountInfo", true, 0, usage);
+
+            MLWBackupInfoClass info = new MLWBackupInfoClass(p);
+            string error = "";
+            MLWBackupInfoList history = info.GetBackupInfo(ref error);
+            Assert.True(history != null, error);
+            string files = "";
+            foreach (MLWBackupInfoList.ReportListRow row in history.ReportList)
+                foreach (MLWBackupInfoList.FileListRow file in info.GetFileList(row.VersionName, row.ActivityName, ref error).FileList)
+                    files += file.FileName + " ";
+            Assert.True(history.ReportList[0].Complete);
+            Assert.Contains("/sub/b.bin ", files);
+            Assert.Contains("/a.txt ", files);
+            Assert.DoesNotContain("skip.tmp", files);
+            string result;
+            Assert.True(Dav(p.szCollection).GetProperty("/CCInfo", "ExecResultCA", out result));
+            Assert.Equal("0", result);
+            string spool = File.ReadAllText(Spool);
+            Assert.Contains("BackupCompleted " + p.szCollection, spool);
+            Assert.Contains("CapacityWarning " + p.szCollection, spool);
+        }
+
+        [Fact]
+        public void ActivityLeftByAnInterruptedRunIsDeletedAndMailed()
+        {
+            MLWBackupInfoParamClass p = Account(null, MLWMailMessageDataClass.MailMessageType.BackupInterrupted);
+            object[] act = { null };
+            Ok("MakeActivity", act);
+
+            Ok("CheckActivity", false);
+            MSSSWebDavQueueClientClass dav = Dav(p.szCollection);
+            string id, path, info;
+            Assert.True(dav.GetActivityInfo(out id, out path, out info));
+            Assert.Equal("", id);
+            Assert.Contains("BackupInterrupted " + p.szCollection, File.ReadAllText(Spool));
         }
     }
 }

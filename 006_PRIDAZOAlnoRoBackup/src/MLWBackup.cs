@@ -1867,8 +1867,8 @@ namespace PRIDAZO.AlnoRo.Backup
                         sDir = Path.GetDirectoryName(sFile);
 
                     // Every ancestor becomes its own collection, with ':' replaced by '_'. For
-                    // example, "C:\a\b" yields "\C_", "\C_\a" and "\C_\a\b".
-                    string[] sDirs = sDir.Split(new char[] { '\\' });
+                    // example, "C:\a\b" yields "\C_", "\C_\a" and "\C_\a\b"; "/a/b" (Mono) yields "\a" and "\a\b".
+                    string[] sDirs = sDir.Split(new char[] { '\\', Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
                     string sCollection = "";
                     foreach (string sName in sDirs)
                     {
@@ -1990,7 +1990,7 @@ namespace PRIDAZO.AlnoRo.Backup
                     }
                     else
                     {
-                        sCollection = "\\" + Path.GetDirectoryName(sFile);
+                        sCollection = "\\" + Path.GetDirectoryName(sFile).TrimStart(Path.DirectorySeparatorChar); // "/a/b" (Mono) gives "\a/b", as MakeCollections
                         sLocalPath = sFile;
                     }
                     sCollection = sCollection.Replace(":", "_");
@@ -2735,7 +2735,7 @@ namespace PRIDAZO.AlnoRo.Backup
                 if (biPrm.iSizeCheckMode == 1)
                     bExpSizeMode = true;
 
-                string sCollection = "\\" + Path.GetDirectoryName(sFile);
+                string sCollection = "\\" + Path.GetDirectoryName(sFile).TrimStart(Path.DirectorySeparatorChar);
                 sCollection = sCollection.Replace(":", "_");
 
                 // Repeats only after an optimization that freed enough space. Success or a

@@ -26,6 +26,8 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
             else
             {
                 WebDav = new MSSSWebDavClass(InfoSet.WebDavSetting[0].ConnectUrl, InfoSet.WebDavSetting[0].UserID, InfoSet.WebDavSetting[0].Password);
+                // A plain WebDAV client (no versioning URL) keeps its CGI URL: 007 lists activities through one.
+                WebDav.SetConnectBaseURLEx(InfoSet.WebDavSetting[0].ConnectUrl, "", InfoSet.WebDavSetting[0].ConnectCgiUrl);
             }
             WebDav.SetProxy(GetProxySetting(InfoSet));
             WebDav.SetTimeOut(InfoSet.WebDavSetting[0].TimeOut, InfoSet.WebDavSetting[0].Retry);
