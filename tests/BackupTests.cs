@@ -266,6 +266,16 @@ namespace PRIDAZO.Tests
             string spool = File.ReadAllText(Spool);
             Assert.Contains("BackupCompleted " + p.szCollection, spool);
             Assert.Contains("CapacityWarning " + p.szCollection, spool);
+
+            // the next run deletes on the data center what was deleted here, and only that
+            File.Delete(Path.Combine(src, "a.txt"));
+            Step("CacheThread", true);
+            Ok("PickupFiles", false);
+            ArrayList found = (ArrayList)Backup.GetField("lstFiles", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            found.Sort();
+            object cache = Backup.GetField("strRecord", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ArrayList delete = info.GetDeleteFileList((PRIDAZO.AlnoRo.StringRecordLibrary.MLWStringRecordClass)cache, found, ref error);
+            Assert.Equal(new[] { Path.Combine(src, "a.txt") }, (string[])delete.ToArray(typeof(string)));
         }
 
         [Fact]

@@ -3166,7 +3166,7 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
 
                     // Converts a DAV path to a local one: the first non-empty segment becomes the
                     // drive with '_' turned into ':', and the rest are joined with backslashes.
-                    // For example, "/C_/data/a.txt" becomes "C:\data\a.txt".
+                    // For example, "/C_/data/a.txt" becomes "C:\data\a.txt" (on Mono "/data/a.txt" stays).
                     foreach (String szPath in szPathList)
                     {
                         if (szLocalFilePath.Length == 0)
@@ -3176,11 +3176,11 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
                                 continue;
                             }
 
-                            szLocalFilePath = szPath.Replace('_', ':');
+                            szLocalFilePath = Path.DirectorySeparatorChar == '/' ? "/" + szPath : szPath.Replace('_', ':');
                         }
                         else
                         {
-                            szLocalFilePath += @"\";
+                            szLocalFilePath += Path.DirectorySeparatorChar;
                             szLocalFilePath += szPath;
                         }
                     }
