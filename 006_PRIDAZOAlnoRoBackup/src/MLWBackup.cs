@@ -813,6 +813,8 @@ namespace PRIDAZO.AlnoRo.Backup
                             else
                             {
                                 psi.WorkingDirectory = biMaintePrm.szInstallPath;
+                                // Mono does not look in WorkingDirectory: the program is started by its absolute path.
+                                psi.FileName = System.IO.Path.Combine(biMaintePrm.szInstallPath, "MLWMaintenance.exe");
                                 System.Diagnostics.Process.Start(psi);
                             }
                         }
