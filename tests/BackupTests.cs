@@ -54,19 +54,8 @@ namespace PRIDAZO.Tests
         /// <summary>Install folder whose settings point at domain + collection; folder is the backup target.</summary>
         private static string Install(string domain, string coll, string folder, bool restartWebDav)
         {
-            string install = TestInstall.Create();
-            Directory.CreateDirectory(install + "Log");
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            fc.Row.DomainFC = domain;
-            fc.Row.CollectionFC = coll;
-            fc.Row.DavIdFC = "mlwuser";
-            fc.Row.DavPwdFC = "mlwpass";
-            Assert.True(fc.SetParam());
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
-            ns.Row.SSL = 0;
-            Assert.True(ns.SetParam());
+            string install = TestInstall.Create(domain, coll, "ABCDEFGH12345678");
             MLWFundamentalESClass es = new MLWFundamentalESClass(true);
-            es.Row.SerialCode = "ABCDEFGH12345678";
             es.Row.RestartWebDAV = restartWebDav;
             es.Row.EMailFlag = true;
             es.Row.EMailAddress = "owner@example.jp";

@@ -17,26 +17,13 @@ namespace PRIDAZO.Tests
         /// <summary>An install folder with the built programs and the registration site preset; serial as stored locally.</summary>
         private static string Install(string serial)
         {
-            string install = TestInstall.Create();
+            string install = TestInstall.Create("http://127.0.0.1:18080/", "lobby", serial);
             foreach (string file in Directory.GetFiles(TestHost.BinDir))
             {
                 string name = Path.GetFileName(file);
                 if (!name.StartsWith("xunit") && !name.StartsWith("PRIDAZO.Tests") && new[] { ".exe", ".dll", ".config", ".so" }.Contains(Path.GetExtension(name)))
                     File.Copy(file, install + name);
             }
-            Directory.CreateDirectory(install + "Log");
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            fc.Row.DomainFC = "http://127.0.0.1:18080/";
-            fc.Row.CollectionFC = "lobby";
-            fc.Row.DavIdFC = "mlwuser";
-            fc.Row.DavPwdFC = "mlwpass";
-            Assert.True(fc.SetParam());
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
-            ns.Row.SSL = 0;
-            Assert.True(ns.SetParam());
-            MLWFundamentalESClass es = new MLWFundamentalESClass(true);
-            es.Row.SerialCode = serial;
-            Assert.True(es.SetParam());
             return install;
         }
 

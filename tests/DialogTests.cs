@@ -99,16 +99,7 @@ namespace PRIDAZO.Tests
         [Fact]
         public void SerialDialogIsRefusedByTheRegistrationSiteAndKeepsNoSerial()
         {
-            TestInstall.Create();
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            fc.Row.DomainFC = WebDavServiceHost.DavUrl.Replace("dav/", "");
-            fc.Row.CollectionFC = "lobby";
-            fc.Row.DavIdFC = "mlwuser";
-            fc.Row.DavPwdFC = "mlwpass";
-            Assert.True(fc.SetParam());
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
-            ns.Row.SSL = 0;
-            Assert.True(ns.SetParam());
+            TestInstall.Create(WebDavServiceHost.DavUrl.Replace("dav/", ""), "lobby", "");
             using (MLWDialogControl51Class dialog = new MLWDialogControl51Class())
             {
                 dialog.Show();

@@ -14,25 +14,6 @@ namespace PRIDAZO.Tests
     {
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("dav/", "");
 
-        /// <summary>Install folder whose settings point at domain + collection, plain http.</summary>
-        internal static string Install(string domain, string collection, string serial)
-        {
-            string install = TestInstall.Create();
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            fc.Row.DomainFC = domain;
-            fc.Row.CollectionFC = collection;
-            fc.Row.DavIdFC = "mlwuser";
-            fc.Row.DavPwdFC = "mlwpass";
-            Assert.True(fc.SetParam());
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
-            ns.Row.SSL = 0;
-            Assert.True(ns.SetParam());
-            MLWFundamentalESClass es = new MLWFundamentalESClass(true);
-            es.Row.SerialCode = serial;
-            Assert.True(es.SetParam());
-            return install;
-        }
-
         private static MSSSWebDavQueueClientClass Dav(string url)
         {
             MSSSWebDavQueueClientClass client = new MSSSWebDavQueueClientClass();
@@ -49,7 +30,7 @@ namespace PRIDAZO.Tests
             root.QueueThreadStart(null, null);
             root.MakeCollection("/" + coll);
             root.QueueThreadEnd();
-            Install(WebDavServiceHost.DavUrl, coll, "");
+            TestInstall.Create(WebDavServiceHost.DavUrl, coll, "");
             MLWBackupInfoParamClass p = null;
             Assert.True(new MLWGenericDSClass(true).LoadData(ref p, false));
             System.IO.Directory.CreateDirectory(p.szInstallPath + "Log");
@@ -61,7 +42,7 @@ namespace PRIDAZO.Tests
         [Fact]
         public void AuthenticationIsRefusedByTheRegistrationSiteAndWritesNothing()
         {
-            Install(Root, "lobby", "ABCDEFGH12345678");
+            TestInstall.Create(Root, "lobby", "ABCDEFGH12345678");
             MLWBackupInfoParamClass p = null;
             MLWGenericDSClass ds = new MLWGenericDSClass(true);
             Assert.False(ds.LoadData(ref p));
@@ -103,7 +84,7 @@ namespace PRIDAZO.Tests
             dav.SetProperty("/" + coll + "/UDInfo", new[] { "UpdateVersion", "UpdateUrl", "Comment", "History" },
                 new[] { "3.1.0", "http://127.0.0.1/update", "修正", SecurityElement.Escape(history) });
             dav.QueueThreadEnd();
-            Install(WebDavServiceHost.DavUrl, coll, "");
+            TestInstall.Create(WebDavServiceHost.DavUrl, coll, "");
 
             MLWChildLibrary01Class lib = new MLWChildLibrary01Class();
             bool isUpdate;

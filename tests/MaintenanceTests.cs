@@ -77,20 +77,7 @@ namespace PRIDAZO.Tests
         [Fact]
         public void ProgramRegistersLocksAndStopsAtTheLicenceRefusal()
         {
-            string install = TestInstall.Create();
-            Directory.CreateDirectory(install + "Log");
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            fc.Row.DomainFC = WebDavServiceHost.DavUrl.Replace("dav/", "");
-            fc.Row.CollectionFC = "lobby";
-            fc.Row.DavIdFC = "mlwuser";
-            fc.Row.DavPwdFC = "mlwpass";
-            Assert.True(fc.SetParam());
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
-            ns.Row.SSL = 0;
-            Assert.True(ns.SetParam());
-            MLWFundamentalESClass es = new MLWFundamentalESClass(true);
-            es.Row.SerialCode = "ABCDEFGH12345678";
-            Assert.True(es.SetParam());
+            string install = TestInstall.Create(WebDavServiceHost.DavUrl.Replace("dav/", ""), "lobby", "ABCDEFGH12345678");
 
             MSSSTaskManagerClientClass other = Task(true);
             using (Process first = TestHost.Start("MLWMaintenance.exe", "-REPAIR")) Assert.True(first.WaitForExit(120000));

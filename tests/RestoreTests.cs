@@ -38,8 +38,7 @@ namespace PRIDAZO.Tests
         [Fact]
         public void ProgramTakesTheSelectionAndStopsAtTheLicenceRefusalWithTheLockReleased()
         {
-            string install = LicenceAndUploadTests.Install(WebDavServiceHost.DavUrl.Replace("dav/", ""), "lobby", "ABCDEFGH12345678");
-            Directory.CreateDirectory(install + "Log");
+            string install = TestInstall.Create(WebDavServiceHost.DavUrl.Replace("dav/", ""), "lobby", "ABCDEFGH12345678");
             MSSSTaskManagerSharedMemory selection = new MSSSTaskManagerSharedMemory();
             selection.ResotreFileList.AddResotreFileListRow("/docs/a.txt", false);
             MSSSTaskManagerClientClass window = new MSSSTaskManagerClientClass();

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using Microsoft.Win32;
+using PRIDAZO.AlnoRo.Library;
+using Xunit;
 
 namespace PRIDAZO.Tests
 {
@@ -25,6 +27,29 @@ namespace PRIDAZO.Tests
             string path = NewFolder("install") + "/";
             SetInstallPath(path);
             return path;
+        }
+
+        /// <summary>
+        /// An install folder (with Log/) whose settings point at the data-center stand-in: registration site
+        /// domain + collection, its DAV account, plain http, and the serial code as stored locally.
+        /// </summary>
+        public static string Create(string domain, string collection, string serial)
+        {
+            string install = Create();
+            Directory.CreateDirectory(install + "Log");
+            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
+            fc.Row.DomainFC = domain;
+            fc.Row.CollectionFC = collection;
+            fc.Row.DavIdFC = "mlwuser";
+            fc.Row.DavPwdFC = "mlwpass";
+            Assert.True(fc.SetParam());
+            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(true);
+            ns.Row.SSL = 0;
+            Assert.True(ns.SetParam());
+            MLWFundamentalESClass es = new MLWFundamentalESClass(true);
+            es.Row.SerialCode = serial;
+            Assert.True(es.SetParam());
+            return install;
         }
 
         /// <summary>Sets InstallPath and Version; null removes InstallPath.</summary>
