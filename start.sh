@@ -12,8 +12,12 @@ export MONO_REGISTRY_PATH="$STATE/registry"
 REGKEY="$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjssss3"
 mkdir -p "$INSTALL"/{DataBase,Preset,Log,Temp,Cache,Manual} "$REGKEY"
 find bin -maxdepth 1 -type f \( -name '*.exe' -o -name '*.dll' -o -name '*.config' -o -name '*.so' \) \
-  ! -name 'xunit*' ! -name 'PRIDAZO.Tests*' -exec cp {} "$INSTALL"/ \;
+  ! -name 'xunit*' ! -name 'PRIDAZO.Tests*' ! -name 'TaskManagerClient.config' -exec cp {} "$INSTALL"/ \;
 cp -n stubs/install/Preset/FCSetting.xml "$INSTALL/Preset/"
+# The connection settings the installer leaves in place (kept once they exist): the registration site
+# from the preset, and plain HTTP (the data-center stand-in has no TLS)
+cp -n stubs/install/Preset/FCSetting.xml "$INSTALL/DataBase/"
+cp -n stubs/install/DataBase/NetworkSetting.xml "$INSTALL/DataBase/"
 [ -f "$REGKEY/values.xml" ] || cat > "$REGKEY/values.xml" <<XML
 <values>
 <value name="InstallPath" type="string">$INSTALL/</value>
