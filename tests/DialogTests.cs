@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using PRIDAZO.AlnoRo.Controls;
 using PRIDAZO.AlnoRo.Library;
@@ -86,10 +87,25 @@ namespace PRIDAZO.Tests
             Assert.True(log.DetailLogOut("Backup", "1", "start", "report 1", MLWLogManagerClass.LogType.Normal));
             Assert.True(log.DetailLogOut("Backup", "2", "skipped", "report 2", MLWLogManagerClass.LogType.Warning));
             Assert.True(log.DetailLogOut("Backup", "3", "failed", "report 3", MLWLogManagerClass.LogType.Error));
+            Assert.True(new PRIDAZO.AlnoRo.LogManagerLightLibrary.MLWLogManagerClass(install + "Log").ReportOut("MLWAuthenticationLibrary", "-8997", "refused", PRIDAZO.AlnoRo.LogManagerLightLibrary.MLWLogManagerClass.LogType.ERROR));
+            using (Form form = new Form())
             using (MLWChildControl03Class screen = new MLWChildControl03Class())
             {
-                Assert.Equal(3, screen.ListViewItemCount);
-                Assert.Equal("警告", ((ListView)screen.Controls["lvReport"]).Items[1].Text);
+                form.Controls.Add(screen);
+                form.Show();
+                Assert.Equal(4, screen.ListViewItemCount);
+                ListView list = (ListView)screen.Controls["lvReport"];
+                Assert.Equal("警告", list.Items[1].Text);
+
+                // the authentication row's properties open through the screen's Enter key (not the error box)
+                Form shown = null;
+                Timer close = new Timer();
+                close.Interval = 300;
+                close.Tick += delegate { close.Stop(); shown = Application.OpenForms[Application.OpenForms.Count - 1]; shown.Close(); };
+                list.Items[3].Selected = true;
+                close.Start();
+                typeof(MLWChildControl03Class).GetMethod("lvReport_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { list, new KeyEventArgs(Keys.Enter) });
+                Assert.IsType<MLWDialogControl02Class>(shown);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using PRIDAZO.AlnoRo.Controls;
 using PRIDAZO.AlnoRo.Library;
@@ -83,6 +84,66 @@ namespace PRIDAZO.Tests
                 ((Button)Find(screen, "btnExceptExtentionDetail")).PerformClick();
             }
             Assert.Contains("<Filter>tmp</Filter>", File.ReadAllText(install + "DataBase/FilterSetting.xml"));
+        }
+
+        [Fact]
+        public void SpaceOverASelectionOfTheFileListTakesEverySelectedItemOutOfTheBackup()
+        {
+            string install = TestInstall.Create();
+            string folder = install + "Data";
+            string[] names = new string[3];
+            Directory.CreateDirectory(folder);
+            foreach (string name in new[] { "a.txt", "b.txt", "c.txt" }) File.WriteAllText(Path.Combine(folder, name), name);
+            using (Form form = new Form())
+            {
+                MLWChildControl04Class screen = Show(form);
+                TreeView tree = (TreeView)Find(screen, "tvBackupSetting1");
+                ListView list = (ListView)Find(screen, "lvBackupSetting1");
+                TreeNode node = new TreeNode(folder);
+                node.Checked = true; // a backup target folder
+                tree.Nodes.Add(node);
+                tree.SelectedNode = node;
+                Assert.Equal(3, list.Items.Count);
+                list.Items[0].Selected = list.Items[1].Selected = true;
+                list.FocusedItem = list.Items[0];
+                typeof(MLWChildControl04Class).GetMethod("lvBackupSetting1_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(screen, new object[] { list, new KeyEventArgs(Keys.Space) });
+                list.Items[0].Checked = false;
+                Assert.False(list.Items[1].Checked);
+                Assert.True(list.Items[2].Checked);
+                for (int i = 0; i < 3; i++) names[i] = list.Items[i].Text;
+            }
+            string filters = File.ReadAllText(install + "DataBase/FilterSetting.xml");
+            Assert.Contains(names[0] + "</Filter>", filters);
+            Assert.Contains(names[1] + "</Filter>", filters);
+            Assert.DoesNotContain(names[2], filters);
+        }
+
+        [Fact]
+        public void ThePasswordDialogIsDisposedOnceClosedAndTheScreenStillAnswersAfterACollection()
+        {
+            TestInstall.Create();
+            using (Form form = new Form())
+            {
+                MLWChildControl04Class screen = Show(form);
+                ((Button)Find(screen, "btnPasswordSetting")).PerformClick();
+                CheckBox use = (CheckBox)Find(screen, "chkUsePassword");
+                form.ActiveControl = use;
+                use.Checked = true;
+                Button change = (Button)Find(screen, "btnChangePassword");
+                MLWDialogControl52Class dialog = null;
+                OnDialog<MLWDialogControl52Class>(d => { dialog = d; ((Button)d.Controls.Find("btnCancel", true)[0]).PerformClick(); });
+                change.PerformClick();
+                Assert.True(dialog.IsDisposed);
+                dialog = null;
+
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                bool again = false;
+                OnDialog<MLWDialogControl52Class>(d => { again = true; d.Close(); });
+                change.PerformClick();
+                Assert.True(again);
+            }
         }
 
         [Fact]

@@ -990,9 +990,13 @@ namespace PRIDAZO.AlnoRo.Controls
 				if (e.NewValue == CheckState.Checked && !filterInfo.bTarget
 					&& (filterInfo.filterInfo.nMode != MLWFundamentalFSClass.FilterMode.NoFilterPath || String.Compare(filterInfo.filterInfo.sFilter, path, true) != 0))
 				{
-					MessageBox.Show("この項目はバックアップ対象とすることはできません。" + Environment.NewLine + Environment.NewLine +
-						"除外設定：" + Environment.NewLine + filterInfo.filterInfo.sFilter,
-						Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					string sMsg = "この項目はバックアップ対象とすることはできません。" + Environment.NewLine + Environment.NewLine +
+						"除外設定：" + Environment.NewLine + filterInfo.filterInfo.sFilter;
+					if (multiSelectList.Count == 0 || String.Compare(sErrorMsgCache, sMsg, true) != 0)
+					{
+						sErrorMsgCache = sMsg;
+						MessageBox.Show(sErrorMsgCache, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					}
 					e.NewValue = e.CurrentValue;
 					return;
 				}
@@ -1014,6 +1018,23 @@ namespace PRIDAZO.AlnoRo.Controls
 							treeViewUpdate = false;
 							bFolderItemCheckChange = false;
 						}
+					}
+				}
+
+				//複数選択中の[Space]はフォーカス項目のチェックを選択項目すべてに合わせる（フォーカス項目が選択範囲外の場合を除く）
+				if (multiSelectList.Count == 0 && !bFocusItemNotSelRangeFlag && item == lvBackupSetting1.FocusedItem && lvBackupSetting1.SelectedItems.Count > 1)
+				{
+					multiSelectList.AddRange(lvBackupSetting1.SelectedItems);
+					try
+					{
+						foreach (ListViewItem selected in multiSelectList)
+						{
+							if (selected != item) selected.Checked = (e.NewValue == CheckState.Checked);
+						}
+					}
+					finally
+					{
+						multiSelectList.Clear();
 					}
 				}
 

@@ -171,7 +171,7 @@ namespace PRIDAZO.AlnoRo.Controls
       finally
       {
         if(objDialog != null)
-          objDialog = null;
+          objDialog.Dispose();
       }
     }
 
@@ -1143,7 +1143,7 @@ namespace PRIDAZO.AlnoRo.Controls
 			finally
 			{
 				if(objDialog != null)
-					objDialog = null;
+					objDialog.Dispose();
 			}
 		}
     #endregion

@@ -49,7 +49,7 @@ namespace PRIDAZO.AlnoRo.Controls
             {
                 if (mlwdialogControl53Class != null)
                 {
-                    mlwdialogControl53Class = null;
+                    mlwdialogControl53Class.Dispose();
                 }
             }
         }

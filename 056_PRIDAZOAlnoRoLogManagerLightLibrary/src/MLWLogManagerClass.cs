@@ -23,7 +23,8 @@ namespace PRIDAZO.AlnoRo.LogManagerLightLibrary
 		public const int LogMaxCount = 1000;
 
 		Mutex MethodBlock;
-		string MethodBlockName = "_MLW_LogManagerLightClassAccessMethodBlock_Mtx_";
+		// 033 の MLWLogManagerClass と同じファイルを書くため、同じ名前のミューテクスを使う
+		string MethodBlockName = "_MLW_LogManagerClassAccessMethodBlock_Mtx_";
 
 		string logFilePath;
 		int logLineMax = LogMaxCount;
@@ -38,7 +39,7 @@ namespace PRIDAZO.AlnoRo.LogManagerLightLibrary
 		public MLWLogManagerClass(string LogFileName, string OutFolder)
 		{
 			logFilePath = Path.Combine(OutFolder, Path.GetFileName(LogFileName));
-			MethodBlock = new Mutex(false, MethodBlockName + logFilePath.Replace('\\', '_').Replace('/', '_'));
+			MethodBlock = new Mutex(false, MethodBlockName + logFilePath.Replace('\\', '_'));
 		}
 
 		/// <summary>
@@ -63,7 +64,7 @@ namespace PRIDAZO.AlnoRo.LogManagerLightLibrary
 				DataTable LogTable = LogData.Tables["MLWLogTable"];
 
 				LogTable.Rows.Add(DateTime.Now, Convert.ToSByte(OutType), Process.GetCurrentProcess().Id,
-					OutMessage, TaskName, EventID);
+					OutMessage, TaskName, EventID, string.Empty, 0L);
 
 				// 保存日数を過ぎた記録と所定の件数を超えた記録を古い順に削除
 				DateTime SaveOutDate = DateTime.Now.AddDays(-logSaveDays);
@@ -95,6 +96,8 @@ namespace PRIDAZO.AlnoRo.LogManagerLightLibrary
 			LogTable.Columns.Add("OutMessage", typeof(string));
 			LogTable.Columns.Add("TaskName", typeof(string));
 			LogTable.Columns.Add("EventID", typeof(string));
+			LogTable.Columns.Add("ReportFileName", typeof(string));
+			LogTable.Columns.Add("ReportIndex", typeof(long));
 			return LogData;
 		}
 	}
