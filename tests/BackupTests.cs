@@ -265,6 +265,18 @@ namespace PRIDAZO.Tests
             object cache = Backup.GetField("strRecord", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             ArrayList delete = info.GetDeleteFileList((PRIDAZO.AlnoRo.StringRecordLibrary.MLWStringRecordClass)cache, found, ref error);
             Assert.Equal(new[] { Path.Combine(src, "a.txt") }, (string[])delete.ToArray(typeof(string)));
+
+            // its version deletes the file; the cache rebuilt after it, and -CALC asking the server, read it as deleted
+            Ok("MakeActivity", act);
+            Ok("StartDavThread");
+            MSSSWebDavQueueClientClass queue = (MSSSWebDavQueueClientClass)Backup.GetField("queueClient", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(queue.DeleteFile((string)delete[0]), queue.GetLastErrorMessage());
+            Ok("EndDavThread");
+            Ok("MergeActivity", act[0], true);
+            Step("CacheThread", true);
+            Assert.Equal("", Backup.GetField("szCacheErrorStr", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+            foreach (string change in Directory.GetFiles(Path.Combine(p.szInstallPath, "Cache"), "CHANGE_*.dat")) File.Delete(change);
+            MaintenanceTests.Job(p, "-CALC");
         }
 
         [Fact]

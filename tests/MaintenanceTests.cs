@@ -38,7 +38,7 @@ namespace PRIDAZO.Tests
         }
 
         // 035 ExecRepair(mode, start, end) for p with the program's statics set as Main sets them.
-        private static void Job(MLWBackupInfoParamClass p, params string[] args)
+        internal static void Job(MLWBackupInfoParamClass p, params string[] args)
         {
             Directory.CreateDirectory(p.szInstallPath + "Log");
             MSSSTaskManagerClientClass task = Task(false);
@@ -95,6 +95,23 @@ namespace PRIDAZO.Tests
         }
 
         [Fact]
+        public void ParameterMistakesEndWithTheirLogLine()
+        {
+            foreach (string args in new[] { "", "-OPTIMIZE", "-BOGUS" })
+            {
+                string install = TestInstall.Create();
+                Directory.CreateDirectory(install + "Log");
+                using (Process run = TestHost.Start("MLWMaintenance.exe", args))
+                {
+                    Assert.True(run.WaitForExit(120000));
+                    Assert.Equal(0, run.ExitCode);
+                }
+                MLWLogManagerDataSet logs = new MLWLogManagerClass(install + "Log").GetLogDataSet();
+                Assert.Equal(new[] { "-50" }, logs.MLWLogTable.Rows.Cast<MLWLogManagerDataSet.MLWLogTableRow>().Select(r => r.EventID));
+            }
+        }
+
+        [Fact]
         public void RepairRebuildsTheCacheAndConvertVersionsTheFileRepository()
         {
             MLWBackupInfoParamClass p = Account("rp");
@@ -135,7 +152,6 @@ namespace PRIDAZO.Tests
             Dc.Backup(p, "20240501000000002", "second!", false);
             MSSSWebDavQueueClientClass dav = Dav(p);
             Assert.True(dav.UploadTextData("/CCInfo", System.Text.Encoding.UTF8, ""));
-            Assert.True(dav.UploadTextData("/ExpandList", System.Text.Encoding.UTF8, "")); // account files (007 reads ExpandList unchecked)
             dav.QueueThreadEnd();
 
             Job(p, "-CALC");

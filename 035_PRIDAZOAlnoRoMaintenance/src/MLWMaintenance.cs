@@ -34,7 +34,7 @@ namespace PRIDAZO.AlnoRo.Maintenance
         /// <summary>
         /// 最後の処理名
         /// </summary>
-        public static string sProcName;
+        public static string sProcName = "";
 
         /// <summary>
         /// 最後のエラーメッセージ
@@ -956,11 +956,11 @@ namespace PRIDAZO.AlnoRo.Maintenance
 
             ReportOutN(String.Format("パラメータ個数:{0}", args.Length));
 
-            // With no arguments, log.DetailLogOut is called directly, because DetailLogOutE would
+            // Parameter errors are logged with log.DetailLogOut directly, because DetailLogOutE would
             // call UpdateProgress before tcTaskClient exists.
             if (args.Length < 1)
             {
-                log.DetailLogOut(sProcName, MLWErrorDefineClass.Common.M50_INTERNAL_ERROR.ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR), "パラメータの指定に誤りがあります。", MLWLogManagerClass.LogType.DetailERROR);
+                log.DetailLogOut(sProcName, ((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR).ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR), "パラメータの指定に誤りがあります。", MLWLogManagerClass.LogType.DetailERROR);
                 return;
             }
             ReportOutN(String.Format("モード:{0}", args[0]));
@@ -983,7 +983,7 @@ namespace PRIDAZO.AlnoRo.Maintenance
                 // Optimize mode requires a start and an end version after the mode argument.
                 if (args.Length < 3)
                 {
-                    log.DetailLogOut(sProcName, MLWErrorDefineClass.Common.M50_INTERNAL_ERROR.ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR), "パラメータの指定に誤りがあります。", MLWLogManagerClass.LogType.DetailERROR);
+                    log.DetailLogOut(sProcName, ((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR).ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR), "パラメータの指定に誤りがあります。", MLWLogManagerClass.LogType.DetailERROR);
                     return;
                 }
                 sOptStart = args[1];
@@ -1002,9 +1002,8 @@ namespace PRIDAZO.AlnoRo.Maintenance
             }
             else
             {
-                // An unknown mode is logged but execution continues. sProcName is still null at
-                // this point, and ExecRepair later does nothing for this mode.
-                DetailLogOutE((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR, "パラメータの指定に誤りがあります。[" + sMode + "]");
+                log.DetailLogOut(sProcName, ((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR).ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR), "パラメータの指定に誤りがあります。[" + sMode + "]", MLWLogManagerClass.LogType.DetailERROR);
+                return;
             }
 
             if (sMode == sMODE_CALC)
@@ -1023,13 +1022,13 @@ namespace PRIDAZO.AlnoRo.Maintenance
                 tcTaskClient = new MSSSTaskManagerClientClass();
                 if (!tcTaskClient.RegisterTask(MLWMaintenance.sProcName))
                 {
-                    log.DetailLogOut(MLWMaintenance.sProcName, MLWErrorDefineClass.Common.M46_TASKMANAGER.ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER), tcTaskClient.GetLastErrorMessage(), MLWLogManagerClass.LogType.DetailERROR);
+                    log.DetailLogOut(MLWMaintenance.sProcName, ((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER).ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER), tcTaskClient.GetLastErrorMessage(), MLWLogManagerClass.LogType.DetailERROR);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                log.DetailLogOut(MLWMaintenance.sProcName, MLWErrorDefineClass.Common.M46_TASKMANAGER.ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER), ex.Message, MLWLogManagerClass.LogType.DetailERROR);
+                log.DetailLogOut(MLWMaintenance.sProcName, ((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER).ToString(), err.GetErrorMessage((Int32)MLWErrorDefineClass.Common.M46_TASKMANAGER), ex.Message, MLWLogManagerClass.LogType.DetailERROR);
                 return;
             }
             try

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Security;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 namespace PRIDAZO.SecureStorage.WebDavLibrary
@@ -277,13 +278,22 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
         {
             string[] Values;
             bool Result = VersioningProperties(TargetFile, out Collection, out Values);
+            // Not in the baseline collection /!svn/bc/N/ because revision N deleted it: as it stood in N-1, update type Deleted.
+            string Url = BaseURL;
+            bool Deleted = !Result && StatusCode == HttpStatusCode.NotFound && Regex.IsMatch(BaseURL, "/!svn/bc/[1-9][0-9]*/");
+            if (Deleted)
+            {
+                BaseURL = Regex.Replace(BaseURL, "/!svn/bc/([0-9]+)/", M => "/!svn/bc/" + (long.Parse(M.Groups[1].Value) - 1) + "/");
+                Deleted = Result = VersioningProperties(TargetFile, out Collection, out Values);
+                BaseURL = Url;
+            }
             DavFilePath = Values[0] ?? "";
             OriginalStamp = Values[1] ?? "";
             OriginalSize = Values[2] ?? "";
             OriginalHash = Values[3] ?? "";
             ActivityName = Values[4] ?? "";
             ArchiveSize = Values[5] ?? "";
-            UpdateType = (VersionUpdateType)(int)ToLong(Values[6]);
+            UpdateType = Deleted ? VersionUpdateType.Deleted : (VersionUpdateType)(int)ToLong(Values[6]);
             FileAttributes = Values[7] ?? "";
             ArchiveMode = Values[8] ?? "";
             return Result;

@@ -1,6 +1,7 @@
 #!/usr/bin/python3
-# Stands in for the data center's repository administration CGI: creates, deletes and recreates a
-# collection's WebDAV folder and Subversion repository (svnadmin). Job = query string.
+# Stands in for the data center's repository administration CGI: creates (with the data center's empty
+# /ExpandList), deletes and recreates a collection's WebDAV folder and Subversion repository (svnadmin).
+# Job = query string.
 import os, shutil, sys
 sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
 from dclib import main, job, collection, folder, run, out
@@ -18,6 +19,7 @@ def handle(data):
         if os.path.exists(dav) or os.path.exists(svn):
             raise FileExistsError("既に存在します: " + name)
         os.makedirs(dav)
+        open(os.path.join(dav, "ExpandList"), "w").close()
         create_svn(name)
     elif kind in ("WEBDAV_REPOSITORY_DELETE", "WEBDAV_REPOSITORY_RECREATE"):
         shutil.rmtree(dav)
