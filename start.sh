@@ -25,10 +25,12 @@ cp -n stubs/install/DataBase/NetworkSetting.xml "$INSTALL/DataBase/"
 </values>
 XML
 
-# The partner product (036): its database stand-in and server folder, registered as its installer
-# does (HKLM\SOFTWARE\PRIDAZO\MJSNC\MJSOFFE1); HKCU's Internet Settings key (014, 027 read the proxy there).
-export PARTNERDB_DIR="${PARTNERDB_DIR:-$STATE/mjsnc-server}"
-bash stubs/partnerdb/start.sh
+# The partner product (036 CheckEnvironment): its server folder with PRIDAZOServerInfo.ini (an ACELINK NAVI
+# install), registered as its installer does (HKLM\SOFTWARE\PRIDAZO\MJSNC\MJSOFFE1); HKCU's Internet
+# Settings key (014, 027 read the proxy there).
+PARTNERDB_DIR="$STATE/mjsnc-server"
+mkdir -p "$PARTNERDB_DIR/ENV1"
+printf '[SERVER]\r\nAceLinkType=2\r\nObjectType=0\r\n' >"$PARTNERDB_DIR/ENV1/PRIDAZOServerInfo.ini"
 mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjsnc/mjsoffe1" \
   "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/internet settings"
 cat > "$MONO_REGISTRY_PATH/LocalMachine/software/pridazo/mjsnc/mjsoffe1/values.xml" <<XML

@@ -2,9 +2,7 @@
 // which throws NotImplementedException on Mono. Compiled into the programs that control the
 // services (040, 006); the type in their own source wins over the referenced one (CS0436).
 // The services run as `mono-service -l:<dir>/<exe>.lock -d:<dir> <dir>/<exe>.exe` in the
-// caller's own install folder; the lock file holds the service's PID. The partner product's
-// database engine ("Adaptive Server Anywhere - <database>", 006) is the PostgreSQL cluster
-// "mjsnc" made by stubs/partnerdb/start.sh, controlled with pg_ctlcluster.
+// caller's own install folder; the lock file holds the service's PID.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -55,11 +53,6 @@ namespace System.ServiceProcess
 
         public void Start()
         {
-            if (IsDatabase())
-            {
-                Cluster("start");
-                return;
-            }
             string exe = ExeName();
             if (ReadPid() > 0)
                 throw new InvalidOperationException("Service " + ServiceName + " is already running.");
@@ -76,11 +69,6 @@ namespace System.ServiceProcess
 
         public void Stop()
         {
-            if (IsDatabase())
-            {
-                Cluster("stop");
-                return;
-            }
             int pid = ReadPid();
             if (pid <= 0)
                 throw new InvalidOperationException("Cannot stop " + ServiceName + " service: it is not running.");
@@ -105,35 +93,10 @@ namespace System.ServiceProcess
             {
                 case "MSSSTaskManagerService":
                     return "MSSSTaskManagerService";
-                case "MSSSWebDavService":
                 case "PRIDAZOSecureStorageWebDavService":
                     return "MSSSWebDavService";
             }
             throw new InvalidOperationException("Service " + ServiceName + " was not found on computer '.'.");
-        }
-
-        private bool IsDatabase()
-        {
-            return ServiceName.StartsWith("Adaptive Server Anywhere - ");
-        }
-
-        // Runs pg_ctlcluster on the cluster "mjsnc"; start and stop throw when it refuses
-        // (already running, not running), as the service control manager does.
-        private int Cluster(string action)
-        {
-            string[] dirs = Directory.Exists("/etc/postgresql") ? Directory.GetDirectories("/etc/postgresql") : new string[0];
-            string version = Array.Find(dirs, d => Directory.Exists(Path.Combine(d, "mjsnc")));
-            if (version == null)
-                throw new InvalidOperationException("Service " + ServiceName + " was not found on computer '.'.");
-            ProcessStartInfo info = new ProcessStartInfo("pg_ctlcluster", Path.GetFileName(version) + " mjsnc " + action);
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            Process process = Process.Start(info);
-            process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            if (process.ExitCode != 0 && action != "status")
-                throw new InvalidOperationException("Cannot " + action + " service " + ServiceName + " on computer '.'.");
-            return process.ExitCode;
         }
 
         private static string LockFile(string exe)
@@ -144,8 +107,6 @@ namespace System.ServiceProcess
         // PID of the running service from its lock file; 0 when none is alive.
         private int ReadPid()
         {
-            if (IsDatabase())
-                return Cluster("status") == 0 ? 1 : 0;
             string file = LockFile(ExeName());
             int pid;
             if (!File.Exists(file) || !int.TryParse(File.ReadAllText(file).Trim(), out pid))

@@ -10,7 +10,7 @@ namespace PRIDAZO.Tests
         public void RootIsAFixedDriveAndMemoryIsRefused()
         {
             MLWChildLibrary04Class lib = new MLWChildLibrary04Class();
-            Assert.Contains("", lib.GetLogicalDrives3()); // the root "/" as the tree lists it (it appends the separator)
+            Assert.Equal(new[] { "" }, lib.GetLogicalDrives3()); // Mono's one drive, the root "/", as the tree lists it (it appends the separator)
             Assert.Equal(MLWChildLibrary04Class.DriveType.FIXED, lib.GetDriveTypeEx("/"));
             Assert.True(lib.IsFixed(TestHost.BinDir));
             Assert.False(lib.IsFixed("/dev/shm"));

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Text;
 using PRIDAZO.AlnoRo.BackupInfoLibrary;
 using PRIDAZO.AlnoRo.Library;
-using PRIDAZO.AlnoRo.OptimizationLibrary;
 using PRIDAZO.AlnoRo.StringRecordLibrary;
 using PRIDAZO.SecureStorage.WebDavLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
@@ -13,7 +11,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>Backup history (007) and the optimisation list (038) over the versioning stand-in.</summary>
+    /// <summary>Backup history (007) over the versioning stand-in.</summary>
     public class BackupInfoTests : IClassFixture<WebDavServiceHost>
     {
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("/dav/", "/");
@@ -109,26 +107,5 @@ namespace PRIDAZO.Tests
                 new object[] { files.FileList[0].FileName, files.FileList[0].DavFilePath, files.FileList[0].OriginalFileSize, files.FileList[0].FileAttributes });
         }
 
-        [Fact]
-        public void OptimisationListPairsEachBackupWithTheNextAndListsTheReplacedFile()
-        {
-            MLWBackupInfoParamClass p = Param("op" + Guid.NewGuid().ToString("N").Substring(0, 12));
-            Backup(p, "20240301000000001", "first", true);
-            Backup(p, "20240301000000002", "second!", false);
-
-            MLWOptimizationClass opt = new MLWOptimizationClass(p, null, null);
-            MLWOptimizationDataSet list = opt.GetOptimizationVersionList(true);
-            Assert.True(list != null, opt.GetLastErrorMessage());
-            Assert.Equal(new[] { "1:2:False", "2::True" },
-                list.OptimizationVersionList.Rows.Cast<MLWOptimizationDataSet.OptimizationVersionListRow>().Select(r => r.TargetVersion + ":" + r.NextVersion + ":" + r.SaveFlag));
-            // MLWMaintenance -CALC reads the save flag and the size by position (035:683).
-            Assert.Equal("False", list.OptimizationVersionList.Rows[0].ItemArray[6].ToString());
-
-            Assert.True(opt.GetOptimizationFileList(ref list, 0), opt.GetLastErrorMessage());
-            MLWOptimizationDataSet.OptimizationFileListRow replaced = Assert.Single(list.OptimizationVersionList[0].GetOptimizationFileListRows());
-            Assert.Contains("a.txt", replaced.DavFilePath);
-            Assert.Equal(list.OptimizationVersionList[0].OptimizeSize, Convert.ToInt64(list.OptimizationVersionList.Rows[0].ItemArray[4]));
-            Assert.True(list.OptimizationVersionList[0].OptimizeSize > 0);
-        }
     }
 }

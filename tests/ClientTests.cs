@@ -90,6 +90,12 @@ namespace PRIDAZO.Tests
             return main;
         }
 
+        /// <summary>The licence check's refusals logged in the install (the registration site has no entry for the serial code).</summary>
+        private static int Refusals(string install)
+        {
+            return new MLWLogManagerClass(install + "Log").GetLogDataSet().MLWLogTable.Rows.Cast<MLWLogManagerDataSet.MLWLogTableRow>().Count(r => r.OutMessage == "シリアルコード存在確認 [False] ");
+        }
+
         private const string NoSerial = "シリアルコードの入力";
         private const string Refused = "データセンターとの接続が失敗しました。以下の原因が考えられます。";
 
@@ -138,10 +144,12 @@ namespace PRIDAZO.Tests
                 Xdotool("mousemove --window " + main + " 300 95 click --repeat 2 --delay 80 1");
                 Window(n => n.EndsWith("] のプロパティ"));
                 Click(Window("OK(&O)"));
+                Assert.Equal(0, Refusals(install));
                 Click(Window("データセンター情報"));
                 Window("データセンター使用容量:");
                 // the screen's history is read behind the licence check, which refuses
                 Window("OK");
+                Assert.Equal(1, Refusals(install));
             }
             finally
             {
@@ -162,6 +170,7 @@ namespace PRIDAZO.Tests
                 Click(Window("Yes"));
                 Window("処理の状況");
                 Window("MLWSSSClient");
+                Assert.Equal(1, Refusals(install));
             }
             finally
             {
@@ -175,8 +184,12 @@ namespace PRIDAZO.Tests
             typeof(MLWChildLibrary05Class).GetField("ParamInfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(library, param);
             Assert.True(library.ExecuteBackup(), library.GetLastErrorMessage());
             string log = install + "Log/MLWLog.xml";
-            for (int i = 0; i < 60 && !(File.Exists(log) && File.ReadAllText(log).Contains("バックアップ処理 開始しました。")); i++) Thread.Sleep(500);
-            Assert.Contains("バックアップ処理 開始しました。", File.ReadAllText(log));
+            for (int i = 0; i < 60 && !File.ReadAllText(log).Contains("<EventID>-8997</EventID>"); i++) Thread.Sleep(500);
+            Assert.Contains("<EventID>-8997</EventID>", File.ReadAllText(log));
+            // the WebDAV service that MLWBackup restarted beside itself, before its licence check
+            string webdav = install + "MSSSWebDavService.lock";
+            for (int i = 0; i < 20 && !File.Exists(webdav); i++) Thread.Sleep(500);
+            Process.Start("kill", File.ReadAllText(webdav)).WaitForExit();
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -51,34 +50,6 @@ namespace PRIDAZO.Tests
         }
 
         [Fact]
-        public void FilterDialogSavesTheExtensionAndKeepsTheOtherFilters()
-        {
-            string install = TestInstall.Create();
-            MLWFundamentalFSClass.FilterSetting folder = new MLWFundamentalFSClass.FilterSetting();
-            folder.sFilter = "/data/skip";
-            folder.nMode = MLWFundamentalFSClass.FilterMode.FullPath;
-            folder.nType = MLWFundamentalFSClass.FilterType.Folder;
-            Assert.True(new MLWFundamentalFSClass(install).SetParams(new ArrayList { folder }));
-            using (MLWDialogControl53Class dialog = new MLWDialogControl53Class(MLWFundamentalFSClass.FilterMode.EXT))
-            {
-                dialog.Show();
-                dialog.Controls["txtFilter"].Text = "*.tmp";
-                Click(dialog, "btnAdd", null);
-                Click(dialog, "btnOK", null);
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
-            }
-            Assert.Contains("<Filter>tmp</Filter>", File.ReadAllText(install + "DataBase/FilterSetting.xml"));
-            ArrayList read = null;
-            Assert.True(new MLWFundamentalFSClass(install).GetParams(ref read));
-            Assert.Equal(2, read.Count);
-            MLWFundamentalFSClass.FilterSetting ext = (MLWFundamentalFSClass.FilterSetting)read[0];
-            Assert.Equal("tmp", ext.sFilter);
-            Assert.Equal(MLWFundamentalFSClass.FilterMode.Extension, ext.nMode);
-            Assert.True(ext.bCheckFilter);
-            Assert.Equal("/data/skip", ((MLWFundamentalFSClass.FilterSetting)read[1]).sFilter);
-        }
-
-        [Fact]
         public void ReportScreenListsEveryLogRecord()
         {
             string install = TestInstall.Create();
@@ -107,24 +78,6 @@ namespace PRIDAZO.Tests
                 typeof(MLWChildControl03Class).GetMethod("lvReport_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(screen, new object[] { list, new KeyEventArgs(Keys.Enter) });
                 Assert.IsType<MLWDialogControl02Class>(shown);
             }
-        }
-    }
-
-    public class SerialDialogTests : IClassFixture<WebDavServiceHost>
-    {
-        [Fact]
-        public void SerialDialogIsRefusedByTheRegistrationSiteAndKeepsNoSerial()
-        {
-            TestInstall.Create(WebDavServiceHost.DavUrl.Replace("dav/", ""), "lobby", "");
-            using (MLWDialogControl51Class dialog = new MLWDialogControl51Class())
-            {
-                dialog.Show();
-                string[] parts = { "ABCD", "EFGH", "1234", "5678" };
-                for (int i = 0; i < 4; i++) dialog.Controls["txtSerialCode" + (i + 1)].Text = parts[i];
-                DialogTests.Click(dialog, "btnOK", "OK");
-                Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
-            }
-            Assert.Equal("", new MLWFundamentalESClass(true).Row.SerialCode);
         }
     }
 

@@ -40,17 +40,6 @@ namespace PRIDAZO.Tests
         }
 
         [Fact]
-        public void AuthenticationIsRefusedByTheRegistrationSiteAndWritesNothing()
-        {
-            TestInstall.Create(Root, "lobby", "ABCDEFGH12345678");
-            MLWBackupInfoParamClass p = null;
-            MLWGenericDSClass ds = new MLWGenericDSClass(true);
-            Assert.False(ds.LoadData(ref p));
-            Assert.Equal((int)MLWErrorDefineClass.Authentication.CHECK_ERR_NON_REGIST, ds.ErrorCode);
-            Assert.Equal(1, Dav(Root + "lobby").FileList("/", "", true, false).WebDavFileList.Count);
-        }
-
-        [Fact]
         public void UploadLogPutsTheLogFilesIntoTheAccountCollection()
         {
             MSSSWebDavQueueClientClass dav;

@@ -1,10 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using PRIDAZO.AlnoRo.Controls;
 using PRIDAZO.AlnoRo.Library;
-using PRIDAZO.SecureStorage.TaskLibrary;
 using Xunit;
 
 namespace PRIDAZO.Tests
@@ -147,36 +147,39 @@ namespace PRIDAZO.Tests
         }
 
         [Fact]
-        public void AScheduleAddedThroughTheScreenIsStoredListedAndRegisteredWithTheScheduler()
+        public void AScheduleAddedThroughTheScreenIsStoredListedAndStartsMLWBackupWhenDue()
         {
-            string install = TestInstall.Create();
-            Environment.SetEnvironmentVariable("MSSS_TASK_DIR", install + "Tasks");
-            using (Form form = new Form())
+            string install = ScheduleTests.Install();
+            Process runner = ScheduleTests.Runner();
+            try
             {
-                MLWChildControl04Class screen = Show(form);
-                ((Button)Find(screen, "btnScheduleSetting")).PerformClick();
-                OnDialog<MLWDialogControl30Class>(d =>
+                using (Form form = new Form())
                 {
-                    d.Controls["txtComment"].Text = "nightly";
-                    OnDialog<MLWDialogControl31Class>(a =>
+                    MLWChildControl04Class screen = Show(form);
+                    ((Button)Find(screen, "btnScheduleSetting")).PerformClick();
+                    OnDialog<MLWDialogControl30Class>(d =>
                     {
-                        a.txtAccountUser.Text = "user";
-                        a.txtAccountPassword.Text = a.txtAccountPassword2.Text = "pw";
-                        ((Button)a.Controls.Find("btnOK", true)[0]).PerformClick();
+                        d.Controls["txtComment"].Text = "nightly";
+                        ((DateTimePicker)d.Controls["dtpTime"]).Value = DateTime.Now;
+                        OnDialog<MLWDialogControl31Class>(a =>
+                        {
+                            a.txtAccountUser.Text = "user";
+                            a.txtAccountPassword.Text = a.txtAccountPassword2.Text = "pw";
+                            ((Button)a.Controls.Find("btnOK", true)[0]).PerformClick();
+                        });
+                        ((Button)d.Controls.Find("btnNext", true)[0]).PerformClick();
                     });
-                    ((Button)d.Controls.Find("btnNext", true)[0]).PerformClick();
-                });
-                ((Button)Find(screen, "btnAddSchedule")).PerformClick();
+                    ((Button)Find(screen, "btnAddSchedule")).PerformClick();
 
-                DataGridView grid = (DataGridView)Find(screen, "mlwScheduleDataGrid1");
-                Assert.Equal(1, grid.Rows.Count);
-                Assert.Equal("nightly", grid.Rows[0].Cells[1].Value);
-                int id = Convert.ToInt32(grid.Rows[0].Cells[0].Value);
-                MSSSTaskClass.TASK_TRIGGER trig = MSSSTaskClass.TASK_TRIGGER.TASK_TIME_TRIGGER_ONCE;
-                DateTime at = DateTime.MinValue;
-                string user = "";
-                Assert.Equal(0, new MSSSTaskClass().GetTask("MSSS3-" + id, ref trig, ref at, ref user));
-                Assert.Equal("user", user);
+                    DataGridView grid = (DataGridView)Find(screen, "mlwScheduleDataGrid1");
+                    Assert.Equal(1, grid.Rows.Count);
+                    Assert.Equal("nightly", grid.Rows[0].Cells[1].Value);
+                    ScheduleTests.Started(install, Convert.ToInt32(grid.Rows[0].Cells[0].Value));
+                }
+            }
+            finally
+            {
+                runner.Kill();
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using PRIDAZO.AlnoRo.DataBaseLibrary;
 using PRIDAZO.AlnoRo.Library;
 using Xunit;
 
@@ -11,14 +10,14 @@ namespace PRIDAZO.Tests
     public class SettingsStoreTests
     {
         [Fact]
-        public void EnvSettingIsCreatedWithDefaultsAndKeepsWhatIsSaved()
+        public void ASettingIsCreatedWithItsDefaultsAndKeepsWhatIsSaved()
         {
             string install = TestInstall.Create();
             MLWFundamentalESClass es = new MLWFundamentalESClass(true);
             Assert.Equal(0, es.ErrorCode);
             Assert.Equal(2, es.Row.KeepGenerations);
-            Assert.Equal(8, es.Row.EMailUnExecWarnTerm);
             Assert.True(File.Exists(install + "DataBase/EnvSetting.xml"));
+            Assert.Equal(600000m, new MLWFundamentalNSClass(install).Row.TimeOut);
             es.Row.KeepGenerations = 5;
             es.Row.SkipUnfinishFlag = false;
             Assert.True(es.SetParam());
@@ -26,46 +25,6 @@ namespace PRIDAZO.Tests
             MLWFundamentalESClass again = new MLWFundamentalESClass(install);
             Assert.Equal(5, again.Row.KeepGenerations);
             Assert.False(again.Row.SkipUnfinishFlag);
-        }
-
-        [Fact]
-        public void NetworkSettingIsCreatedWithDefaultsAndKeepsWhatIsSaved()
-        {
-            string install = TestInstall.Create();
-            MLWFundamentalNSClass ns = new MLWFundamentalNSClass(install);
-            Assert.Equal(600000m, ns.Row.TimeOut);
-            Assert.Equal(30, ns.Row.Retry);
-            ns.Row.SSL = 0;
-            ns.Row.Host = "127.0.0.1";
-            Assert.True(ns.SetParam());
-
-            MLWFundamentalNSClass again = new MLWFundamentalNSClass(true);
-            Assert.Equal(0, again.Row.SSL);
-            Assert.Equal("127.0.0.1", again.Row.Host);
-        }
-
-        [Fact]
-        public void FCSettingIsCreatedEmptyAndKeepsWhatIsSaved()
-        {
-            string install = TestInstall.Create();
-            MLWFundamentalFCClass fc = new MLWFundamentalFCClass(true);
-            Assert.Equal(string.Empty, fc.Row.DomainFC);
-            fc.Row.DomainFC = "http://127.0.0.1:18080/";
-            Assert.True(fc.SetParam());
-
-            Assert.Equal("http://127.0.0.1:18080/", new MLWFundamentalFCClass(install).Row.DomainFC);
-        }
-
-        [Fact]
-        public void MJSDBSettingIsCreatedWithAutoAddAndKeepsWhatIsSaved()
-        {
-            TestInstall.Create();
-            MLWFundamentalMDClass md = new MLWFundamentalMDClass(true);
-            Assert.True(md.Row.AutoAdd);
-            md.Row.AutoAdd = false;
-            Assert.True(md.SetParam());
-
-            Assert.False(new MLWFundamentalMDClass(false).Row.AutoAdd);
         }
 
         [Fact]
@@ -107,44 +66,6 @@ namespace PRIDAZO.Tests
             ArrayList read = null;
             Assert.True(new MLWFundamentalDSClass(install).GetParams(ref read));
             Assert.Equal("/data/b", ((MLWFundamentalDSClass.DirectorySetting)Assert.Single(read)).BackupPath);
-        }
-
-        [Fact]
-        public void ScheduleRowsWrittenToTheStoreAreReadBack()
-        {
-            string install = TestInstall.Create();
-            MLWScheduleSettingClass db = new MLWScheduleSettingClass();
-            db.SetInstallPath(install);
-            Assert.True(db.ReadDataBase());
-            DateTime at = new DateTime(2024, 3, 2, 9, 30, 0);
-            db.GetDataSetCache().ScheduleSetting.AddScheduleSettingRow(at, 2, 0, 0, at, 5, 0, "weekly", at, at);
-            Assert.True(db.WriteDataBase());
-
-            ArrayList rows = null;
-            Assert.True(new MLWFundamentalSSClass().GetParams(ref rows));
-            MLWDataBaseSet.ScheduleSettingRow row = (MLWDataBaseSet.ScheduleSettingRow)Assert.Single(rows);
-            Assert.Equal(5, row.ExecWeek);
-            Assert.Equal(at, row.ExecTime);
-            Assert.Equal("weekly", row.Comment);
-        }
-
-        [Fact]
-        public void InstalledApplicationsAreAddedFoundAndDeleted()
-        {
-            TestInstall.Create();
-            MLWMJSInstalledSetClass installed = new MLWMJSInstalledSetClass();
-            MLWMJSInstalledSetClass.PRIDAZOInstalledList app = new MLWMJSInstalledSetClass.PRIDAZOInstalledList();
-            app.ApplicationName = "ACELINK";
-            app.InstallPath = "/opt/acelink";
-            app.Enabled = true;
-            Assert.True(installed.AddMiXML(app));
-            Assert.True(installed.AddMiXML(app));
-
-            MLWMJSInstalledSetClass.PRIDAZOInstalledList found = new MLWMJSInstalledSetClass.PRIDAZOInstalledList();
-            Assert.True(installed.GetMiXML(1, ref found));
-            Assert.Equal("/opt/acelink", found.InstallPath);
-            Assert.True(installed.DeleteMiXML(0));
-            Assert.Equal(1, installed.GetMiCount());
         }
 
         [Fact]

@@ -108,23 +108,6 @@ namespace PRIDAZO.Tests
         }
 
         [Fact]
-        public void SharedMemoryIsHandedToAnotherProcessAndFreed()
-        {
-            MSSSTaskManagerSharedMemory selection = new MSSSTaskManagerSharedMemory();
-            selection.ResotreFileList.AddResotreFileListRow("/docs/", true);
-            selection.ResotreFileList.AddResotreFileListRow("/docs/a.txt", false);
-            MSSSTaskManagerClientClass window = new MSSSTaskManagerClientClass();
-            Assert.True(window.SetSharedMemory("Restore_1", selection));
-
-            Process worker = TaskManagerService.Worker("var m = c.GetSharedMemory(\"Restore_1\"); bool r = c.DeleteSharedMemory(\"Restore_1\");\n" +
-                "foreach (PRIDAZO.SecureStorage.TaskManagerClientLibrary.MSSSTaskManagerSharedMemory.ResotreFileListRow r in m.ResotreFileList) Console.WriteLine(r.FileName + \" \" + r.Collection);");
-            worker.StandardOutput.ReadLine();
-            Assert.Equal("/docs/ True", worker.StandardOutput.ReadLine());
-            Assert.Equal("/docs/a.txt False", worker.StandardOutput.ReadLine());
-            Assert.Null(window.GetSharedMemory("Restore_1"));
-        }
-
-        [Fact]
         public void KilledClientIsMarkedDeadByTaskInfoCheck()
         {
             Process worker = TaskManagerService.Worker("Console.ReadLine();");

@@ -54,6 +54,7 @@ namespace PRIDAZO.Tests
         public void Dispose()
         {
             if (File.Exists(LockFile)) Run("kill", File.ReadAllText(LockFile).Trim());
+            for (int i = 0; i < 100 && Listening(); i++) Thread.Sleep(200); // gone before the next fixture starts its own
         }
     }
 

@@ -339,8 +339,6 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
                 case CgiScriptType.DUMP_LIST_SUBVERSION: return "dump.cgi";
                 case CgiScriptType.SUBVERSION_ACTIVITY_CACHE: return "activity.cgi";
                 case CgiScriptType.WAVE_SENDGRUOP: return "sendmail.cgi";
-                case CgiScriptType.WAVE_USERINFO:
-                case CgiScriptType.WAVE_USERLIST: return "userinfo.cgi";
                 default: return "repository.cgi";
             }
         }

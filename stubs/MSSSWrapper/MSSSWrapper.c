@@ -1,6 +1,6 @@
 /*
  * Stand-in for MSSSWrapper.DLL, the product's wrapper over the Windows Task Scheduler
- * (TaskEntry, TaskDelete, GetTaskInfo as 048 MSSSTaskClass calls them). Mapped by Mono's
+ * (TaskEntry, TaskDelete as 048 MSSSTaskClass calls them). Mapped by Mono's
  * <dllmap> in PRIDAZO.AlnoRo.Library.dll.config. Each task is a file <dir>/<job>.job, where
  * <dir> is $MSSS_TASK_DIR (default /var/tmp/MSSSTasks). Built with -DMSSS_TASK_RUNNER it is
  * MSSSTaskRunner, the scheduler's loop (the start script starts it): at each task's times it
@@ -16,7 +16,7 @@
 #include <unistd.h>
 #include <sys/stat.h>
 
-enum { ONCE, DAILY, WEEKLY, MONTHLYDATE, MONTHLYDOW };
+enum { ONCE, DAILY, WEEKLY, MONTHLYDATE };
 
 typedef struct {
     int trig, year, month, day, hour, minute, interval, dow, whichweek, months;
@@ -76,7 +76,7 @@ int TaskEntry(const char *job, const char *command, int trig, int year, int mont
     task_t t;
     char path[4096];
     (void)password;               /* the account's password is not kept */
-    if (trig < ONCE || trig > MONTHLYDOW) return -1;
+    if (trig < ONCE || trig > MONTHLYDATE) return -1;
     memset(&t, 0, sizeof t);
     t.trig = trig; t.year = year; t.month = month; t.day = day; t.hour = hour; t.minute = minute;
     t.interval = interval; t.dow = dow; t.whichweek = whichweek; t.months = months;
@@ -94,24 +94,11 @@ int TaskDelete(const char *job)
     return unlink(path) == 0 ? 0 : -1;
 }
 
-/* time receives the start as "yyyy-MM-dd HH:mm:00", user the account (256 chars each). */
-int GetTaskInfo(const char *job, int *trig, char *time, char *user)
-{
-    task_t t;
-    char path[4096];
-    task_path(job, path, sizeof path);
-    if (task_read(path, &t) != 0) return -1;
-    *trig = t.trig;
-    snprintf(time, 256, "%04d-%02d-%02d %02d:%02d:00", t.year, t.month, t.day, t.hour, t.minute);
-    snprintf(user, 256, "%s", t.user);
-    return 0;
-}
-
 #ifdef MSSS_TASK_RUNNER
 /* Whether the task's trigger falls on the local minute now. */
 static int task_due(const task_t *t, struct tm now)
 {
-    struct tm s = now, week = now;
+    struct tm s = now;
     time_t start, today = mktime(&now);
     long days;
     int every = t->interval > 0 ? t->interval : 1;
@@ -121,8 +108,6 @@ static int task_due(const task_t *t, struct tm now)
     if (now.tm_hour != t->hour || now.tm_min != t->minute || today < start)
         return 0;
     days = (long)((today - start + 43200) / 86400);
-    week.tm_mday += 7;            /* a week on: another month means the last week */
-    mktime(&week);
     switch (t->trig) {
     case ONCE:
         return days == 0;
@@ -132,9 +117,6 @@ static int task_due(const task_t *t, struct tm now)
         return (t->dow >> now.tm_wday & 1) && ((days + s.tm_wday) / 7) % every == 0;
     case MONTHLYDATE:
         return (t->months == 0 || (t->months >> now.tm_mon & 1)) && now.tm_mday == t->interval;
-    case MONTHLYDOW:
-        return (t->months >> now.tm_mon & 1) && (t->dow >> now.tm_wday & 1) &&
-               (t->whichweek == 5 ? week.tm_mon != now.tm_mon : (now.tm_mday - 1) / 7 + 1 == t->whichweek);
     }
     return 0;
 }

@@ -1,6 +1,6 @@
 # Shared part of the data center's CGI stand-ins (cgi/*.cgi): the posted form, the folders of a
 # collection and the HTML replies the client parsers of 052 read.
-# DATACENTER_DIR holds dav/ (WebDAV folders), svn/ (repositories), dump/, cache/, mail/, userinfo/.
+# DATACENTER_DIR holds dav/ (WebDAV folders), svn/ (repositories), dump/, cache/, mail/.
 import base64
 import html
 import os
