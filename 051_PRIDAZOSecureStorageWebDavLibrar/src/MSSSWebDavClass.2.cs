@@ -279,11 +279,12 @@ namespace PRIDAZO.SecureStorage.WebDavLibrary
             string[] Values;
             bool Result = VersioningProperties(TargetFile, out Collection, out Values);
             // Not in the baseline collection /!svn/bc/N/ because revision N deleted it: as it stood in N-1, update type Deleted.
-            string Url = BaseURL;
-            bool Deleted = !Result && StatusCode == HttpStatusCode.NotFound && Regex.IsMatch(BaseURL, "/!svn/bc/[1-9][0-9]*/");
+            Match Baseline = Regex.Match(BaseURL, "/!svn/bc/([1-9][0-9]*)/");
+            bool Deleted = !Result && StatusCode == HttpStatusCode.NotFound && Baseline.Success;
             if (Deleted)
             {
-                BaseURL = Regex.Replace(BaseURL, "/!svn/bc/([0-9]+)/", M => "/!svn/bc/" + (long.Parse(M.Groups[1].Value) - 1) + "/");
+                string Url = BaseURL;
+                BaseURL = Url.Replace(Baseline.Value, "/!svn/bc/" + (long.Parse(Baseline.Groups[1].Value) - 1) + "/");
                 Deleted = Result = VersioningProperties(TargetFile, out Collection, out Values);
                 BaseURL = Url;
             }
