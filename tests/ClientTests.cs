@@ -29,6 +29,8 @@ namespace PRIDAZO.Tests
 
         private static Process Start(string install)
         {
+            // windows that tests in this process closed without a message loop stay mapped (and named) until it runs once
+            System.Windows.Forms.Application.DoEvents();
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + install + "MLWSSSClient.exe\"");
             info.UseShellExecute = false;
             info.WorkingDirectory = install;
