@@ -3003,7 +3003,10 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
 
                             iMultiIndex++;
                             ParamID.Add(Counter);
+                        }
 
+                        if (iMultiIndex > 0)
+                        {
                             // The batch is sent when full or when the current row is the last in
                             // the list.
                             if ((iMultiIndex >= MultiCounter) || (Counter + 1 >= NewImageFileList.FileList.Count))
@@ -3429,7 +3432,7 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
         /// Parses ExpandList into MLWActivityInfoClass items, keeping file order, then appends
         /// server activities not yet in the file with size -1. It removes each recorded name from
         /// ActivityList, so the caller's list is changed. Names recorded in the file but no longer
-        /// on the server stay in the result. Returns null if the download fails.
+        /// on the server are left out of the result. Returns null if the download fails.
         /// </summary>
         private ArrayList GetExpandInfoList(ArrayList ActivityList, ref String szErrorStr)
         {
@@ -3478,12 +3481,12 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
                         {
                             Act.ActivitySize = -1;
                         }
-                        ExpandInfoList.Add(Act);
 
                         //重複する要素を削除
                         iRmvIndex = ActivityList.IndexOf(Act.ActivityName);
                         if(iRmvIndex >= 0)
                         {
+                            ExpandInfoList.Add(Act);
                             ActivityList.RemoveAt(iRmvIndex);
                         }
                     }
