@@ -187,15 +187,16 @@ namespace PRIDAZO.AlnoRo.Library
             bExist = false;
 
             regkeyLocalMachine = Registry.LocalMachine;
-            // The key is opened with CreateSubKey, so this check also asks for write access to
+            // The key is opened read-only, so this check needs no write access to
             // HKEY_LOCAL_MACHINE.
-            regkeyRun = regkeyLocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run");
+            regkeyRun = null;
 
             try
             {
+                regkeyRun = regkeyLocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", false);
                 // Only the presence of the value is tested. Its content is not compared with any
                 // path.
-                if (null != regkeyRun.GetValue(KEY_ALNORO))
+                if (null != regkeyRun && null != regkeyRun.GetValue(KEY_ALNORO))
                 {
                     bExist = true;
                 }
@@ -208,7 +209,10 @@ namespace PRIDAZO.AlnoRo.Library
             }
             finally
             {
-                regkeyRun.Close();
+                if (null != regkeyRun)
+                {
+                    regkeyRun.Close();
+                }
             }
             return bRetVal;
         }
