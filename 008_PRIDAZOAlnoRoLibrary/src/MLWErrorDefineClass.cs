@@ -29,7 +29,7 @@ namespace PRIDAZO.AlnoRo.Library
             FAIL_TERMINATE          = -45,  // 終了処理が失敗しました。
             PROCESS_STOP            = -44,  // 処理を中断した
             PARAM_ERROR             = -43,  // パラメーターのエラーです。
-            FAIL_MAKE_FOLDER        = 42,  // フォルダの作成ができませんでした。
+            FAIL_MAKE_FOLDER        = -42,  // フォルダの作成ができませんでした。
             FAIL_EXEC_PROCESS       = -41,  // 外部モジュールの起動ができませんでした。
 
             INVALID_FILE_NAME       = -40,  // ファイル名に禁則文字が含まれている
