@@ -435,6 +435,8 @@ namespace PRIDAZO.AlnoRo.Controls {
                             // This posts message 0x0010 to this control's own window handle.
                             // Whether the post succeeded is stored in BaseForm.UsePostMessage.
                             BaseForm.UsePostMessage = PostMessage(this.Handle, 0x0010, new IntPtr(0), new IntPtr(0));
+
+                            Application.Exit();
                         }
 					}
 				}
