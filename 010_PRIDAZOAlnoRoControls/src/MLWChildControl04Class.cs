@@ -941,7 +941,7 @@ namespace PRIDAZO.AlnoRo.Controls
 			try
 			{
 				// Leading zeros are stripped: "007" becomes "7". If only zeros were typed, for
-				// example "000", the box becomes empty and the last accepted value is restored.
+				// example "000", the box becomes empty and the default is restored.
 				this.txtKeepGenerations.Text = this.txtKeepGenerations.Text == string.Empty ? Convert.ToString(CldObject04.DefaultKeepGenerations) : this.txtKeepGenerations.Text;
 				if(this.txtKeepGenerations.Text.Length != 1)
 				{
@@ -964,7 +964,7 @@ namespace PRIDAZO.AlnoRo.Controls
 					if(String.Compare(this.txtKeepGenerations.Text, "0", true)==0)
 					{
 						MessageBox.Show("最低保持世代数は1世代以上を設定して下さい。", sMsg, MessageBoxButtons.OK, MessageBoxIcon.Information);
-						this.txtKeepGenerations.Text = CldObject04.KeepGenerations.ToString();
+						this.txtKeepGenerations.Text = Convert.ToString(CldObject04.DefaultKeepGenerations);
 					}
 				}
 
