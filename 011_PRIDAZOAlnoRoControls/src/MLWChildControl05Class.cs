@@ -1616,8 +1616,8 @@ namespace PRIDAZO.AlnoRo.Controls
                     // A fresh set replaces the previous history's data, so Merge below does not
                     // mix two histories.
                     BackupInfoSet = null;
-                    BackupInfoSet = new MLWBackupInfoList();
                 }
+                BackupInfoSet = new MLWBackupInfoList();
                 // フォルダとファイルの情報を取得する
                 lbWorkingMessage.Text = "フォルダーとファイルのリスト情報を取得中・・・";
                 pbWorking.Value = 0;
