@@ -28,7 +28,7 @@ namespace PRIDAZO.AlnoRo.Controls
             {
 							// A row lacking the column sorts before a row that has it; it counts
 							// as equal only when both rows have the same number of sub-items.
-							if(compLVI1.SubItems.Count == compLVI2.SubItems.Count) return 0;
+							if(compLVI2.SubItems.Count <= CompareColumn) return compLVI1.SubItems.Count.CompareTo(compLVI2.SubItems.Count);
 							return -1;
             }
             if (compLVI2.SubItems.Count <= CompareColumn) return 1;
@@ -64,7 +64,7 @@ namespace PRIDAZO.AlnoRo.Controls
 			// or the indexing below throws.
 			if ( compLVI1.SubItems.Count <= CompareColumnC )
 			{
-				if ( compLVI1.SubItems.Count == compLVI2.SubItems.Count ) return 0;
+				if ( compLVI2.SubItems.Count <= CompareColumnC ) return compLVI1.SubItems.Count.CompareTo( compLVI2.SubItems.Count );
 				return -1;
 			}
 			if ( compLVI2.SubItems.Count <= CompareColumnC ) return 1;
