@@ -24,7 +24,7 @@ namespace PRIDAZO.AlnoRo.Library
 		public struct SHFILEINFO 
 		{
 			public IntPtr hIcon;
-			public IntPtr iIcon;
+			public int iIcon;
 			public uint dwAttributes;
 			/// <summary>
 			/// The shell32 import declares no CharSet, so it marshals as ANSI, and ByValTStr in
@@ -289,9 +289,10 @@ namespace PRIDAZO.AlnoRo.Library
 			//regUriの先頭に"http:// or https://"が無い場合は付加
 			if( this.regUri != null && ( this.regUri.Contains( "http://" ) || this.regUri.Contains( "https://" ) ) )
 			{
-				this.UriInfo = new System.Uri( this.regUri ) ;
+				System.Uri.TryCreate( this.regUri, UriKind.Absolute, out this.UriInfo ) ;
 			}else{
-				this.UriInfo = ( this.regUri != null ) ? new System.Uri( "http://" + this.regUri ) : null ;
+				this.UriInfo = null ;
+				if( this.regUri != null ) { System.Uri.TryCreate( "http://" + this.regUri, UriKind.Absolute, out this.UriInfo ) ; }
 			}
 		}
 
@@ -1924,6 +1925,9 @@ namespace PRIDAZO.AlnoRo.Library
 		[DllImport("shell32.dll", EntryPoint="SHGetFileInfo")]
 		public static extern IntPtr SHGetFileInfo( string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags );
 
+		[DllImport("user32.dll", EntryPoint="DestroyIcon")]
+		private static extern bool DestroyIcon( IntPtr hIcon );
+
 		/// <summary>
 		/// 指定したパスのファイル情報を取得する
 		/// </summary>
@@ -1938,7 +1942,7 @@ namespace PRIDAZO.AlnoRo.Library
 			// API expects in cbSizeFileInfo.
 			IntPtr ptr = SHGetFileInfo( path, 0, ref shfi, (uint)Marshal.SizeOf(shfi),
 				SHGFI_ICON | SHGFI_SMALLICON | SHGFI_TYPENAME );
-			hGlobal = ptr;
+			hGlobal = shfi.hIcon;
 			return shfi;
 		}
 
@@ -1948,7 +1952,7 @@ namespace PRIDAZO.AlnoRo.Library
 		/// <param name="hGlobal"></param>
 		public void ReleaseShellObject( IntPtr hGlobal )
 		{
-			Marshal.FreeHGlobal( hGlobal );
+			DestroyIcon( hGlobal );
 		}
 
 		/// <summary>
