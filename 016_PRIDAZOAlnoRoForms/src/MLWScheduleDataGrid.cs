@@ -151,11 +151,10 @@ namespace PRIDAZO.AlnoRo.Forms
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // When no row-header selection is active, every command key is reported as handled and
-            // never reaches the base grid.
+            // When no row-header selection is active, command keys go straight to the base grid.
             if (!this.rowSelecting)
             {
-                return (true);
+                return base.ProcessCmdKey(ref msg, keyData);
             }
 
             // 0x100 and 0x101 are WM_KEYDOWN and WM_KEYUP.
