@@ -36,12 +36,12 @@ namespace PRIDAZO.AlnoRo.Library
                 NetworkSettingInfo = new MLWFundamentalNSClass(true);
 			}
 
-            if (UriInfo == null)
+            if (UriInfo == null && !string.IsNullOrEmpty(regUri))
             {
                 if (regUri.Contains("http://") || regUri.Contains("https://"))
-                    UriInfo = new Uri(regUri);
+                    Uri.TryCreate(regUri, UriKind.Absolute, out UriInfo);
                 else
-                    UriInfo = new Uri("http://"+regUri);
+                    Uri.TryCreate("http://"+regUri, UriKind.Absolute, out UriInfo);
             }
         }
 
