@@ -75,11 +75,20 @@ namespace PRIDAZO.AlnoRo.Library
 		}
 
 		/// <summary>
-		/// Clears every stored folder and writes that out before adding the new ones, so a failed
-		/// or rejected call leaves the store empty.
+		/// Rejects the call with -9999 if any path is empty; otherwise clears every stored folder
+		/// and writes that out before adding the new ones, so a failed write leaves the store empty.
 		/// </summary>
 		public override bool SetParams(ArrayList dataArray)
 		{
+			for(int i = 0; i < dataArray.Count; i++)
+			{
+				if( ((DirectorySetting) dataArray[i]).BackupPath.Equals( string.Empty ) )
+				{
+					SetErrorCode(-9999);
+					return false;
+				}
+			}
+
 			mdbs = db.GetDataSetCache();
 
 			System.Data.DataRow[] deleteRows = mdbs.DirectorySetting.Select();
