@@ -50,14 +50,13 @@ namespace PRIDAZO.AlnoRo.Library
 		}
 
 		/// <summary>
-		/// A failed read returns false but leaves ErrorCode at 0, unlike the other settings
-		/// classes.
+		/// A failed read returns false and sets a nonzero ErrorCode.
 		/// </summary>
 		public override bool GetParam()
 		{
 			if(!db.ReadDataBase())
 			{
-				SetErrorCode(0);
+				SetErrorCode(-9998);
 				return false;
 			}
 
