@@ -45,7 +45,7 @@ namespace PRIDAZO.AlnoRo.Library
 		{
 			if(!db.ReadDataBase())
 			{
-				SetErrorCode(0);
+				SetErrorCode(-9998);
 				return false;
 			}
 
@@ -76,8 +76,7 @@ namespace PRIDAZO.AlnoRo.Library
 					return false;
 				}
 
-				GetParam();
-				if(ErrorCode == 0)
+				if(GetParam())
 				{
 					return true;
 				}
