@@ -60,7 +60,7 @@ namespace PRIDAZO.AlnoRo.Library
 			if (!this.db.ReadDataBase())
 			{
 				// データベースの読み込みに失敗
-				this.SetErrorCode(MLWDefineClass.RETURN_OK);
+				this.SetErrorCode(MLWDefineClass.MLW_DATABASE_READ_ERROR);
 				return false;
 			}
 
