@@ -155,7 +155,7 @@ namespace PRIDAZO.AlnoRo.Library
 			const string http = "http://";
 			const string https = "https://";
 			// CONNECT_URLをセットする
-			if(!cmInfo.Row.DomainFC.StartsWith(http))
+			if(!cmInfo.Row.DomainFC.StartsWith(http) && !cmInfo.Row.DomainFC.StartsWith(https))
 			{
 				// This compares bySSL with the literal 1, not with SSL_ENABLE, so the URL scheme
 				// follows the SSL setting only while SSL_ENABLE converts to 1.
@@ -323,9 +323,13 @@ namespace PRIDAZO.AlnoRo.Library
         public bool GetFilterSetting(ref bool[] bFilterCheck, ref string[] sFilter, ref MLWFundamentalFSClass.FilterMode[] nMode)
 		{
 			MLWFundamentalFSClass.FilterSetting[] filterSet = null;
-			// If reading fails, filterSet stays null and the Length call below throws, so a false
-			// return is never seen by the caller.
+			// If reading fails, false is returned at once and the caller's arrays are left as
+			// they were.
 			bool ret = GetFilterSetting(ref filterSet);
+			if(!ret)
+			{
+				return false;
+			}
 			int index = 0;
 			bFilterCheck = new bool[filterSet.Length];
 			sFilter = new string[filterSet.Length];
