@@ -924,7 +924,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 						string localFolder = System.IO.Path.GetDirectoryName(WorkLocal);
 
 						//リモートオブジェクトの指定名
-						WorkDAVPath = remotePath + System.IO.Path.GetDirectoryName(Dbrow.FileName) + "/";
+						WorkDAVPath = remotePath + System.IO.Path.GetDirectoryName(Dbrow.FileName) + (System.IO.Path.GetDirectoryName(Dbrow.FileName).Length > 0 ? "/" : "");
 						WorkDAVPath = WorkDAVPath.Replace("\\","/");
 						WorkRemote = WorkDAVPath + System.IO.Path.GetFileName(WorkLocal);
 								
