@@ -181,7 +181,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 			try
 			{
 				Retd = new MLWPridazoCommonDataSet();
-				QueryCommand( SqlData , Retd );
+				Retd = (MLWPridazoCommonDataSet)QueryCommand( SqlData , Retd );
 			}		
 			catch (Exception Ex)
 			{
@@ -263,7 +263,7 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 
 						goto case SystemClassified.ALL;
 					case SystemClassified.OTHER:
-						MySqlString += "WHERE NOT ((SysCD = 4110 AND OptCD = 0 AND FreeFlg1 IN (1, 2, 3, 4, 8)) OR (SysCD = 4110 AND OptCD = 21 AND FreeTxt1 = 'COT' AND FreeFlg1 IN (1, 2, 3, 4, 5, 6, 7, 8, 9)) OR (SysCD = 4110 AND OptCD = 22 AND FreeTxt1 = 'CFS' AND FreeFlg1 IN (1, 2, 3, 4, 5, 6, 7, 8, 9)) OR (SysCD = 4160 AND OptCD = 0) OR (SysCD = 4140 AND OptCD = 0) OR (SysCD = 4150 AND OptCD = 0 AND (FreeFlg1 = 0 OR FreeFlg1 = 1)) OR (SysCD = 4152 AND OptCD = 0) OR (SysCD = 4170 AND OptCD = 0) OR (SysCD = 4210 AND OptCD = 0) OR (SysCD = 4220 AND OptCD = 0) OR (SysCD = 4230 AND OptCD = 0) OR (SysCD = 4410 AND OptCD = 0) OR (SysCD = 4430 AND OptCD = 0)) ";
+						MySqlString += "WHERE NOT ((SysCD = 4110 AND OptCD = 0 AND FreeFlg1 IN (1, 2, 3, 4, 5, 6, 7, 8, 9)) OR (SysCD = 4110 AND OptCD = 21 AND FreeTxt1 = 'COT' AND FreeFlg1 IN (1, 2, 3, 4, 5, 6, 7, 8, 9)) OR (SysCD = 4110 AND OptCD = 22 AND FreeTxt1 = 'CFS' AND FreeFlg1 IN (1, 2, 3, 4, 5, 6, 7, 8, 9)) OR (SysCD = 4160 AND OptCD = 0) OR (SysCD = 4140 AND OptCD = 0) OR (SysCD = 4150 AND OptCD = 0 AND (FreeFlg1 = 0 OR FreeFlg1 = 1)) OR (SysCD = 4152 AND OptCD = 0) OR (SysCD = 4170 AND OptCD = 0) OR (SysCD = 4210 AND OptCD = 0) OR (SysCD = 4220 AND OptCD = 0) OR (SysCD = 4230 AND OptCD = 0) OR (SysCD = 4410 AND OptCD = 0) OR (SysCD = 4430 AND OptCD = 0)) ";
 						goto case SystemClassified.ALL;
 					case SystemClassified.ALL:
 						// Only CORPORATION, INCOME and SALARY set this flag, so rows with DBCD
