@@ -44,6 +44,7 @@ namespace PRIDAZO.AlnoRo.Library
 
         private void DataToBuffer(MLWDataBaseSet.PRIDAZOInstalledRow row, ref PRIDAZOInstalledList MiList)
         {
+            MiList.ID = row.ID;
             MiList.ApplicationName = row.ApplicationName;
             MiList.InstallPath = row.InstallPath;
             MiList.Enabled = row.Enabled;
