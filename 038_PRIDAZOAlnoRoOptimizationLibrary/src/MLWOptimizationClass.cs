@@ -939,7 +939,11 @@ namespace PRIDAZO.AlnoRo.OptimizationLibrary{
 						}
 						if(DavList.WebDAVReportList.Count > 0){
 							Index = Convert.ToInt32(DavList.WebDAVReportList[0].VersionName,10);
-							NowVersion = Convert.ToString((int)DumpList[Index],10);
+							if(Index < DumpList.Count){
+								NowVersion = Convert.ToString((int)DumpList[Index],10);
+							}else{
+								NowVersion = Convert.ToString((int)DumpList[DumpList.Count-1] + 1,10);
+							}
 						}
 					}
 					// DumpStart and DumpEnd are the lowest and highest dump versions, because the
@@ -1337,7 +1341,7 @@ namespace PRIDAZO.AlnoRo.OptimizationLibrary{
 						if(DumpEnd.Length > 0){
 							Incremental = "--incremental";
 						}
-						foreach(MLWBackupInfoList.ReportListRow Reportlist in Report.ReportList){
+						foreach(MLWBackupInfoList.ReportListRow Reportlist in (MLWBackupInfoList.ReportListRow[])Report.ReportList.Select("","CreateDateTime ASC")){
 							Percent = (int)(NowProcess==0 ? 0 : NowProcess/ (MaxProcess/100d));
 							BackGroundProgress(this,MSSSBaseMessageQueueDataClass.MessageType.CHCECK,Percent,100
 								,string.Format("{0} 履歴情報の最適化ファイル作成中・・・",Reportlist.Comment));
