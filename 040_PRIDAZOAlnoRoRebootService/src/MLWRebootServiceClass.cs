@@ -88,7 +88,10 @@ namespace PRIDAZO.AlnoRo.RebootService {
 				Console.WriteLine("WebDAVサービスを開始しています...");
 				try {
 					webdavSrv.Start();
-					webdavSrv.WaitForStatus(ServiceControllerStatus.Running);
+					for(int i = 0; i < 240 && webdavSrv.Status != ServiceControllerStatus.Running; i++) {
+						System.Threading.Thread.Sleep(250);
+						webdavSrv.Refresh();
+					}
 
 					if(webdavSrv.Status == ServiceControllerStatus.Running) {
 						Console.WriteLine("WebDAVサービスを開始しました。");
@@ -111,7 +114,10 @@ namespace PRIDAZO.AlnoRo.RebootService {
 				Console.WriteLine("TaskManagerサービスを開始しています...");
 				try {
 					TMSrv.Start();
-					TMSrv.WaitForStatus(ServiceControllerStatus.Running);
+					for(int i = 0; i < 240 && TMSrv.Status != ServiceControllerStatus.Running; i++) {
+						System.Threading.Thread.Sleep(250);
+						TMSrv.Refresh();
+					}
 
 					if(TMSrv.Status == ServiceControllerStatus.Running) {
 						Console.WriteLine("TaskManagerサービスを開始しました。");
