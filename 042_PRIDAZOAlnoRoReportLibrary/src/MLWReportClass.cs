@@ -99,7 +99,7 @@ namespace PRIDAZO.AlnoRo.ReportLibrary {
                     bnr = fs.ReadBytes(STREAM_LIMIT);
                     MessageTime = utf8.GetString(bnr, 0, MESSAGE_TIME_LIMIT);
                     ProcessID = utf8.GetString(bnr, MESSAGE_TIME_LIMIT, PID_LIMIT);
-                    TaskName = utf8.GetString(bnr, MESSAGE_TIME_LIMIT + PID_LIMIT, TASK_NAME_LIMIT);
+                    TaskName = utf8.GetString(bnr, MESSAGE_TIME_LIMIT + PID_LIMIT, TASK_NAME_LIMIT).TrimEnd('\0');
                     EventID = utf8.GetString(bnr, MESSAGE_TIME_LIMIT + PID_LIMIT + TASK_NAME_LIMIT, EID_LIMIT);
                     // The event id is stored as 4 hex digits and returned in decimal, so "03E8"
                     // reads back as "1000". The writer accepts only decimal values that fit in
@@ -111,7 +111,7 @@ namespace PRIDAZO.AlnoRo.ReportLibrary {
                 } while (EndFlag == "C");
                 ms.Position = 0;
                 bnr = ms.ToArray();
-                OutMessage = utf8.GetString(bnr, 0, bnr.Length);
+                OutMessage = utf8.GetString(bnr, 0, bnr.Length).TrimEnd('\0');
             } catch (Exception ex) {
                 exMessage = ex.Message;
                 return false;
