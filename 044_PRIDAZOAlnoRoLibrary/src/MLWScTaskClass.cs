@@ -50,7 +50,7 @@ namespace PRIDAZO.AlnoRo.Library
         }
 
         /// <summary>
-        /// ExecSepValue is not copied, so buffers filled here carry the default 0 for it.
+        /// Copies every stored field of the row into the buffer.
         /// </summary>
         private void DataToBuffer(MLWDataBaseSet.ScheduleSettingRow row, ref ScheduleList ScList)
         {
@@ -58,6 +58,7 @@ namespace PRIDAZO.AlnoRo.Library
             ScList.ExecTime = row.ExecTime;
             ScList.ExecType = row.ExecType;
             ScList.ExecSeparate = row.ExecSeparate;
+            ScList.ExecSepValue = row.ExecSepValue;
             ScList.ExecDay = row.ExecDay;
             // The casts assume stored week and month values lie within 0 to 65535.
             ScList.ExecWeek = (ushort)row.ExecWeek;
@@ -181,9 +182,9 @@ namespace PRIDAZO.AlnoRo.Library
             {
                 if (dbRows.Length > 0)
                 {
-                    // ExecSepValue is not written back, so an update keeps the stored value and
-                    // only the task uses the new one.
+                    // ExecSepValue is written back so the store and the task use the same value.
                     dbRows[0]["ExecTime"] = ScList.ExecTime;
+                    dbRows[0]["ExecSepValue"] = ScList.ExecSepValue;
                     dbRows[0]["ExecType"] = ScList.ExecType;
                     dbRows[0]["ExecSeparate"] = ScList.ExecSeparate;
                     dbRows[0]["ExecDay"] = ScList.ExecDay;
@@ -196,15 +197,13 @@ namespace PRIDAZO.AlnoRo.Library
                     if (clSchedule.WriteDataBase())
                     {
                         PRIDAZO.SecureStorage.TaskLibrary.MSSSTaskClass clTask = new SecureStorage.TaskLibrary.MSSSTaskClass();
-                        // The old task is removed by the caller's nScheduleID, but the new task
-                        // name uses ScList.ID, which this method never sets; callers must fill
-                        // ScList.ID with the same ID or the new task gets a different name than
-                        // the one deleted.
+                        // The old task is removed by the caller's nScheduleID, and the new task
+                        // is registered under the same name.
                         clTask.DeleteTask(@"MSSS3-" + nScheduleID.ToString());
                         // The command-line argument comes from the stored row's ID, so the backup
                         // executable always receives the real schedule ID even when ScList.ID
                         // differs.
-                        SetBackupTask2(@"MSSS3-" + ScList.ID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + dbRows[0]["ID"], AccountUser, AccountPassword, ScList);                        
+                        SetBackupTask2(@"MSSS3-" + nScheduleID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + dbRows[0]["ID"], AccountUser, AccountPassword, ScList);                        
                         return true;
                     }
                 }
