@@ -1245,9 +1245,9 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
 
                 //バックグラウンドで実行中タスクの監視する
                 BackgroundTaskInfoThread = new Thread(new ThreadStart(BackgroundTaskInfoCheck));
-                // The thread is created as a foreground thread (IsBackground is left false), so
-                // the process cannot end normally while it runs. FormClient_Closing aborts it and
-                // joins it for that reason.
+                // The thread is marked as a background thread, so it cannot keep the process
+                // alive after the form has closed. FormClient_Closing still aborts it and joins it.
+                BackgroundTaskInfoThread.IsBackground = true;
                 BackgroundTaskInfoThread.Start();
 
             }
@@ -2243,29 +2243,38 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 {
                     bRunning = false;
 
-                    // When several tasks are unfinished, each one overwrites the label, so the
+                    // When several tasks are unfinished, each one overwrites the text, so the
                     // last unfinished row in the table is what stays shown. Its ApplicationName is
                     // followed by "中".
+                    string szStatusText = "";
                     foreach (MSSSTaskManagerClientInfoSet.TaskClientInfoTableRow TaskInfo in TaskManagerClient.GetTaskInfoList().TaskClientInfoTable)
                     {
                         if (!TaskInfo.EndFlag)
                         {
-                            lbStatus.ForeColor = Color.Blue;
-                            lbStatus.Text = TaskInfo.ApplicationName + "中";
+                            szStatusText = TaskInfo.ApplicationName + "中";
                             bRunning = true;
                         }
                     }
 
-                    //実行中のタスクがない
-                    if (!bRunning)
+                    bool bShowRunning = bRunning;
+                    this.BeginInvoke((MethodInvoker)delegate
                     {
-                        lbStatus.ForeColor = Color.Black;
-                        lbStatus.Text = "";
-                        // The image is set only in the idle branch, and picStatusImg starts hidden
-                        // in the designer settings, so this has no visible effect until something
-                        // shows the picture box.
-                        picStatusImg.Image = ilImageList.Images[4];
-                    }
+                        if (bShowRunning)
+                        {
+                            lbStatus.ForeColor = Color.Blue;
+                            lbStatus.Text = szStatusText;
+                        }
+                        //実行中のタスクがない
+                        else
+                        {
+                            lbStatus.ForeColor = Color.Black;
+                            lbStatus.Text = "";
+                            // The image is set only in the idle branch, and picStatusImg starts hidden
+                            // in the designer settings, so this has no visible effect until something
+                            // shows the picture box.
+                            picStatusImg.Image = ilImageList.Images[4];
+                        }
+                    });
 
                     // The task list is polled every 500 ms, so the label can lag a task's start or
                     // end by up to half a second plus the query time.
@@ -2593,26 +2602,24 @@ namespace PRIDAZO.AlnoRo.MLWSSSClient
                 // control starts building.
                 System.Windows.Forms.Application.DoEvents();
 
-                // The new control is added behind the current one, and the current one is removed
-                // below. Worked example: before the call the panel holds [old]; after this Add it
-                // holds [old, new]; after RemoveAt(0) it holds [new]. So the panel must already
-                // hold exactly one control, or the wrong one is removed. If the panel were empty,
-                // the new control itself would sit at index 0 and be taken out again.
+                //0(1番目)の領域を削除する。
+                if (panelChild.Controls.Count > 0)
+                {
+                    // The current control is removed and disposed before the new one is added:
+                    // its Dispose stops the worker threads that MLWChildControl05Class keeps in
+                    // static fields, which the new control's Load (run by the Add) starts again.
+                    // This keeps panelChild at one control, and UpdateSettingData relies on that
+                    // when it casts Controls[0].
+                    Control OldControl = panelChild.Controls[0];
+                    panelChild.Controls.RemoveAt(0);
+                    OldControl.Dispose();
+                }
                 panelChild.Controls.Add(ChildControl);
                 ChildControl.Dock = System.Windows.Forms.DockStyle.Fill;
 
 
                 //プログレスバーを非表示
                 ChangePanelEffect(false, string.Empty);
-
-                //プログレスバー除去後、0(1番目)の領域を削除する。
-                if (panelChild.Controls[0] != null)
-                {
-                    // Removing a control detaches it from the panel but does not dispose it. This
-                    // keeps panelChild at one control, and UpdateSettingData relies on that when
-                    // it casts Controls[0].
-                    panelChild.Controls.RemoveAt(0);
-                }
             }
             //エラー発生時
             catch (System.Exception Ex)
