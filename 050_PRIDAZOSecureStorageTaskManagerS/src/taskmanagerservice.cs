@@ -142,7 +142,18 @@ namespace PRIDAZO.SecureStorage.TaskManagerService
                     // タスク管理オブジェクトが未生成なら無視
                     if (RemoteTaskManagerObject != null)
                     {
-                        RemoteTaskManagerObject.TaskInfoCheck();
+                        try
+                        {
+                            RemoteTaskManagerObject.TaskInfoCheck();
+                        }
+                        catch (ThreadAbortException)
+                        {
+                            throw;
+                        }
+                        catch (Exception E)
+                        {
+                            EventLog.WriteEntry(E.Message, EventLogEntryType.Error);
+                        }
                     }
 
                     Thread.Sleep(30000);
