@@ -1955,8 +1955,8 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 				//リモートオブジェクトの終了通知待ち
 				if (EndCallBackEvent.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
 				{
-					LastError = "排他制御がタイムアウトしました。";
-					return RetCode;
+					LastError = "終了通知の待機がタイムアウトしました。";
+					return false;
 				}
 				//コールバック内でのエラー確認
 				if (CallBackErrorFlag == true)
@@ -2218,8 +2218,8 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 				//リモートオブジェクトの終了通知待ち
 				if (EndCallBackEvent.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
 				{
-					LastError = "排他制御がタイムアウトしました。";
-					return RetCode;
+					LastError = "終了通知の待機がタイムアウトしました。";
+					return false;
 				}
 				//コールバック内でのエラー確認
 				if (CallBackErrorFlag == true)
@@ -2414,6 +2414,8 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 
 			CgiCallType = CgiType;
 			ProgressEvent = ProgressHandler;
+			CallBackErrorFlag = false;
+			RecvMessageBuffer = "";
 
 			string ComputerName = "";
 			string Account = "";
@@ -2479,8 +2481,8 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
 				//リモートオブジェクトの終了通知待ち
 				if (EndCallBackEvent.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
 				{
-					LastError = "排他制御がタイムアウトしました。";
-					return RetCode;
+					LastError = "終了通知の待機がタイムアウトしました。";
+					return false;
 				}
 
 				//コールバック内でのエラー確認
