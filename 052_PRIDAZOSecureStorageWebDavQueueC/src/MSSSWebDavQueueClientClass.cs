@@ -398,6 +398,7 @@ namespace PRIDAZO.SecureStorage.WebDavQueueClientLibrary
                             VersioningInfo.OriginalFileSize = CacheFileList.OriginalFileSize;
                             VersioningInfo.OriginalFileStamp = CacheFileList.OriginalFileStamp.ToString();
                             VersioningInfo.UpdateType = CacheFileList.UpdateType;
+                            ExistFlag = true;
                         }
                     }
                 }
