@@ -47,12 +47,13 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 					// into the catch block, which returns false.
 					lock (AccessWebDavInfo) WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
 
+					int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
 					//排他制御
 					TargetMu = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
 					// The wait allows 60000 ms plus one request timeout per retry, so it outlasts
 					// another caller's full retry run. Example: TimeOut 30000 and Retry 3 give
 					// 60000 + 30000 × 3 = 150000 ms. A Retry of 0 still counts as one timeout.
-					if (!TargetMu.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false))
+					if (!TargetMu.WaitOne(WaitTime, false))
 					{
 						// The mutex is not owned after a timed-out wait, so it is cleared here to
 						// keep the finally block from calling ReleaseMutex on it.
@@ -305,10 +306,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 						AlnoRo.LogManagerLightLibrary.MLWLogManagerClass.LogType.LogTypeInformation);
 
 					lock (AccessWebDavInfo) WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
+					int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
 
 					//排他制御
 					TargetMu = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-					if (!TargetMu.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false))
+					if (!TargetMu.WaitOne(WaitTime, false))
 					{
 						TargetMu = null;
 						throw new System.Exception("排他制御がタイムアウトしました。");
@@ -491,10 +493,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 				lock (MSSSWebDavAccessManageClass.MethodBlockName)
 				{
 					lock (AccessWebDavInfo) WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
+					int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
 
 					//排他制御
 					TargetMu = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-					if (!TargetMu.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false))
+					if (!TargetMu.WaitOne(WaitTime, false))
 					{
 						TargetMu = null;
 						throw new System.Exception("排他制御がタイムアウトしました。");
@@ -677,10 +680,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 				lock (MSSSWebDavAccessManageClass.MethodBlockName)
 				{
 					lock (AccessWebDavInfo) WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
+					int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
 
 					//排他制御
 					TargetMu = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-					if (!TargetMu.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false))
+					if (!TargetMu.WaitOne(WaitTime, false))
 					{
 						TargetMu = null;
 						throw new System.Exception("排他制御がタイムアウトしました。");
