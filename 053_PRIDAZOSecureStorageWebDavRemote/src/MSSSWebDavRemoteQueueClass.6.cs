@@ -45,6 +45,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                             SettingInfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                         }
 
+                        int WaitTime = 60000 + (SettingInfoSet.WebDavSetting[0].TimeOut * (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1));
                         // The mutex is created unowned and then waited on, so ownership comes only
                         // from a successful WaitOne.
                         CtrlMutex = new System.Threading.Mutex(
@@ -54,10 +55,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                         // 60000 + 30000 * 3 = 150000 ms, and Retry 0 gives 90000 ms. This lets a
                         // holder that is running a full retry cycle finish before this caller
                         // gives up.
-                        if (!CtrlMutex.WaitOne(60000 +
-                            (SettingInfoSet.WebDavSetting[0].TimeOut *
-                            (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1)),
-                            false)) {
+                        if (!CtrlMutex.WaitOne(WaitTime, false)) {
                             // The mutex is cleared on timeout so the outer finally does not call
                             // ReleaseMutex on a mutex this thread never acquired, which would
                             // throw.
@@ -452,16 +450,14 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                             SettingInfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                         }
 
+                        int WaitTime = 60000 + (SettingInfoSet.WebDavSetting[0].TimeOut * (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1));
                         // The mutex has the same name as in the other upload methods, so a backup
                         // upload, a normal upload and a text write never overlap across processes.
                         CtrlMutex = new System.Threading.Mutex(
                             false, (string)MSSSWebDavAccessManageClass.MethodBlockName);
                         // The bound is 60000 + TimeOut * max(Retry, 1) ms. For example, TimeOut
                         // 20000 and Retry 2 give 100000 ms.
-                        if (!CtrlMutex.WaitOne(60000 +
-                            (SettingInfoSet.WebDavSetting[0].TimeOut *
-                            (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1)),
-                            false)) {
+                        if (!CtrlMutex.WaitOne(WaitTime, false)) {
                             // The mutex is cleared so the finally block does not release a mutex
                             // that was never owned.
                             CtrlMutex = null;
@@ -774,14 +770,12 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                             SettingInfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                         }
 
+                        int WaitTime = 60000 + (SettingInfoSet.WebDavSetting[0].TimeOut * (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1));
                         CtrlMutex = new System.Threading.Mutex(
                             false, (string)MSSSWebDavAccessManageClass.MethodBlockName);
                         // The wait bound is 60000 + TimeOut * max(Retry, 1) ms, the same as in the
                         // upload methods.
-                        if (!CtrlMutex.WaitOne(60000 +
-                            (SettingInfoSet.WebDavSetting[0].TimeOut *
-                            (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1)),
-                            false)) {
+                        if (!CtrlMutex.WaitOne(WaitTime, false)) {
                             // The mutex is cleared so the finally block skips ReleaseMutex when
                             // the mutex was never owned.
                             CtrlMutex = null;
