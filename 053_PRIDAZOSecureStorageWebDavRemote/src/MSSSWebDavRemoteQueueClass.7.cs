@@ -296,17 +296,15 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         throw new Exception("データ受信がタイムアウトしました。");
                     }
 
-                    // A remote failure marks the request as failed, but abortflag is set again
-                    // just below from AbortFlag, so the returned value depends only on whether the
-                    // client asked to abort.
+                    // A remote failure marks the request as failed and aborts it; otherwise
+                    // abortflag is set from AbortFlag, whether the client asked to abort.
                     if (CallBackData.ErrorMessage.Length > 0)
                     {
                         httpClient.ErrorInfo = CallBackData.ErrorMessage;
                         httpClient.ErrorFlag = true;
                         abortflag = true;
                     }
-
-                    if (CallBackData.AbortFlag)
+                    else if (CallBackData.AbortFlag)
                     {
                         abortflag = true;
                     }
