@@ -179,6 +179,7 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 
 				FileNo++;
 			}
+			fsDest.SetLength(fsDest.Position);
 			fsDest.Close();
 		}
 
@@ -617,8 +618,13 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 
 
 					System.IO.FileInfo fi = new System.IO.FileInfo(CompressZipFileName);
-					// MoveTo fails if DestFileName already exists. Unlike the compressed path,
-					// nothing here deletes it first.
+					// MoveTo fails if DestFileName already exists, so it is deleted first as in the
+					// compressed path.
+					if(System.IO.File.Exists(DestFileName))
+					{
+						System.IO.File.SetAttributes(DestFileName, System.IO.FileAttributes.Normal);
+						System.IO.File.Delete(DestFileName);
+					}
 					fi.MoveTo(DestFileName);
 
 
