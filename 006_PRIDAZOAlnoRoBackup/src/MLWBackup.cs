@@ -1477,7 +1477,11 @@ namespace PRIDAZO.AlnoRo.Backup
                 {
                     ReportOutN("WebDAVサービスを開始します。");
                     sc.Start();
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    for (int i = 0; i < 240 && sc.Status != ServiceControllerStatus.Running; i++)
+                    {
+                        Thread.Sleep(250);
+                        sc.Refresh();
+                    }
                     if (sc.Status != ServiceControllerStatus.Running)
                     {
                         DetailLogOutE(-7999, "WebDavサービスの開始に失敗しました。");
