@@ -2487,7 +2487,7 @@ namespace PRIDAZO.AlnoRo.Controls
                                 }
                                 else
                                 {
-                                    lbWorkingMessage.Text = "";
+                                    this.BeginInvoke((MethodInvoker)delegate { lbWorkingMessage.Text = ""; });
                                 }
                                 TaskAccessKeyList.Remove(Info.AccessKey);
                             }
