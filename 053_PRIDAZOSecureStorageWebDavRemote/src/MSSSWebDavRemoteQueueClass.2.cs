@@ -49,13 +49,14 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
           {
             InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
           }
+          int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1));
           // The named mutex uses the same name as the in-process lock, so calls from other
           // processes that open a mutex of this name are serialised too, not just threads in this
           // AppDomain.
           Mtxs = new Mutex( false, MSSSWebDavAccessManageClass.MethodBlockName );
 
           // リトライの回数とアプリケーション設定、TimeOutによってWaitOne()の待ち時間を決定する
-          if( Mtxs.WaitOne( (60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1))), false ) == false )
+          if( Mtxs.WaitOne( WaitTime, false ) == false )
           {
             //タイムアウトの場合は、Mutexを設定しない
             Mtxs = null;
@@ -272,10 +273,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
           {
             InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
           }
+          int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1));
           Mtxs = new Mutex( false, MSSSWebDavAccessManageClass.MethodBlockName );
 
           // リトライの回数とアプリケーション設定、TimeOutによってWaitOne()の待ち時間を決定する
-          if( Mtxs.WaitOne( (60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1))), false ) == false )
+          if( Mtxs.WaitOne( WaitTime, false ) == false )
           {
             //タイムアウトの場合は、Mutexを設定しない
             Mtxs = null;
@@ -503,10 +505,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
           {
             InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
           }
+          int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1));
           Mtxs = new Mutex( false, MSSSWebDavAccessManageClass.MethodBlockName );
 
           // リトライの回数とアプリケーション設定、TimeOutによってWaitOne()の待ち時間を決定する
-          if( Mtxs.WaitOne( (60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1))), false ) == false )
+          if( Mtxs.WaitOne( WaitTime, false ) == false )
           {
             //タイムアウトの場合は、Mutexを設定しない
             Mtxs = null;
@@ -723,10 +726,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
           {
             InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
           }
+          int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1));
           Mtxs = new Mutex( false, MSSSWebDavAccessManageClass.MethodBlockName );
 
           // リトライの回数とアプリケーション設定、TimeOutによってWaitOne()の待ち時間を決定する
-          if( Mtxs.WaitOne( (60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1))), false ) == false )
+          if( Mtxs.WaitOne( WaitTime, false ) == false )
           {
             //タイムアウトの場合は、Mutexを設定しない
             Mtxs = null;
@@ -918,10 +922,11 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
           {
             InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
           }
+          int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1));
           Mtxs = new Mutex( false, MSSSWebDavAccessManageClass.MethodBlockName );
 
           // リトライの回数とアプリケーション設定、TimeOutによってWaitOne()の待ち時間を決定する
-          if( Mtxs.WaitOne( (60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry>0?InfoSet.WebDavSetting[0].Retry:1))), false ) == false )
+          if( Mtxs.WaitOne( WaitTime, false ) == false )
           {
             //タイムアウトの場合は、Mutexを設定しない
             Mtxs = null;

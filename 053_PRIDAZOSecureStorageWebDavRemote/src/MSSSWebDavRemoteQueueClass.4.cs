@@ -34,6 +34,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         lock (AccessClients) RemoteQueueClient = (IMSSSRemoteQueueClient)AccessClients[CollectionKey];
                         lock (AccessWebDavInfo) WebDavSettingInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
 
+                        int WaitTime = 60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1);
                         // The mutex is named, so the same MethodBlockName serializes these calls
                         // across processes as well as threads. The surrounding lock on the same
                         // string covers threads within this process.
@@ -42,7 +43,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         // at least 1. For example, TimeOut 30000 and Retry 3 give 60000 + 90000 =
                         // 150000 ms. If the wait times out, the exception is caught below and the
                         // method returns null.
-                        if (!MethodMutex.WaitOne(60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1), false))
+                        if (!MethodMutex.WaitOne(WaitTime, false))
                         {
                             // The mutex was not acquired, so the reference is cleared here. That
                             // keeps the finally block from calling ReleaseMutex on a mutex this
@@ -264,8 +265,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                     {
                         lock (AccessWebDavInfo) WebDavSettingInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
 
+                        int WaitTime = 60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1);
                         MethodMutex = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                        if (!MethodMutex.WaitOne(60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1), false))
+                        if (!MethodMutex.WaitOne(WaitTime, false))
                         {
                             MethodMutex = null;
                             throw new Exception("排他制御がタイムアウトしました。");
@@ -462,8 +464,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                     {
                         lock (AccessClients) RemoteQueueClient = (IMSSSRemoteQueueClient)AccessClients[CollectionKey];
                         lock (AccessWebDavInfo) WebDavSettingInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
+                        int WaitTime = 60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1);
                         MethodMutex = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                        if (!MethodMutex.WaitOne(60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1), false))
+                        if (!MethodMutex.WaitOne(WaitTime, false))
                         {
                             MethodMutex = null;
                             throw new Exception("排他制御がタイムアウトしました。");
@@ -571,8 +574,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                     {
                         lock (AccessWebDavInfo) WebDavSettingInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
 
+                        int WaitTime = 60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1);
                         MethodMutex = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                        if (!MethodMutex.WaitOne(60000 + WebDavSettingInfo.WebDavSetting[0].TimeOut * (WebDavSettingInfo.WebDavSetting[0].Retry > 0 ? WebDavSettingInfo.WebDavSetting[0].Retry : 1), false))
+                        if (!MethodMutex.WaitOne(WaitTime, false))
                         {
                             MethodMutex = null;
                             throw new Exception("排他制御がタイムアウトしました。");

@@ -46,8 +46,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                 lock (MSSSWebDavAccessManageClass.MethodBlockName)
                 {
                     lock (AccessWebDavInfo) InfoSet = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
+                    int WaitTime = 60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry > 0 ? InfoSet.WebDavSetting[0].Retry : 1));
                     Mtxs = new System.Threading.Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                    if (!Mtxs.WaitOne(60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry > 0 ? InfoSet.WebDavSetting[0].Retry : 1)), false))
+                    if (!Mtxs.WaitOne(WaitTime, false))
                     {
                         Mtxs = null;
                         throw new Exception("排他制御がタイムアウトしました。");

@@ -196,8 +196,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                     }
 
+                    int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
                     MethodLock = new Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                    if (MethodLock.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
+                    if (MethodLock.WaitOne(WaitTime, false) == false)
                     {
                         MethodLock = null;
                         throw new Exception("排他制御がタイムアウトしました。");
@@ -261,8 +262,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                     }
 
+                    int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
                     MethodLock = new Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                    if (MethodLock.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
+                    if (MethodLock.WaitOne(WaitTime, false) == false)
                     {
                         MethodLock = null;
                         throw new Exception("排他制御がタイムアウトしました。");
@@ -412,8 +414,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                     }
 
+                    int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
                     MethodLock = new Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
-                    if (MethodLock.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
+                    if (MethodLock.WaitOne(WaitTime, false) == false)
                     {
                         MethodLock = null;
                         throw new Exception("排他制御がタイムアウトしました。");
@@ -530,13 +533,14 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                         WebDavInfo = (MSSSWebDavSettingInfoSet)AccessWebDavInfo[CollectionKey];
                     }
 
+                    int WaitTime = 60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1));
                     MethodLock = new Mutex(false, MSSSWebDavAccessManageClass.MethodBlockName);
                     // Steps advance through i: 0 resolves the version-controlled root, 1 resolves
                     // the baseline for VersionLabel, 2 reads the properties. i never goes back, so
                     // a retry resumes at the step that failed instead of redoing the ones that
                     // already succeeded. With an empty VersionLabel, steps 0 and 1 only increment
                     // i, and the first pass goes straight to the property read.
-                    if (MethodLock.WaitOne(60000 + (WebDavInfo.WebDavSetting[0].TimeOut * (WebDavInfo.WebDavSetting[0].Retry > 0 ? WebDavInfo.WebDavSetting[0].Retry : 1)), false) == false)
+                    if (MethodLock.WaitOne(WaitTime, false) == false)
                     {
                         MethodLock = null;
                         throw new Exception("排他制御がタイムアウトしました。");
