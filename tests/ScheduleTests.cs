@@ -48,12 +48,14 @@ namespace PRIDAZO.Tests
             s.ExecDate = s.LastExecTime = DateTime.Today;
             s.Comment = "";
             s.ExecDay = DateTime.Today.AddDays(1);
+            s.ExecSepValue = 15;
             Assert.True(sc.AddScXMLs("user", "pw", s));
             s.ExecDay = DateTime.Today;
             Assert.True(sc.AddScXMLs("user", "pw", s)); // due now, but deleted before the scheduler looks
             MLWScTaskClass.ScheduleList[] list = null;
             Assert.True(sc.GetScXMLs(ref list));
             int id = (int)list[0].ID, deleted = (int)list[1].ID;
+            Assert.Equal(15m, list[0].ExecSepValue);
             Assert.True(sc.DeleteScXMLs(deleted));
 
             Process runner = Runner();

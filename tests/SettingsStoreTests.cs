@@ -62,10 +62,22 @@ namespace PRIDAZO.Tests
             Assert.True(ds.SetParams(dirs));
             dirs.RemoveAt(0);
             Assert.True(ds.SetParams(dirs));
+            MLWFundamentalDSClass.DirectorySetting empty = new MLWFundamentalDSClass.DirectorySetting();
+            empty.BackupPath = "";
+            Assert.False(ds.SetParams(new ArrayList { dirs[0], empty }));
 
             ArrayList read = null;
             Assert.True(new MLWFundamentalDSClass(install).GetParams(ref read));
             Assert.Equal("/data/b", ((MLWFundamentalDSClass.DirectorySetting)Assert.Single(read)).BackupPath);
+        }
+
+        [Fact]
+        public void AnHttpsDomainKeepsItsSchemeInTheConnectUrl()
+        {
+            TestInstall.Create("https://127.0.0.1:18443/", "coll", "");
+            MLWBackupInfoParamClass p = null;
+            Assert.True(new MLWGenericDSClass(true).LoadData(ref p, false));
+            Assert.Equal("https://127.0.0.1:18443/coll", p.szConnectUrl);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
+using PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary;
 using PRIDAZO.SecureStorage.WebDavLibrary;
 using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
 using Xunit;
@@ -42,6 +44,12 @@ namespace PRIDAZO.Tests
             Assert.True(client.CGICallDumpOutSVN(coll, "1", "1", ""), client.GetLastErrorMessage());
             Assert.True(client.CGICallDumpListSVN(coll, out dumps), client.GetLastErrorMessage());
             Assert.Equal(new[] { "dump1" }, dumps);
+            MSSSRemoteQueueClientClass remote = new MSSSRemoteQueueClientClass();
+            remote.AttachWebDavInfo((MSSSWebDavSettingInfoSet)typeof(MSSSWebDavQueueClientClass).GetField("WebDavInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client));
+            string first, second;
+            Assert.True(remote.AdministrationCgiCall(MSSSWebDavClass.CgiScriptType.DUMP_LIST_SUBVERSION, coll, "", "", "", null, out first));
+            Assert.True(remote.AdministrationCgiCall(MSSSWebDavClass.CgiScriptType.DUMP_LIST_SUBVERSION, coll, "", "", "", null, out second));
+            Assert.Equal(first, second);
             Assert.True(client.CGICallRecreateSVN(coll), client.GetLastErrorMessage());
             Assert.Empty(client.ReportList().WebDAVReportList);
             Assert.True(client.CGICallDumpLoadSVN(coll, "1", "1"));
