@@ -10,7 +10,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>Dialogs and the Report screen (P6), shown under Xvfb.</summary>
+    /// <summary>Dialogs and the Report screen, shown under Xvfb.</summary>
     public class DialogTests
     {
         /// <summary>Clicks the button of the next modal box whose window is named button.</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>Licence check against the registration stand-in, log upload and update info (P2).</summary>
+    /// <summary>Licence check against the registration stand-in, log upload and update info.</summary>
     public class LicenceAndUploadTests : IClassFixture<WebDavServiceHost>
     {
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("dav/", "");

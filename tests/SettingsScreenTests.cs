@@ -9,7 +9,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>The settings screen MLWChildControl04Class (P7) in a Form under Xvfb.</summary>
+    /// <summary>The settings screen MLWChildControl04Class in a Form under Xvfb.</summary>
     public class SettingsScreenTests
     {
         private static Control Find(Control parent, string name)
