@@ -17,7 +17,7 @@ namespace PRIDAZO.Tests
             Assert.True(new MLWLogManagerClass().DetailLogOut("Backup", "12", "log line", "report text", MLWLogManagerClass.LogType.Warning));
             string name;
             long index;
-            Assert.True(new LandaRenClass("MLWLog.xml", log).GetReportFileInfo(0, out name, out index));
+            Assert.True(new MLWChildLibrary03Class("MLWLog.xml", log).GetReportFileInfo(0, out name, out index));
 
             using (MLWDialogControl02Class dialog = new MLWDialogControl02Class(name, index))
             {

@@ -19,7 +19,7 @@ namespace PRIDAZO.AlnoRo.Controls
         private Container components = null;
         private ListView lvReport;
         private ImageList listImages;
-        private LandaRenClass CldObject03;
+        private MLWChildLibrary03Class CldObject03;
 
         /// <summary>一覧に表示しているレポートの件数</summary>
         public int ListViewItemCount
@@ -34,7 +34,7 @@ namespace PRIDAZO.AlnoRo.Controls
                 new List<string>() { "種類", "日付と時刻", "処理名", "イベントID", "メッセージ" },
                 new List<int>() { 80, 160, 120, 80, 360 },
                 new List<int>() { 1, 1, 1, 2, 1 });
-            CldObject03 = new LandaRenClass(LOG_FILE_NAME, new MLWBaseInfoClass().InstallPath + "Log");
+            CldObject03 = new MLWChildLibrary03Class(LOG_FILE_NAME, new MLWBaseInfoClass().InstallPath + "Log");
             // The main form reads ListViewItemCount right after adding the control, so the list is
             // filled here rather than in Load.
             ShowReportList();

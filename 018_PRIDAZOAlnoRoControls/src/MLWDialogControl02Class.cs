@@ -27,7 +27,7 @@ namespace PRIDAZO.AlnoRo.Controls
         private CheckBox chkMsgType;
         private System.ComponentModel.IContainer components;
         private GroupBox line1;
-        private Library.TalriRoClass DlgObject02;
+        private Library.MLWDialogLibrary02Class DlgObject02;
         private LogManagerLibrary.MLWLogManagerDataSet DsLogMgr;
         private long Index;
         private ImageList listImages;
@@ -39,7 +39,7 @@ namespace PRIDAZO.AlnoRo.Controls
             InitializeComponent();
             FileName = ReportFileName;
             Index = ReportIndex;
-            DlgObject02 = new Library.TalriRoClass(ReportFileName, ReportIndex);
+            DlgObject02 = new Library.MLWDialogLibrary02Class(ReportFileName, ReportIndex);
             btnOkHelper = new Forms.CommonControl.CustomButtonHelper(btnOk);
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace PRIDAZO.AlnoRo.Library
 {
-    public class TalriRoClass
+    public class MLWDialogLibrary02Class
     {
         private PRIDAZO.AlnoRo.LogManagerLibrary.MLWLogManagerClass LogManager;
 
@@ -15,13 +15,13 @@ namespace PRIDAZO.AlnoRo.Library
         /// <summary>
         /// The file name and index are fixed here and reused by every GetReportData call.
         /// </summary>
-        public TalriRoClass(string ReportFileName, long ReportIndex)
+        public MLWDialogLibrary02Class(string ReportFileName, long ReportIndex)
         {
             FileName = ReportFileName;
             Index = ReportIndex;
         }
 
-        ~TalriRoClass()
+        ~MLWDialogLibrary02Class()
         {
             if (LogManager != null)
             {

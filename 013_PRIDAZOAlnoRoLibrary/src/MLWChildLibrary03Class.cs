@@ -1,5 +1,5 @@
 //*****************************************************************************************
-//  * 파 일 명 : LandaRenClass.cs
+//  * 파 일 명 : MLWChildLibrary03Class.cs
 //  * 설    명 : 로그 정보를 조회하고, 관련 데이터를 구해 주는 Class
 //  *************************************************************************************
 using System;
@@ -7,7 +7,7 @@ using PRIDAZO.AlnoRo.LogManagerLibrary;
 
 namespace PRIDAZO.AlnoRo.Library
 {
-    public class LandaRenClass
+    public class MLWChildLibrary03Class
     {
         private MLWBaseInfoClass BaseInfo;
         private MLWLogManagerClass ClsLogManager;
@@ -17,9 +17,9 @@ namespace PRIDAZO.AlnoRo.Library
         private string LastError = string.Empty;
 
         /// <summary>
-        /// LandaRenClass 생성자 : 생성자
+        /// MLWChildLibrary03Class 생성자 : 생성자
         /// </summary>
-        public LandaRenClass( string LogFileName, string LogReadPath )
+        public MLWChildLibrary03Class( string LogFileName, string LogReadPath )
         {
             if (BaseInfo == null)
                 BaseInfo = new MLWBaseInfoClass();
@@ -29,9 +29,9 @@ namespace PRIDAZO.AlnoRo.Library
         }
 
         /// <summary>
-        /// LandaRenClass 소멸자 : 소멸자
+        /// MLWChildLibrary03Class 소멸자 : 소멸자
         /// </summary>
-        ~LandaRenClass()
+        ~MLWChildLibrary03Class()
         {
             if (BaseInfo != null) BaseInfo = null;
             if (ClsLogManager != null) ClsLogManager = null;
