@@ -3022,34 +3022,34 @@ namespace PRIDAZO.AlnoRo.BackupInfoLibrary
                                 }
 
                                 //取得情報からファイルリストを更新
-                                for (int VectSnc = 0;
-                                    VectSnc < ParamFileListInfo.CacheFileList.Count;
-                                    VectSnc++)
+                                for (int BatchIndex = 0;
+                                    BatchIndex < ParamFileListInfo.CacheFileList.Count;
+                                    BatchIndex++)
                                 {
                                     // Batch rows are matched back to list rows by position, so
                                     // this relies on GetFileInfoList keeping the order of
                                     // CacheFileList.
-                                    int ListIndex = (int)ParamID[VectSnc];
+                                    int ListIndex = (int)ParamID[BatchIndex];
                                     NewImageFileList.FileList[ListIndex].Collection =
-                                        ParamFileListInfo.CacheFileList[VectSnc].Collection;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].Collection;
                                     NewImageFileList.FileList[ListIndex].DavFilePath =
-                                        ParamFileListInfo.CacheFileList[VectSnc].DavFilePath;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].DavFilePath;
                                     NewImageFileList.FileList[ListIndex].OriginalFileStamp =
-                                        ParamFileListInfo.CacheFileList[VectSnc].OriginalFileStamp;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].OriginalFileStamp;
                                     NewImageFileList.FileList[ListIndex].OriginalFileSize =
-                                        ParamFileListInfo.CacheFileList[VectSnc].OriginalFileSize;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].OriginalFileSize;
                                     NewImageFileList.FileList[ListIndex].OriginalFileHash =
-                                        ParamFileListInfo.CacheFileList[VectSnc].OriginalFileHash;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].OriginalFileHash;
                                     NewImageFileList.FileList[ListIndex].ActivityName =
-                                        ParamFileListInfo.CacheFileList[VectSnc].ActivityName;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].ActivityName;
                                     NewImageFileList.FileList[ListIndex].ArchiveSize =
-                                        ParamFileListInfo.CacheFileList[VectSnc].ArchiveSize;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].ArchiveSize;
                                     NewImageFileList.FileList[ListIndex].UpdateType =
-                                        ParamFileListInfo.CacheFileList[VectSnc].UpdateType;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].UpdateType;
                                     NewImageFileList.FileList[ListIndex].FileAttributes =
-                                        ParamFileListInfo.CacheFileList[VectSnc].FileAttributes;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].FileAttributes;
                                     NewImageFileList.FileList[ListIndex].ArchiveMode =
-                                        ParamFileListInfo.CacheFileList[VectSnc].ArchiveMode;
+                                        ParamFileListInfo.CacheFileList[BatchIndex].ArchiveMode;
                                 }
 
                                 iMultiIndex = 0;

@@ -55,9 +55,9 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				{
 					this.OdbcCommonConnect.Open();
 				}
-				catch( Exception Mye )
+				catch( Exception OpenError )
 				{
-					LastError = Mye.Message;
+					LastError = OpenError.Message;
 					// The engine refuses a connection to a database it has not started, so the
 					// common database file is started through the default connection and the open
 					// is retried. Single quotes in the path are doubled to keep the SQL string
@@ -76,9 +76,9 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				
 				Retc = true;	// 完了
 			}
-			catch (OdbcException Ole ) 
+			catch (OdbcException OdbcError ) 
 			{
-				LastError = Ole.Message;
+				LastError = OdbcError.Message;
 			}		
 			catch (Exception Ex)
 			{
@@ -105,9 +105,9 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				this.OdbcDefaultConnect = null;
 				Retc = true;	// 完了
 			}
-			catch (OdbcException Ole ) 
+			catch (OdbcException OdbcError ) 
 			{
-				LastError = Ole.Message;
+				LastError = OdbcError.Message;
 			}		
 			catch (Exception Ex)
 			{
@@ -133,9 +133,9 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				OdbcCommonCommand.Dispose();
 				Retd = QueryData;
 			}
-			catch (OdbcException Ole ) 
+			catch (OdbcException OdbcError ) 
 			{
-				LastError = Ole.Message;
+				LastError = OdbcError.Message;
 				Retd = null;
 			}		
 			catch (Exception Ex)
@@ -161,9 +161,9 @@ namespace PRIDAZO.AlnoRo.PridazoDatabaseLibrary
 				OdbcCommonCommand.Dispose();
 				Retd = QueryData;
 			}
-			catch (OdbcException Ole ) 
+			catch (OdbcException OdbcError ) 
 			{
-				LastError = Ole.Message;
+				LastError = OdbcError.Message;
 				Retd = null;
 			}		
 			catch (Exception Ex)
