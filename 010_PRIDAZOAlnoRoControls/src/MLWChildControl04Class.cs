@@ -1,1375 +1,1393 @@
 using System;
+using System.Collections;
 using System.Drawing;
-using System.Windows.Forms;
 using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using PRIDAZO.AlnoRo.Forms.CommonControl;
 using PRIDAZO.AlnoRo.Library;
+using PRIDAZO.AlnoRo.PridazoDatabaseLibrary;
+using PRIDAZO.SecureStorage;
+using PRIDAZO.SecureStorage.WebDavQueueClientLibrary;
 
 namespace PRIDAZO.AlnoRo.Controls
 {
 	/// <summary>
-	/// MLWChildForm04 の概要の説明です。
+	/// MLWChildControl04Class は、各種設定画面を表すユーザーコントロールです。
+	/// 画面上部のボタンで設定グループ（パネル）を切り替え、各項目は離脱時に保存します。
 	/// </summary>
 	public partial class MLWChildControl04Class : System.Windows.Forms.UserControl
 	{
-		#region コントロールのクリック・イベント
+		#region 定義
 
 		/// <summary>
-		/// [ツリー][項目指定]フォルダーツリー展開前
+		/// 設定グループ（画面上部のボタンと同じ並び）
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void tvBackupSetting1_BeforeExpand(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
+		public enum TabControlType
 		{
-			// Runs before the node opens, so the children are filled in lazily, one level at a
-			// time. The finally block runs RecursiveExpand even after either return below.
-			try
-			{
-				// 子ノードをクリア
-				TreeNode childNode = e.Node;
-				// Drops whatever was there before, including the "dummy" placeholder, so children
-				// are rebuilt from the disk on every expand.
-				childNode.Nodes.Clear();
+			All,
+			ConnectSetting,
+			BackupFolderSetting,
+			ExtensionSetting,
+			ScheduleSetting,
+			PasswordSetting,
+			PridazoDatabaseSetting,
+			MailSetting,
+			ExceptSetting,
+		}
 
-				// フォルダー以下の子フォルダー提示
-				DirectoryInfo dir = new DirectoryInfo( childNode.FullPath.Replace("\\\\", "\\") );
-				if(dir.Exists)
-				{
-					// A folder that cannot be listed throws here and is swallowed by the outer
-					// catch, which leaves the node with no children.
-					foreach(DirectoryInfo d in dir.GetDirectories())
-					{
-						try
-						{
-							// The full path is used as the node key and the short name as its
-							// text.
-							TreeNode newNode = childNode.Nodes.Add( d.FullName, d.Name );
-							newNode.NodeFont = new Font( tvBackupSetting1.Font.Name, tvBackupSetting1.Font.Size, FontStyle.Regular );
+		/// <summary>設定ボタンの画像キー - 通常</summary>
+		private const string TabImageNormal = "sub_tab_no_hover.png";
+		/// <summary>設定ボタンの画像キー - 選択中・マウスオーバー</summary>
+		private const string TabImageCurrent = "sub_tab_current&hover_whbg.png";
 
-							//表示色変更
-							LVItemBackupFilterInfo filterInfo = CheckFilterItem( CldObject04.FilterArray, d.FullName );
-							// The colour and check state come from the filter settings, so folders
-							// under an exclusion show as not targeted as soon as they appear.
-							newNode.ForeColor = filterInfo.clDispColor;
+		#endregion
 
-							//ツリーのチェック可否
-							if( !filterInfo.bTarget )
-							{
-								newNode.Checked = false;
-							}
-							else
-							{
-								newNode.Checked = true;
-							}
+		#region メンバー変数定義
 
-							// 孫をセット
-							if( d.GetDirectories().Length > 0 )
-							{
-								// A placeholder child that only makes the expand glyph show. It is
-								// removed by the Clear above when this node is expanded in turn.
-								newNode.Nodes.Add("dummy");
-							}
-						}
-						catch
-						{
-						}
-					}
-				}
-				return;
-			}
-			catch
-			{
-				return;
-			}
-			finally
-			{
-				// チェック状況に合わせてノードを展開する
-				RecursiveExpand(e.Node);
-			}
+		/// <summary>子コントロール制御クラスオブジェクト</summary>
+		private MLWChildLibrary04Class CldObject04;
+		/// <summary>基本情報アクセスクラス</summary>
+		private MLWBaseInfoClass ClsBaseInfo;
+		/// <summary>親フォームクラスオブジェクト</summary>
+		private MLWSSSBaseFormClass ClsBaseForm;
+		/// <summary>PRIDAZO データベース情報の取得・保存スレッド</summary>
+		private Thread BackGroundThread;
+		/// <summary>集計年度（0:全て）</summary>
+		private int BaseYear;
+		/// <summary>システム区分</summary>
+		private MLWPridazoDatabaseClass.SystemClassified SystemGroup = MLWPridazoDatabaseClass.SystemClassified.All;
+
+		/// <summary>保存済みのバックアップ対象フォルダー</summary>
+		private string[] backupDirectories;
+		/// <summary>画面上でチェックされたバックアップ対象フォルダー</summary>
+		private ArrayList directoryList = new ArrayList();
+		/// <summary>複数選択で操作中の項目</summary>
+		private ArrayList multiSelectList = new ArrayList();
+
+		/// <summary>前回表示したエラーメッセージ（複数選択時の重複表示防止）</summary>
+		private string sErrorMsgCache = string.Empty;
+		/// <summary>入力前のテキスト</summary>
+		private string PreChangeText = string.Empty;
+
+		/// <summary>ツリー更新中フラグ（AfterCheck の再入防止）</summary>
+		private bool treeViewUpdate;
+		/// <summary>一覧更新中フラグ（ItemCheck の再入防止）</summary>
+		private bool listViewUpdate;
+		/// <summary>初期表示中フラグ</summary>
+		private bool bFirstFlg;
+		/// <summary>ネットワークドライブ確認済みフラグ</summary>
+		private bool bDriveCheckConfirmFlg;
+		/// <summary>拡張子フィルタ使用フラグ（待避）</summary>
+		private bool bFilterExtFlag;
+		/// <summary>正規表現フィルタ使用フラグ（待避）</summary>
+		private bool bFilterRegExpFlag;
+		/// <summary>選択範囲外のフォーカス項目を操作したフラグ</summary>
+		private bool bFocusItemNotSelRangeFlag;
+		/// <summary>一覧のフォルダー項目からツリーのチェックを変更中フラグ</summary>
+		private bool bFolderItemCheckChange;
+		/// <summary>バックアップ対象フォルダーの変更フラグ</summary>
+		private bool IsDirectorySettingUpdate;
+
+		/// <summary>選択中の設定グループ</summary>
+		private TabControlType SelectTab = TabControlType.ConnectSetting;
+
+		/// <summary>ボタン共通設定ヘルパー</summary>
+		private CustomButtonHelper btnTestConnectionHelper;
+		private CustomButtonHelper btnChangeSerialCodeHelper;
+		private CustomButtonHelper btnGetBrowserSettingHelper;
+		private CustomButtonHelper btnChangePasswordHelper;
+		private CustomButtonHelper btnAddScheduleHelper;
+		private CustomButtonHelper btnEditScheduleHelper;
+		private CustomButtonHelper btnDeleteScheduleHelper;
+		private CustomButtonHelper btnEMailTestHelper;
+		private CustomButtonHelper btnExceptExtentionDetailHelper;
+		private CustomButtonHelper btnExceptRegularExpDetailHelper;
+
+		#endregion
+
+		#region 初期化・後処理
+
+		/// <summary>
+		/// 初期化処理
+		/// </summary>
+		public MLWChildControl04Class()
+		{
+			// この呼び出しは、Windows フォーム デザイナで必要です。
+			InitializeComponent();
+
+			// PRIDAZO データベース情報の抽出がイベントを返すので、ハンドラー付きで生成する
+			CldObject04 = new MLWChildLibrary04Class(new MSSSBackGroundErrorEvent(BackGroundError), new MSSSBackGroundProgressEvent(BackGroundProgress));
+			ClsBaseInfo = new MLWBaseInfoClass();
+
+			btnTestConnectionHelper = new CustomButtonHelper(btnTestConnection);
+			btnChangeSerialCodeHelper = new CustomButtonHelper(btnChangeSerialCode);
+			btnGetBrowserSettingHelper = new CustomButtonHelper(btnGetBrowserSetting);
+			btnChangePasswordHelper = new CustomButtonHelper(btnChangePassword);
+			btnAddScheduleHelper = new CustomButtonHelper(btnAddSchedule);
+			btnEditScheduleHelper = new CustomButtonHelper(btnEditSchedule);
+			btnDeleteScheduleHelper = new CustomButtonHelper(btnDeleteSchedule);
+			btnEMailTestHelper = new CustomButtonHelper(btnEMailTest);
+			btnExceptExtentionDetailHelper = new CustomButtonHelper(btnExceptExtentionDetail);
+			btnExceptRegularExpDetailHelper = new CustomButtonHelper(btnExceptRegularExpDetail);
 		}
 
 		/// <summary>
-		/// [ツリー][項目指定]フォルダーツリー［イベント］
-		/// 展開後、バックアップ対象に合わせてチェック・展開を行う
+		/// 使用中のすべてのリソースに後処理を実行します。
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void tvBackupSetting1_AfterExpand(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		protected override void Dispose(bool disposing)
 		{
-			// All exceptions are swallowed, so a failure while matching leaves the node as it is,
-			// without a message.
-			try
+			if (disposing)
 			{
-					for( int i = 0; i < directoryList.Count; i++ )
-					{
-						// FullPath joins node texts with the separator, so a parent text that
-						// already ends in a backslash, as a drive root does, produces a doubled
-						// backslash. Collapsing it lets the path be compared with the stored
-						// entries.
-						string fullPath = e.Node.FullPath.Replace("\\\\", "\\");
-						// Comparison is case-insensitive, in line with Windows paths. An exact
-						// match means this folder is itself a backup target.
-						if( String.Compare( fullPath, directoryList[i].ToString(), true ) == 0 )
-						{
-							e.Node.Checked = true;
-							e.Node.Expand();
-						}
-						else if( String.Compare( fullPath, 0, directoryList[i].ToString(), 0, fullPath.Length, true ) == 0 )
-						{
-							for( int j=0; j<e.Node.Nodes.Count; j++ )
-							{
-								string childPath = e.Node.Nodes[j].FullPath.Replace("\\\\", "\\");
-								// Children on the way to a target are opened only while bFirstFlg
-								// is set.
-								if( String.Compare( childPath, 0, directoryList[i].ToString(), 0, childPath.Length, true ) == 0 && bFirstFlg )
-								{
-									e.Node.Nodes[j].Expand();
-								}
-							}
-						}
-					}
-
-				//バックアップ対象に子フォルダーが追加された場合、子フォルダーもチェックする
-				if(e.Node.Checked)
+				// 実行中のスレッドを停止する
+				if (BackGroundThread != null && BackGroundThread.IsAlive)
 				{
-					// Propagates the check to children created by this expand, so new subfolders
-					// of a checked folder are checked too.
-					ChildCheck( e.Node, e.Node.Checked );
+					BackGroundThread.Abort();
 				}
-
-				//チェック状況に合わせてノードを展開する
-				RecursiveExpand(e.Node);
+				BackGroundThread = null;
+				if (components != null)
+				{
+					components.Dispose();
+				}
 			}
-			catch
-			{
-			}
+			base.Dispose(disposing);
 		}
 
 		/// <summary>
-		/// [ツリー][項目指定]フォルダー一覧のフォルダーをクリック時
-		/// バックアップ対象のチェック操作
+		/// 画面ロード時：保存済みの設定を各コントロールへ表示する
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void tvBackupSetting1_AfterCheck(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void MLWChildControl04Class_Load(object sender, System.EventArgs e)
 		{
-			//無限ループ防止
-			if( treeViewUpdate )
-			{
-				// Setting Checked on nodes in this handler, and in ChildCheck, raises AfterCheck
-				// again. The flag turns those nested calls into no-ops.
-				return;
-			}
-			treeViewUpdate = true;
-
 			try
 			{
-				TreeNode selecteNode = e.Node;
-				string selectedNodePath = e.Node.FullPath.Replace("\\\\", "\\");
+				this.Cursor = Cursors.WaitCursor;
+				bFirstFlg = true;
 
-				// backupDirectories is cached and reloaded only after it is set to null further
-				// down.
-				if( backupDirectories == null && !CldObject04.GetBackupDirectories( out backupDirectories ) )
+				//除外設定の読込
+				CldObject04.LoadFilterSetting();
+				bFilterExtFlag = CldObject04.FilterExt;
+				bFilterRegExpFlag = CldObject04.FilterRegExp;
+
+				//バックアップ対象フォルダーの読込（ツリー展開時にチェックする）
+				if (!CldObject04.GetBackupDirectories(out backupDirectories))
 				{
 					ShowException(CldObject04.LastErrorMessage);
 					return;
 				}
+				directoryList = new ArrayList(backupDirectories);
 
-				//バックアップ対象の検索
-				bool bMatchInBackupTarget = false;
-				bool bRootInBackupTarget = false;
+				TabStopFalse();
+				SetDefault(sender, e);
+				ShowScheduleList(true);
 
-				//バックアップ対象のパス確認
-				if( CldObject04.IsBackupTaregetPath( backupDirectories, selectedNodePath ) )
+				//初期表示は接続情報
+				ChangeTab(TabControlType.ConnectSetting);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+			finally
+			{
+				bFirstFlg = false;
+				this.Cursor = Cursors.Default;
+			}
+		}
+
+		#endregion
+
+		#region 設定グループの切替
+
+		/// <summary>
+		/// 設定グループを切り替える（入力中の項目はボタンへのフォーカス移動で保存される）
+		/// </summary>
+		private void ChangeTab(TabControlType tabType)
+		{
+			SelectTab = tabType;
+
+			pnlConnectSetting.Visible = (tabType == TabControlType.ConnectSetting);
+			pnlBackupFolderSetting.Visible = (tabType == TabControlType.BackupFolderSetting);
+			pnlExtensionSetting.Visible = (tabType == TabControlType.ExtensionSetting);
+			pnlScheduleSetting.Visible = (tabType == TabControlType.ScheduleSetting);
+			pnlPasswordSetting.Visible = (tabType == TabControlType.PasswordSetting);
+			pnlPridazoServiceSetting.Visible = (tabType == TabControlType.PridazoDatabaseSetting);
+			pnlMailSetting.Visible = (tabType == TabControlType.MailSetting);
+			pnlExceptSetting.Visible = (tabType == TabControlType.ExceptSetting);
+
+			SelectButtonBringFront();
+			foreach (Button button in new Button[] { btnConnectSetting, btnBackupSetting, btnExtensionSetting, btnScheduleSetting, btnPasswordSetting, btnPridazoServiceSetting, btnMailSetting, btnExceptSetting })
+			{
+				button.ImageKey = (button == GetTabButton(tabType) ? TabImageCurrent : TabImageNormal);
+			}
+		}
+
+		/// <summary>
+		/// 設定グループのボタンを取得する
+		/// </summary>
+		private Button GetTabButton(TabControlType tabType)
+		{
+			switch (tabType)
+			{
+				case TabControlType.ConnectSetting: return btnConnectSetting;
+				case TabControlType.BackupFolderSetting: return btnBackupSetting;
+				case TabControlType.ExtensionSetting: return btnExtensionSetting;
+				case TabControlType.ScheduleSetting: return btnScheduleSetting;
+				case TabControlType.PasswordSetting: return btnPasswordSetting;
+				case TabControlType.PridazoDatabaseSetting: return btnPridazoServiceSetting;
+				case TabControlType.MailSetting: return btnMailSetting;
+				case TabControlType.ExceptSetting: return btnExceptSetting;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// マウスオーバー時：ボタンを強調表示する
+		/// </summary>
+		private void TabButton_MouseEnter(object sender)
+		{
+			((Button)sender).ImageKey = TabImageCurrent;
+		}
+
+		/// <summary>
+		/// マウス離脱時：選択中でないボタンを通常表示に戻す
+		/// </summary>
+		private void TabButton_MouseLeave(object sender)
+		{
+			if (sender != GetTabButton(SelectTab))
+			{
+				((Button)sender).ImageKey = TabImageNormal;
+			}
+		}
+
+		private void btnConnectSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.ConnectSetting); }
+		private void btnConnectSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnConnectSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnBackupSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.BackupFolderSetting); }
+		private void btnBackupSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnBackupSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnExtensionSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.ExtensionSetting); }
+		private void btnExtensionSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnExtensionSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnScheduleSetting_Click(object sender, System.EventArgs e)
+		{
+			ChangeTab(TabControlType.ScheduleSetting);
+			//前回の実行日時を最新化する
+			ShowScheduleList(false);
+		}
+		private void btnScheduleSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnScheduleSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnPasswordSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.PasswordSetting); }
+		private void btnPasswordSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnPasswordSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnPridazoServiceSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.PridazoDatabaseSetting); }
+		private void btnPridazoServiceSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnPridazoServiceSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnMailSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.MailSetting); }
+		private void btnMailSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnMailSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		private void btnExceptSetting_Click(object sender, System.EventArgs e) { ChangeTab(TabControlType.ExceptSetting); }
+		private void btnExceptSetting_MouseEnter(object sender, System.EventArgs e) { TabButton_MouseEnter(sender); }
+		private void btnExceptSetting_MouseLeave(object sender, System.EventArgs e) { TabButton_MouseLeave(sender); }
+
+		#endregion
+
+		#region 接続情報
+
+		/// <summary>
+		/// 数値入力の共通処理：空なら既定値、先頭の 0 を除き、下限・上限に収める
+		/// </summary>
+		private void NumericTextNormalize(TextBox target, decimal defaultValue, decimal lower, decimal upper)
+		{
+			target.Text = target.Text == string.Empty ? Convert.ToString(defaultValue) : target.Text;
+			while (target.Text.Length > 1 && target.Text.StartsWith("0"))
+			{
+				target.Text = target.Text.Remove(0, 1);
+			}
+			target.Text = Convert.ToDecimal(target.Text) < lower ? Convert.ToString(lower) : target.Text;		// 自動で適切な最低値にする
+			target.Text = Convert.ToDecimal(target.Text) > upper ? Convert.ToString(upper) : target.Text;		// 自動で適切な最高値にする
+		}
+
+		/// <summary>
+		/// 接続情報の入力フォーカス離脱時：背景色を戻してネットワーク設定を保存する
+		/// </summary>
+		private void NetworkControl_Leave(object sender)
+		{
+			BackColorChangeEvent((Control)sender, false);
+			if (!CldObject04.UpdateNetworkSetting())
+			{
+				MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+		}
+
+		/// <summary>
+		/// 数字とバックスペース以外は無視
+		/// </summary>
+		private void NumericKeyPress(System.Windows.Forms.KeyPressEventArgs e)
+		{
+			if ((e.KeyChar < '0' || e.KeyChar > '9') && (e.KeyChar != '\b'))
+			{
+				e.Handled = true;
+			}
+		}
+
+		private void EnterEvent(object sender)
+		{
+			try
+			{
+				BackColorChangeEvent((Control)sender, true);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtSplit_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtCommit_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtRetry_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtGuiRetry_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtTimeOut_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtInterval_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtHost_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtPort_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+		private void txtProxyUser_Enter(object sender, System.EventArgs e) { EnterEvent(sender); }
+
+		private void txtSplit_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtCommit_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtRetry_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtGuiRetry_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtTimeOut_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtInterval_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+		private void txtPort_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) { NumericKeyPress(e); }
+
+		/// <summary>
+		/// プロキシアドレスキープレス：数字とピリオドとバックスペースのみ（IPアドレス）
+		/// </summary>
+		private void txtHost_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		{
+			if (e.KeyChar != '.')
+			{
+				NumericKeyPress(e);
+			}
+		}
+
+		/// <summary>
+		/// ファイル分割サイズ 変動時
+		/// </summary>
+		private void txtSplit_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Split = txtSplit.Text != string.Empty ? Convert.ToDecimal(txtSplit.Text) : CldObject04.Split_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtSplit_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtSplit, CldObject04.Split_Default, CldObject04.Split_Lower, CldObject04.Split_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// 結合処理単位 変動時
+		/// </summary>
+		private void txtCommit_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Commit = txtCommit.Text != string.Empty ? Convert.ToDecimal(txtCommit.Text) : CldObject04.Commit_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtCommit_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtCommit, CldObject04.Commit_Default, CldObject04.Commit_Lower, CldObject04.Commit_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// リトライ回数 変動時
+		/// </summary>
+		private void txtRetry_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Retry = txtRetry.Text != string.Empty ? Convert.ToInt32(txtRetry.Text) : CldObject04.Retry_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtRetry_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtRetry, CldObject04.Retry_Default, CldObject04.Retry_Lower, CldObject04.Retry_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// リトライ回数（画面上） 変動時
+		/// </summary>
+		private void txtGuiRetry_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.GUIRetry = txtGuiRetry.Text != string.Empty ? Convert.ToInt32(txtGuiRetry.Text) : CldObject04.GUIRetry_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtGuiRetry_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtGuiRetry, CldObject04.GUIRetry_Default, CldObject04.GUIRetry_Lower, CldObject04.GUIRetry_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// タイムアウト 変動時
+		/// </summary>
+		private void txtTimeOut_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.TimeOut = txtTimeOut.Text != string.Empty ? Convert.ToDecimal(txtTimeOut.Text) : CldObject04.TimeOut_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtTimeOut_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtTimeOut, CldObject04.TimeOut_Default, CldObject04.TimeOut_Lower, CldObject04.TimeOut_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// リトライ間隔 変動時
+		/// </summary>
+		private void txtInterval_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Interval = txtInterval.Text != string.Empty ? Convert.ToDecimal(txtInterval.Text) : CldObject04.Interval_Default;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtInterval_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtInterval, CldObject04.Interval_Default, CldObject04.Interval_Lower, CldObject04.Interval_Upper);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// SSL使用 変更時
+		/// </summary>
+		private void chkSSLUse_CheckedChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.SSL = Convert.ToSByte(chkSSLUse.Checked ? 1 : 0);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void chkSSLUse_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if (!CldObject04.UpdateNetworkSetting())
 				{
-					bMatchInBackupTarget = true;
-					//バックアップ対象のルートパス取得
-					bRootInBackupTarget = CldObject04.IsBackupTaregetRootPath( backupDirectories, selectedNodePath );
+					ShowException(CldObject04.LastErrorMessage);
+				}
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシ使用 変更時：プロキシの入力項目はプロキシ使用時のみ有効
+		/// </summary>
+		private void chkProxyUse_CheckedChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.ProxyUse = chkProxyUse.Checked;
+				txtHost.Enabled = chkProxyUse.Checked;
+				txtPort.Enabled = chkProxyUse.Checked;
+				btnGetBrowserSetting.Enabled = chkProxyUse.Checked;
+				txtProxyUser.Enabled = chkProxyUse.Checked;
+				txtProxyPassword.Enabled = chkProxyUse.Checked;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void chkProxyUse_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if (!CldObject04.UpdateNetworkSetting())
+				{
+					ShowException(CldObject04.LastErrorMessage);
+				}
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシアドレス 変動時
+		/// </summary>
+		private void txtHost_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Host = txtHost.Text;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtHost_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシポート 変動時
+		/// </summary>
+		private void txtPort_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.Port = txtPort.Text != string.Empty ? Convert.ToDecimal(txtPort.Text) : 0;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void txtPort_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NumericTextNormalize(txtPort, 0, 0, 65535);
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシユーザー 変動時
+		/// </summary>
+		private void txtProxyUser_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.ProxyUserName = txtProxyUser.Text;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシパスワード 変動時
+		/// </summary>
+		private void txtProxyPassword_TextChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.ProxyPassword = txtProxyPassword.Text;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// プロキシユーザー・パスワードのフォーカス離脱時
+		/// </summary>
+		private void txtProxyUser_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				NetworkControl_Leave(sender);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// ブラウザのプロキシ設定を取得する
+		/// </summary>
+		private void btnGetBrowserSetting_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				txtHost.Text = CldObject04.DefaultHost;
+				txtPort.Text = Convert.ToString(CldObject04.DefaultPort);
+				if (!CldObject04.UpdateNetworkSetting())
+				{
+					ShowException(CldObject04.LastErrorMessage);
+				}
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void btnGetBrowserSetting_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			btnGetBrowserSettingHelper.CustomButtonPaint(e, true);
+		}
+
+		/// <summary>
+		/// データセンターへのテスト接続：入力中の接続情報を保存してから接続する
+		/// </summary>
+		private void btnTestConnection_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				this.Cursor = Cursors.WaitCursor;
+				if (!CldObject04.UpdateNetworkSetting())
+				{
+					ShowException(CldObject04.LastErrorMessage);
+					return;
+				}
+				if (!CldObject04.ConnectionTest())
+				{
+					MessageBox.Show("データセンターへの接続に失敗しました。" + Environment.NewLine + CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					return;
+				}
+				MessageBox.Show("データセンターへの接続に成功しました。", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+			finally
+			{
+				this.Cursor = Cursors.Default;
+			}
+		}
+
+		private void btnTestConnection_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			btnTestConnectionHelper.CustomButtonPaint(e, true);
+		}
+
+		/// <summary>
+		/// シリアルコードの変更：シリアルコード入力ダイアログで登録サイトの確認を受ける
+		/// </summary>
+		private void btnChangeSerialCode_Click(object sender, System.EventArgs e)
+		{
+			MLWDialogControl51Class objDialog = null;
+			try
+			{
+				objDialog = new MLWDialogControl51Class();
+				if (objDialog.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+				//登録されたシリアルコードを表示し、親フォームへ認証を通知する
+				SetDefault(sender, e, TabControlType.ConnectSetting);
+				ClsBaseForm = this.ParentForm as MLWSSSBaseFormClass;
+				if (ClsBaseForm != null)
+				{
+					ClsBaseForm.AuthenticationEvent();
+				}
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+			finally
+			{
+				if (objDialog != null)
+				{
+					objDialog.Dispose();
+					objDialog = null;
+				}
+			}
+		}
+
+		private void btnChangeSerialCode_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			btnChangeSerialCodeHelper.CustomButtonPaint(e, true);
+		}
+
+		#endregion
+
+		#region バックアップ対象
+
+		/// <summary>
+		/// ドライブ確認 変更時
+		/// </summary>
+		private void chkDriveCheck_CheckedChanged(object sender, System.EventArgs e)
+		{
+			try
+			{
+				CldObject04.DriveCheckFlg = chkDriveCheck.Checked;
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		private void chkDriveCheck_Leave(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if (!CldObject04.UpdateEnvSetting())
+				{
+					ShowException(CldObject04.LastErrorMessage);
+				}
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// [ツリー]フォルダー選択時：フォルダー内の項目を一覧に表示する
+		/// </summary>
+		private void tvBackupSetting1_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+		{
+			try
+			{
+				BackupSettingFileViewUpdate(e.Node);
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
+
+		/// <summary>
+		/// ノードのパス（ツリーの FullPath と同じ区切り）
+		/// </summary>
+		private string NodePath(TreeNode node)
+		{
+			return node.FullPath.Replace("\\\\", "\\");
+		}
+
+		/// <summary>
+		/// フォルダー内の項目のパス
+		/// </summary>
+		private string ChildPath(string folderPath, string name)
+		{
+			return folderPath.EndsWith("\\") ? folderPath + name : folderPath + "\\" + name;
+		}
+
+		/// <summary>
+		/// [一覧]選択フォルダー内のフォルダー・ファイルを表示する
+		/// </summary>
+		private void BackupSettingFileViewUpdate(TreeNode node)
+		{
+			listViewUpdate = true;
+			lvBackupSetting1.BeginUpdate();
+			try
+			{
+				lvBackupSetting1.Items.Clear();
+				if (node == null)
+				{
+					return;
+				}
+				string folderPath = NodePath(node);
+				DirectoryInfo dir = new DirectoryInfo(folderPath);
+				if (!dir.Exists)
+				{
+					return;
 				}
 
-				//チェック状態を取っておく
-				bool bState = selecteNode.Checked;		
+				CldObject04.LoadFilterSetting();
+				foreach (DirectoryInfo d in dir.GetDirectories())
+				{
+					AddFileViewItem(node, ChildPath(folderPath, d.Name), d.Name, string.Empty, d.LastWriteTime, "01_backup_folderclose.png");
+				}
+				foreach (FileInfo f in dir.GetFiles())
+				{
+					AddFileViewItem(node, ChildPath(folderPath, f.Name), f.Name, string.Format("{0:#,0} KB", (f.Length + 1023) / 1024), f.LastWriteTime, "01_backup_file.png");
+				}
+			}
+			finally
+			{
+				lvBackupSetting1.EndUpdate();
+				listViewUpdate = false;
+			}
+		}
 
-				//ディレクトリリストからの削除、追加はチェック操作時のみとする
-				bool bAdd = true;
+		/// <summary>
+		/// [一覧]項目を追加する。チェックはフォルダーがバックアップ対象で除外されていない場合。
+		/// </summary>
+		private void AddFileViewItem(TreeNode node, string path, string name, string size, DateTime modified, string imageKey)
+		{
+			LVItemBackupFilterInfo filterInfo = CheckFilterItem(CldObject04.FilterArray, path);
+			ListViewItem item = new ListViewItem(new string[] { name, size, modified.ToString() }, imageKey);
+			item.Tag = filterInfo;
+			item.Checked = node.Checked && filterInfo.bTarget;
+			item.ForeColor = filterInfo.clDispColor;
+			if (filterInfo.bFolder && filterInfo.bTarget && CheckFilterInFolder(path))
+			{
+				item.ForeColor = Color.Gray;
+			}
+			lvBackupSetting1.Items.Add(item);
+		}
 
-				//除外設定確認
-				System.Windows.Forms.CheckState checkState = System.Windows.Forms.CheckState.Checked;
+		/// <summary>
+		/// [一覧]表示中の項目のチェックと表示色を最新化する
+		/// </summary>
+		private void BackupSettingFileViewItemUpdate(TreeNode node)
+		{
+			if (node == null)
+			{
+				return;
+			}
+			listViewUpdate = true;
+			try
+			{
+				CldObject04.LoadFilterSetting();
+				foreach (ListViewItem item in lvBackupSetting1.Items)
+				{
+					LVItemBackupFilterInfo filterInfo = CheckFilterItem(CldObject04.FilterArray, ((LVItemBackupFilterInfo)item.Tag).sFullPath);
+					item.Tag = filterInfo;
+					item.Checked = node.Checked && filterInfo.bTarget;
+					item.ForeColor = filterInfo.clDispColor;
+				}
+			}
+			finally
+			{
+				listViewUpdate = false;
+			}
+		}
+
+		/// <summary>
+		/// [一覧]項目のチェック操作：バックアップ対象フォルダー内の項目は除外設定を追加・解除する
+		/// </summary>
+		private void lvBackupSetting1_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+		{
+			if (listViewUpdate || treeViewUpdate)
+			{
+				return;
+			}
+			try
+			{
+				TreeNode node = tvBackupSetting1.SelectedNode;
+				ListViewItem item = lvBackupSetting1.Items[e.Index];
+				//バックアップ対象外のフォルダー内は変更できない
+				if (node == null || !node.Checked)
+				{
+					e.NewValue = e.CurrentValue;
+					return;
+				}
 
 				//除外設定の最新化
 				CldObject04.LoadFilterSetting();
+				bFilterExtFlag = CldObject04.FilterExt;
+				bFilterRegExpFlag = CldObject04.FilterRegExp;
+				string path = ((LVItemBackupFilterInfo)item.Tag).sFullPath;
+				LVItemBackupFilterInfo filterInfo = CheckFilterItem(CldObject04.FilterArray, path);
 
-				// By now Checked holds the new state, so false means the user has just unticked
-				// the node.
-				if (!selecteNode.Checked)
+				//拡張子・正規表現、親フォルダーの除外設定による非対象はチェックできない
+				if (e.NewValue == CheckState.Checked && !filterInfo.bTarget
+					&& (filterInfo.filterInfo.nMode != MLWFundamentalFSClass.FilterMode.NoFilterPath || String.Compare(filterInfo.filterInfo.sFilter, path, true) != 0))
 				{
-					//オン→オフ
-					checkState = System.Windows.Forms.CheckState.Unchecked;
-					// Only for a single-node change inside an existing target: exclusion entries
-					// of this path are dropped, because the folder is no longer selected.
-					if (bMatchInBackupTarget && multiSelectList.Count == 0)
+					string sMsg = "この項目はバックアップ対象とすることはできません。" + Environment.NewLine + Environment.NewLine +
+						"除外設定：" + Environment.NewLine + filterInfo.filterInfo.sFilter;
+					if (multiSelectList.Count == 0 || String.Compare(sErrorMsgCache, sMsg, true) != 0)
 					{
-						// Walks backwards so that RemoveAt does not shift the entries still to be
-						// visited.
-						for (int i = CldObject04.FilterArray.Count - 1; i >= 0 ; i--)
-						{
-							//特殊フォルダー設定
-							MLWFundamentalFSClass.FilterSetting fsInfo = (MLWFundamentalFSClass.FilterSetting)(CldObject04.FilterArray[i]);
-							if ((fsInfo.nMode == MLWFundamentalFSClass.FilterMode.NoFilterPath) && CldObject04.IsFilterInPath(selectedNodePath, fsInfo.sFilter))
-							{
-								for (int j = CldObject04.FilterNoFilePathList.Count - 1; j >= 0; j--)
-								{
-									// The per-path list is kept in step with FilterArray by nID,
-									// so no orphan entry remains after the filter is removed.
-									if (((MLWFundamentalFSClass.FilterSetting)CldObject04.FilterNoFilePathList[j]).nID == fsInfo.nID)
-									{
-										CldObject04.FilterNoFilePathList.RemoveAt(j);
-									}
-								}
-								CldObject04.FilterArray.RemoveAt(i);
-							}
-						}
-						// Persisted once, after all removals, rather than once per entry.
-						CldObject04.SaveFilterSetting(ref CldObject04.FilterArray);
+						sErrorMsgCache = sMsg;
+						MessageBox.Show(sErrorMsgCache, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					}
-
+					e.NewValue = e.CurrentValue;
+					return;
 				}
 
-				//マウスで操作した場合のみディレクトリ設定を変更する
-				if (e.Action == TreeViewAction.ByMouse || e.Action == TreeViewAction.ByKeyboard)
+				BackupTargetChange(filterInfo, e.NewValue, item);
+
+				//フォルダーの場合はツリーのチェックも合わせる
+				if (filterInfo.bFolder)
 				{
-					//バックアップ対象ファイル設定の更新
-					do
+					foreach (TreeNode child in node.Nodes)
 					{
-						// Removes the selected path and every stored path beneath it, one per
-						// pass. After each RemoveAt the scan restarts, because the indices have
-						// shifted.
-						bAdd = false;
-
-						for (int i = 0; i < directoryList.Count ; i++)
+						if (String.Compare(child.Text, item.Text, true) == 0)
 						{
-							// 除外対象パス（前方一致）
-							if( String.Compare( selectedNodePath, 0, directoryList[i].ToString(), 0, selectedNodePath.Length, true ) == 0 )
-							{
-								// 上位階層から判定
-								if( directoryList[i].ToString().Length > selectedNodePath.Length )
-								{
-									// Requires a backslash right after the prefix, so for
-									// "C:\Data" the entry "C:\Data\Sub" is removed but "C:\Data2"
-									// is kept.
-									if( !(directoryList[i].ToString().Remove(0,selectedNodePath.Length)[0].Equals('\\')) )
-									{
-										continue;
-									}
-								}
-								directoryList.RemoveAt(i);
-								bAdd = true;
-								break;
-							}
-						}
-					}while( bAdd );
-
-
-					//再追加処理
-					if( bState && !directoryList.Contains(selectedNodePath) )
-					{
-						// The path is re-added only when the node ended up checked. Unchecking
-						// therefore leaves the path and its descendants removed.
-						bool bFlag;
-
-						//ドライブ確認フラグ
-						if( !bDriveCheckConfirmFlg && !CldObject04.DriveCheckFlg )
-						{
-							// The warning is offered only once per session, through
-							// bDriveCheckConfirmFlg, and only while the drive check option is off.
-							DriveInfo[] driveInfo = DriveInfo.GetDrives();
-							string strTemp = selectedNodePath;
-							strTemp = Path.GetPathRoot(strTemp);
-							foreach( DriveInfo d in driveInfo )
-							{
-								// DriveInfo.Name has the form "X:\", which matches the result of
-								// Path.GetPathRoot for a local path. The comparison ignores case.
-								if( d.Name.ToUpper().CompareTo( strTemp.ToUpper() ) == 0 )
-								{
-									if( d.DriveType == DriveType.Network )
-									{
-										bDriveCheckConfirmFlg = true;
-										if(System.Windows.Forms.MessageBox.Show("ネットワークドライブをバックアップ対象とした場合は、" + 
-																						Environment.NewLine + 
-																						"「バックアップ開始時にドライブの確認を行う」を有効に" + 
-																						Environment.NewLine + 
-																						"することをお奨めします。" + 
-																						Environment.NewLine + 
-																						Environment.NewLine + 
-																						"今すぐ有効にしますか？", 
-																						"確認", 
-																						System.Windows.Forms.MessageBoxButtons.YesNo,
-																						System.Windows.Forms.MessageBoxIcon.Question) == DialogResult.Yes)
-										{
-											chkDriveCheck.Checked = true;
-										}
-										break;
-									}
-								}
-							}
-						}
-
-
-						//親フォルダーが既に登録済みの場合はディレクトリリストに追加しない
-						bFlag = false;
-						// Skipped while bFirstFlg is set, so during the first load paths are added
-						// even when a parent is already listed.
-						if( !bFirstFlg )
-						{
-							for( int i = 0; i < directoryList.Count ; i++ )
-							{
-								// Same boundary rule as above: a stored "C:\Data" covers
-								// "C:\Data\Sub" but not "C:\Data2", so a covered child is not
-								// stored twice.
-								if( String.Compare( directoryList[i].ToString(), 0, selectedNodePath, 0, directoryList[i].ToString().Length, true ) == 0 )
-								{
-									if( selectedNodePath.Length > directoryList[i].ToString().Length )
-									{
-										if( selectedNodePath.Remove(0,directoryList[i].ToString().Length)[0].Equals('\\') )
-										{
-											bFlag = true;
-											break;
-										}
-									}
-								}
-							}
-						}
-
-						if( !bFlag )
-						{
-							directoryList.Add( selectedNodePath );
-						}
-					}
-
-					//バックアップフォルダーの更新
-					if( !bMatchInBackupTarget || bRootInBackupTarget ) 
-					{
-						// Saved only for top-level selections. A folder inside an existing target
-						// is handled through the filter settings instead.
-						if( !CldObject04.UpdateDirectorySetting( directoryList ) )
-						{
-							ShowException(CldObject04.LastErrorMessage);
-						}
-					
-						//バックアップ対象情報の最新化
-						backupDirectories = null;
-					}
-				}
-
-				// During a multi-select the list view refresh and the filter colour update are
-				// skipped for each node.
-				if( multiSelectList.Count == 0 )
-				{
-					//バックアップ対象情報の抽出待避
-					bFilterExtFlag = CldObject04.FilterExt;
-					bFilterRegExpFlag = CldObject04.FilterRegExp;
-
-					//背景色
-					if( bMatchInBackupTarget && !bRootInBackupTarget )
-					{
-						//除外ファイル設定の非表示状況確認
-						LVItemBackupFilterInfo filterInfo = CheckFilterItem( CldObject04.FilterArray, selectedNodePath );
-						BackupTargetChange( filterInfo, checkState, null );
-					}
-
-					// フォルダー選択(項目が自動展開される)
-					if (e.Action == TreeViewAction.ByMouse || e.Action == TreeViewAction.ByKeyboard)
-					{
-						//クリックしたノードの取得
-						TreeNode Node = tvBackupSetting1.SelectedNode;
-
-						// bFolderItemCheckChange picks a partial item refresh instead of
-						// rebuilding the whole file view.
-						if (bFolderItemCheckChange)
-						{
-							BackupSettingFileViewItemUpdate(Node);
-						}
-						else
-						{
-							BackupSettingFileViewUpdate(Node);
+							bFolderItemCheckChange = true;
+							treeViewUpdate = true;
+							child.Checked = (e.NewValue == CheckState.Checked);
+							child.ForeColor = item.ForeColor;
+							ChildCheck(child, child.Checked);
+							treeViewUpdate = false;
+							bFolderItemCheckChange = false;
 						}
 					}
 				}
 
-				//標準表示色調整
-				if( checkState == CheckState.Checked )
+				//複数選択中の[Space]はフォーカス項目のチェックを選択項目すべてに合わせる（フォーカス項目が選択範囲外の場合を除く）
+				if (multiSelectList.Count == 0 && !bFocusItemNotSelRangeFlag && item == lvBackupSetting1.FocusedItem && lvBackupSetting1.SelectedItems.Count > 1)
 				{
-					//親ノードの表示色調査と変更
-					//文字色を調整する対象ノードを設定する
-					TreeNode colorNode = selecteNode.Parent;
-					if( !bMatchInBackupTarget || bRootInBackupTarget ) 
+					multiSelectList.AddRange(lvBackupSetting1.SelectedItems);
+					try
 					{
-						// Top-level targets are shown bold. Setting Text to itself makes the tree
-						// re-measure the node so that the bold text is not clipped.
-						selecteNode.NodeFont = new Font( tvBackupSetting1.Font.Name, tvBackupSetting1.Font.Size, FontStyle.Bold );
-						selecteNode.Text = selecteNode.Text;
-
-						// 選択ノード自身の文字色を調整する
-						colorNode = selecteNode;
-					}
-					else
-					{
-						// A folder inside a target is not bold. Its parent's colour is recomputed
-						// instead, because the parent's exclusions have changed.
-						colorNode = selecteNode.Parent;
-					}
-
-					//親の文字色調整
-					if (colorNode != null)
-					{
-						colorNode.ForeColor = Color.Black;
-						if( colorNode.Checked )
+						foreach (ListViewItem selected in multiSelectList)
 						{
-							//フォルダー内に除外設定がある場合はグレー表示
-							if( CheckFilterInFolder( colorNode.FullPath ) )
-							{
-								// Grey marks a checked folder that contains at least one
-								// exclusion.
-								colorNode.ForeColor = Color.Gray;
-							}
+							if (selected != item) selected.Checked = (e.NewValue == CheckState.Checked);
 						}
 					}
-				}
-				else
-				{
-					selecteNode.NodeFont = new Font( tvBackupSetting1.Font.Name, tvBackupSetting1.Font.Size, FontStyle.Regular );
-					if( bMatchInBackupTarget )
+					finally
 					{
-						//親ノードの表示色調査と変更
-						TreeNode colorNode = selecteNode.Parent;
-						if (colorNode != null)
-						{
-							colorNode.ForeColor = Color.Black;
-							if( colorNode.Checked )
-							{
-								//フォルダー内に除外設定がある場合はグレー表示
-								if( CheckFilterInFolder( colorNode.FullPath ) )
-								{
-									colorNode.ForeColor = Color.Gray;
-								}
-							}
-						}
-					}
-
-					//バックアップ対象のルートフォルダーの場合
-					if( bRootInBackupTarget )
-					{
-						// Unticking a target root also updates the checks of the nodes related to
-						// it.
-						TreeViewCheckUpdate( selecteNode, false );
+						multiSelectList.Clear();
 					}
 				}
 
-				//子ノードのすべてのチェック状態も一緒にする
-					ChildCheck( selecteNode, false );
-					ChildCheck( selecteNode, bState );
-				return;
+				//親ノードの表示色調整
+				node.ForeColor = CheckFilterInFolder(node.FullPath) ? Color.Gray : Color.Black;
 			}
-			catch(Exception exp)
+			catch (Exception exp)
 			{
+				treeViewUpdate = false;
+				bFolderItemCheckChange = false;
 				ShowException(exp.Message);
-				// Also reset in finally. Both leave the guard off after an error.
-				treeViewUpdate = false;
-				return;
-			}
-			finally
-			{
-				// Runs on every path, including the early return when loading backupDirectories
-				// fails, so the directory setting is flagged as changed even then.
-				IsDirectorySettingUpdate = true;
-				treeViewUpdate = false;
 			}
 		}
 
 		/// <summary>
-		/// Runs before the check state changes, so e.Node.Checked is still the old value. !Checked
-		/// therefore means an attempt to tick the node. Setting e.Cancel keeps the old state.
+		/// バックアップ対象の変更：オフはフォルダー・ファイルの除外設定を追加、オンは解除して保存する
 		/// </summary>
-		private void tvBackupSetting1_BeforeCheck(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
+		/// <param name="filterInfo">対象項目の除外設定確認結果</param>
+		/// <param name="checkState">変更後のチェック状態</param>
+		/// <param name="item">一覧の項目（ツリーからの場合は null）</param>
+		private void BackupTargetChange(LVItemBackupFilterInfo filterInfo, CheckState checkState, ListViewItem item)
+		{
+			if (checkState == CheckState.Unchecked)
+			{
+				if (filterInfo.bTarget)
+				{
+					MLWFundamentalFSClass.FilterSetting fs = new MLWFundamentalFSClass.FilterSetting();
+					fs.nID = 0;
+					fs.bCheckFilter = true;
+					fs.sFilter = filterInfo.sFullPath;
+					fs.nMode = MLWFundamentalFSClass.FilterMode.NoFilterPath;
+					fs.nType = filterInfo.bFolder ? MLWFundamentalFSClass.FilterType.Folder : MLWFundamentalFSClass.FilterType.File;
+					fs.sComment = string.Empty;
+					CldObject04.FilterArray.Add(fs);
+					CldObject04.SaveFilterSetting(ref CldObject04.FilterArray);
+				}
+			}
+			else
+			{
+				for (int i = CldObject04.FilterArray.Count - 1; i >= 0; i--)
+				{
+					MLWFundamentalFSClass.FilterSetting fs = (MLWFundamentalFSClass.FilterSetting)CldObject04.FilterArray[i];
+					if (fs.nMode == MLWFundamentalFSClass.FilterMode.NoFilterPath && String.Compare(fs.sFilter, filterInfo.sFullPath, true) == 0)
+					{
+						CldObject04.FilterArray.RemoveAt(i);
+					}
+				}
+				CldObject04.SaveFilterSetting(ref CldObject04.FilterArray);
+			}
+
+			if (item != null)
+			{
+				LVItemBackupFilterInfo newInfo = CheckFilterItem(CldObject04.FilterArray, filterInfo.sFullPath);
+				item.Tag = newInfo;
+				item.ForeColor = newInfo.clDispColor;
+			}
+		}
+
+		/// <summary>
+		/// 除外設定確認：指定パスを除外する有効な設定を探す
+		/// </summary>
+		/// <param name="filterArray">除外設定</param>
+		/// <param name="path">確認するパス</param>
+		/// <returns>確認結果（除外される場合は bTarget=false と該当の設定、グレー表示）</returns>
+		private LVItemBackupFilterInfo CheckFilterItem(ArrayList filterArray, string path)
+		{
+			LVItemBackupFilterInfo info = new LVItemBackupFilterInfo();
+			// パスはツリーと同じ「\」区切りで扱う（Mono の DirectoryInfo.FullName は「/」区切り）
+			path = path.Replace(Path.DirectorySeparatorChar, '\\');
+			info.sFullPath = path;
+			info.bFolder = Directory.Exists(path);
+			if (filterArray == null)
+			{
+				return info;
+			}
+			foreach (MLWFundamentalFSClass.FilterSetting fs in filterArray)
+			{
+				if (!fs.bCheckFilter || fs.sFilter == string.Empty)
+				{
+					continue;
+				}
+				bool bMatch = false;
+				switch (fs.nMode)
+				{
+					case MLWFundamentalFSClass.FilterMode.NoFilterPath:
+						//フォルダーの除外はフォルダー以下すべて、ファイルの除外は一致のみ
+						bMatch = (fs.nType == MLWFundamentalFSClass.FilterType.Folder) ? CldObject04.IsFilterInPath(fs.sFilter, path) : (String.Compare(fs.sFilter, path, true) == 0);
+						break;
+					case MLWFundamentalFSClass.FilterMode.NoFilterExt:
+						bMatch = bFilterExtFlag && !info.bFolder && Path.GetExtension(path).Replace(".", "").Equals(fs.sFilter, StringComparison.OrdinalIgnoreCase);
+						break;
+					case MLWFundamentalFSClass.FilterMode.NoFilterRegexp:
+						bMatch = bFilterRegExpFlag && Regex.Matches(path, fs.sFilter, RegexOptions.IgnoreCase).Count > 0;
+						break;
+				}
+				if (bMatch)
+				{
+					info.filterInfo = fs;
+					info.bTarget = false;
+					info.clDispColor = Color.Gray;
+					break;
+				}
+			}
+			return info;
+		}
+
+		/// <summary>
+		/// フォルダー内（フォルダー自身を除く）に有効なフォルダー・ファイルの除外設定があるか
+		/// </summary>
+		private bool CheckFilterInFolder(string folderPath)
+		{
+			string path = folderPath.Replace("\\\\", "\\");
+			if (CldObject04.FilterArray == null)
+			{
+				return false;
+			}
+			foreach (MLWFundamentalFSClass.FilterSetting fs in CldObject04.FilterArray)
+			{
+				if (fs.bCheckFilter && fs.nMode == MLWFundamentalFSClass.FilterMode.NoFilterPath
+					&& String.Compare(fs.sFilter, path, true) != 0 && CldObject04.IsFilterInPath(path, fs.sFilter))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// バックアップ対象ルートのチェック変更時：親ノードの太字表示を合わせる
+		/// </summary>
+		private void TreeViewCheckUpdate(TreeNode node, bool check)
+		{
+			ParentMark(node, check);
+		}
+
+		#endregion
+
+		#region PRIDAZO データベース
+
+		/// <summary>
+		/// PRIDAZO アプリケーション環境の確認：環境が無い場合はメッセージを表示して操作不可にする
+		/// </summary>
+		private void CheckPridazoEnvironment()
+		{
+			if (!CldObject04.CheckPridazoAppEnvironment())
+			{
+				lblNotInstalledMsg.Text = CldObject04.LastErrorMessage;
+				lblNotInstalledMsg.Visible = true;
+				DisableControls();
+			}
+		}
+
+		/// <summary>
+		/// PRIDAZO データベース設定の操作を不可にする
+		/// </summary>
+		private void DisableControls()
+		{
+			cmbSystemGroup.Enabled = false;
+			cmbBaseYear.Enabled = false;
+			lvPridazoCommonInfo.Enabled = false;
+			btnSetBackupTarget.Enabled = false;
+			btnPridazoDataBaseSettingOption.Enabled = false;
+			chkAutoAdd.Enabled = false;
+			chkStopDataBase.Enabled = false;
+		}
+
+		/// <summary>
+		/// [スレッド]PRIDAZO データベース情報を取得して一覧に表示する
+		/// </summary>
+		private void GetPridazoDBInfo()
 		{
 			try
 			{
-				// Rootの場合、チェックを入れられないようにする
-				if( e.Node.Parent == null )
+				MLWPridazoDBInfoDataSet dataSet = CldObject04.GetPridazoDBInfo(SystemGroup, BaseYear);
+				string lastError = CldObject04.LastErrorMessage;
+				this.Invoke((MethodInvoker)delegate
 				{
-					// Top-level nodes can never be ticked.
-					e.Cancel = true;
-					return;
-				}
+					lvPridazoCommonInfo.Items.Clear();
+					if (dataSet == null)
+					{
+						lblStatusMessage.Text = lastError;
+						lblStatusMessage.Visible = true;
+						return;
+					}
+					CldObject04.PridazoDBInfoDataSet = dataSet;
+					lblStatusMessage.Visible = false;
+					foreach (MLWPridazoDBInfoDataSet.NaviDBRow row in dataSet.NaviDB)
+					{
+						ListViewItem item = new ListViewItem(new string[] {
+							CldObject04.GetSystemPrefixSub(row.SysCD, row.OptCD),
+							row.SimpleName,
+							Convert.ToString(row.DBCD),
+							Convert.ToString(CldObject04.JapanTypeBaseYear(row.BaseYear)),
+							row.FiscalPeriod,
+							row.DataDivision });
+						item.Checked = row.BackupFlg;
+						item.Tag = row;
+						lvPridazoCommonInfo.Items.Add(item);
+					}
+					lblPridazoCommonInfoCheckedItem.Text = string.Format("選択件数 : {0}/{1}", lvPridazoCommonInfo.CheckedItems.Count, lvPridazoCommonInfo.Items.Count);
+					lblPridazoCommonInfoCheckedItem.Visible = true;
+				});
+			}
+			catch (ThreadAbortException)
+			{
+			}
+			catch (Exception exp)
+			{
+				ShowException(exp.Message);
+			}
+		}
 
-				//対象パス判定
-				string selectedNodePath = e.Node.FullPath.Replace("\\\\", "\\");
-
-				if( backupDirectories == null && !CldObject04.GetBackupDirectories( out backupDirectories ) )
+		/// <summary>
+		/// [スレッド]一覧のチェックをバックアップ対象として PRIDAZO データベース情報へ保存する
+		/// </summary>
+		private void SetPridazoDBInfo()
+		{
+			try
+			{
+				this.Invoke((MethodInvoker)delegate
+				{
+					foreach (ListViewItem item in lvPridazoCommonInfo.Items)
+					{
+						((MLWPridazoDBInfoDataSet.NaviDBRow)item.Tag).BackupFlg = item.Checked;
+					}
+				});
+				if (!CldObject04.UploadPridazoDatabaseInfo(CldObject04.PridazoDBInfoDataSet))
 				{
 					ShowException(CldObject04.LastErrorMessage);
 					return;
 				}
-
-				if( CldObject04.IsBackupTaregetPath( backupDirectories, selectedNodePath ) )
-				{
-					//除外設定の最新化
-					CldObject04.LoadFilterSetting();
-					
-					//バックアップ対象情報の抽出待避
-					bFilterExtFlag = CldObject04.FilterExt;
-					bFilterRegExpFlag = CldObject04.FilterRegExp;
-
-					//除外設定確認
-					LVItemBackupFilterInfo filterInfo = CheckFilterItem( CldObject04.FilterArray, selectedNodePath );
-					// 非対象
-					if( !filterInfo.bTarget )
-					{
-						// 表示色変更
-						e.Node.ForeColor = filterInfo.clDispColor;
-						// A folder excluded by a path filter. Ticks that do not come from the
-						// user, such as those from ChildCheck, are always refused.
-						if( filterInfo.filterInfo.nMode == MLWFundamentalFSClass.FilterMode.NoFilterPath )
-						{
-							//フォルダーの固定フィルターはオフにできない
-							if( e.Action != TreeViewAction.ByMouse && e.Action != TreeViewAction.ByKeyboard )
-							{
-								if( !(e.Node.Checked) )
-								{
-									e.Cancel = true;
-								}
-							}
-							// ユーザー操作の場合
-							else
-							{
-								//追加した設定の場合
-								if( String.Compare( selectedNodePath, filterInfo.filterInfo.sFilter, true ) != 0 )
-								{
-									//オフにできない
-									if( !(e.Node.Checked) )
-									{
-										e.Cancel = true;
-										if (e.Action == TreeViewAction.ByMouse || e.Action == TreeViewAction.ByKeyboard)
-										{
-											string sMsg = "この項目はバックアップ対象とすることはできません。" + Environment.NewLine + 
-																Environment.NewLine + 
-																"この項目をバックアップ対象とする場合は、親フォルダーの除外設定を解除する必要があります。" + Environment.NewLine + 
-																Environment.NewLine + 
-																"除外フォルダー：" + Environment.NewLine + 
-																filterInfo.filterInfo.sFilter;
-											// During a multi-select the same message is shown only
-											// once, while a different message is still shown.
-											if( multiSelectList.Count == 0 || String.Compare( sErrorMsgCache, sMsg, true ) != 0 )
-											{
-												sErrorMsgCache = sMsg;
-												System.Windows.Forms.MessageBox.Show(sErrorMsgCache, System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-											}
-										}
-									}
-								}
-							}
-						}
-						else
-						{
-							// オフにできない
-							if( !(e.Node.Checked) )
-							{
-								// Extension and regular expression filters match many items, so
-								// the item cannot be ticked one by one. Without user action the
-								// tick is cancelled silently.
-								if (e.Action == TreeViewAction.ByMouse || e.Action == TreeViewAction.ByKeyboard)
-								{
-									string sMode = "";
-									if( filterInfo.filterInfo.nMode == MLWFundamentalFSClass.FilterMode.NoFilterExt )
-									{
-										sMode = "拡張子";
-									}
-									if( filterInfo.filterInfo.nMode == MLWFundamentalFSClass.FilterMode.NoFilterRegexp )
-									{
-										sMode = "正規表現";
-									}
-
-									string sMsg = "この項目は複数項目が対象となる例外設定となっています。" + Environment.NewLine + 
-														Environment.NewLine + 
-														"この項目をバックアップ対象とする場合は、下記の例外設定を確認してください。" + Environment.NewLine + 
-														Environment.NewLine + 
-														"例外設定：　" + sMode + Environment.NewLine + 
-														"設定内容：　" + filterInfo.filterInfo.sFilter;
-									if( multiSelectList.Count == 0 || String.Compare( sErrorMsgCache, sMsg, true ) != 0 )
-									{
-										sErrorMsgCache = sMsg;
-										System.Windows.Forms.MessageBox.Show(sErrorMsgCache, System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-									}
-								}
-								e.Cancel = true;
-							}
-						}
-					}
-					else
-					{
-						//フォルダー内に除外設定がある場合は文字色を調整する
-						if( CheckFilterInFolder( e.Node.FullPath ) )
-						{
-							e.Node.ForeColor = Color.Gray;
-						}
-					}
-				}
+				MessageBox.Show("PRIDAZO データベース情報を保存しました。", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
-			catch( Exception exp )
+			catch (ThreadAbortException)
+			{
+			}
+			catch (Exception exp)
 			{
 				ShowException(exp.Message);
 			}
 		}
 
-
 		/// <summary>
-		/// [ｺﾝﾄﾛｰﾙ][指定フォルダーの項目]ダブルクリック時（処理なし）
+		/// [スレッド]データベース情報抽出のエラー通知
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void lvBackupSetting1_DoubleClick(object sender, System.EventArgs e)
+		private void BackGroundError(object sender, string Error, MSSSBaseMessageQueueDataClass.MessageType EventType, string ErrorInfo)
 		{
-		}
-
-		/// <summary>
-		/// [ｺﾝﾄﾛｰﾙ][指定フォルダーの項目]キー押下時
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void lvBackupSetting1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
-		{
-			System.Windows.Forms.Keys key = e.KeyData;
-			switch( key )
+			this.BeginInvoke((MethodInvoker)delegate
 			{
-					//Enter押下時
-				case System.Windows.Forms.Keys.Back:
-				// Both Backspace and Enter rebuild the file list for the selected folder.
-				case System.Windows.Forms.Keys.Return:
-
-					//クリックしたノードの取得
-					TreeNode Node = tvBackupSetting1.SelectedNode;
-					BackupSettingFileViewUpdate( Node );
-					break;
-
-				case System.Windows.Forms.Keys.Space:
-					// Records whether Space acts on a focused item that is outside the selection.
-					// The flag is read elsewhere.
-					if( !lvBackupSetting1.SelectedItems.Contains( lvBackupSetting1.FocusedItem ) )
-					{
-						bFocusItemNotSelRangeFlag = true;
-					}
-					else
-					{
-						bFocusItemNotSelRangeFlag = false;
-					}
-					break;
-			}
+				lblStatusMessage.Text = Error;
+				lblStatusMessage.Visible = true;
+			});
 		}
+
+		/// <summary>
+		/// [スレッド]データベース情報抽出の進捗通知
+		/// </summary>
+		private void BackGroundProgress(object sender, MSSSBaseMessageQueueDataClass.MessageType EventType, int NowCount, int MaxNum, string EventInfo)
+		{
+			this.BeginInvoke((MethodInvoker)delegate
+			{
+				prgStatus.Maximum = Math.Max(MaxNum, 1);
+				prgStatus.Value = Math.Min(Math.Max(NowCount, 0), prgStatus.Maximum);
+			});
+		}
+
 		#endregion
 
-		#region イベント
+		#region メール通知・スケジュール
 
-
-		private void checkBoxMirrorDelete_Leave(object sender, System.EventArgs e)
+		/// <summary>
+		/// ログ参照リンクの有効期間 変更時（1日・5日・10日を時間で保持）
+		/// </summary>
+		private void cmbLinkDay_SelectedValueChanged(object sender, System.EventArgs e)
 		{
 			try
 			{
-				if( !CldObject04.UpdateEnvSetting() )
+				switch (cmbLinkDay.SelectedIndex)
 				{
-					ShowException(CldObject04.LastErrorMessage);
+					case 0:
+						CldObject04.EMailLogViewTime = 24;
+						break;
+					case 1:
+						CldObject04.EMailLogViewTime = 120;
+						break;
+					case 2:
+						CldObject04.EMailLogViewTime = 240;
+						break;
 				}
 			}
-			catch( Exception exp )
+			catch (Exception exp)
 			{
 				ShowException(exp.Message);
 			}
 		}
 
 		/// <summary>
-		/// バックアップ前オプションパス参照イベント
+		/// スケジュールの新規登録
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void btnRefBeforeExecPath_Click(object sender, System.EventArgs e)
+		private void AddSchedule()
 		{
-			OpenFileDialog openFileDialog1 = null;
+			MLWDialogControl30Class objDialog = null;
 			try
 			{
-				// Moves focus into the text box first, so its Enter and Leave handlers recolour
-				// the box and save the value.
-				this.txtBeforeExecPath.Focus();
-				openFileDialog1 = new OpenFileDialog();
-				openFileDialog1.AddExtension = true;
-				openFileDialog1.AutoUpgradeEnabled = true;
-				openFileDialog1.CheckFileExists = true;
-				openFileDialog1.CheckPathExists = true;
-				openFileDialog1.Multiselect = false;
-				openFileDialog1.RestoreDirectory = true;
-				openFileDialog1.ShowHelp = false;
-				openFileDialog1.ShowReadOnly = false;
-				openFileDialog1.Title="バックアップ前に実行するファイルを開く";
-				// An existing path reopens the dialog at that file. Otherwise the dialog starts in
-				// the install folder.
-				if (File.Exists(this.txtBeforeExecPath.Text))
+				objDialog = new MLWDialogControl30Class();
+				if (objDialog.ShowDialog(this) == DialogResult.OK)
 				{
-					openFileDialog1.FileName = Path.GetFileName(this.txtBeforeExecPath.Text);
-					openFileDialog1.InitialDirectory = Path.GetDirectoryName(this.txtBeforeExecPath.Text);
-				}
-				else
-				{
-					openFileDialog1.FileName = "";
-					openFileDialog1.InitialDirectory = CldObject04.InstallPath;
-				}
-
-				if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
-				{
-					this.txtBeforeExecPath.Text = openFileDialog1.FileName;
+					ShowScheduleList(false);
 				}
 			}
-			catch(Exception exp)
+			catch (Exception exp)
 			{
-				MessageBox.Show(exp.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowException(exp.Message);
 			}
 			finally
 			{
-				if (openFileDialog1 != null)
+				if (objDialog != null)
 				{
-					// The dialog is disposed in finally, so it is also released after an
-					// exception.
-					openFileDialog1.Dispose();
-					openFileDialog1 = null;
+					objDialog.Dispose();
+					objDialog = null;
 				}
 			}
 		}
 
 		/// <summary>
-		/// バックアップ後オプションパス参照イベント
+		/// スケジュールの変更
 		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void btnRefAfterExecPath_Click(object sender, System.EventArgs e)
+		/// <param name="ScheduleID">スケジュールID</param>
+		private void UpdateSchedule(int ScheduleID)
 		{
-			OpenFileDialog openFileDialog1 = null;
+			MLWDialogControl30Class objDialog = null;
 			try
 			{
-				this.txtAfterExecPath.Focus();
-				openFileDialog1 = new OpenFileDialog();
-				openFileDialog1.AddExtension = true;
-				openFileDialog1.AutoUpgradeEnabled = true;
-				openFileDialog1.CheckFileExists = true;
-				openFileDialog1.CheckPathExists = true;
-				openFileDialog1.Multiselect = false;
-				openFileDialog1.RestoreDirectory = true;
-				openFileDialog1.ShowHelp = false;
-				openFileDialog1.ShowReadOnly = false;
-				openFileDialog1.Title="バックアップ終了後に実行するファイルを開く";
-				if (File.Exists(this.txtAfterExecPath.Text))
+				objDialog = new MLWDialogControl30Class(ScheduleID);
+				if (objDialog.ShowDialog(this) == DialogResult.OK)
 				{
-					openFileDialog1.FileName = Path.GetFileName(this.txtAfterExecPath.Text);
-					openFileDialog1.InitialDirectory = Path.GetDirectoryName(this.txtAfterExecPath.Text);
-				}
-				else
-				{
-					openFileDialog1.FileName = "";
-					openFileDialog1.InitialDirectory = CldObject04.InstallPath;
-				}
-
-				if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
-				{
-					this.txtAfterExecPath.Text = openFileDialog1.FileName;
+					ShowScheduleList(false);
 				}
 			}
-			catch(Exception exp)
+			catch (Exception exp)
 			{
-				MessageBox.Show(exp.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowException(exp.Message);
 			}
 			finally
 			{
-				if (openFileDialog1 != null)
+				if (objDialog != null)
 				{
-					openFileDialog1.Dispose();
-					openFileDialog1 = null;
-				}
-			}
-		}
-
-		/// <summary>
-		/// 作業フォルダーパス参照イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void btnRefTempDir_Click(object sender, System.EventArgs e)
-		{
-			FolderBrowserDialog dialog = null;
-			try
-			{
-				this.txtTempDir.Focus();				//背景黄色対応
-				dialog = new FolderBrowserDialog();
-				dialog.Description="作業フォルダーの参照";
-				dialog.RootFolder=Environment.SpecialFolder.MyComputer;
-				dialog.ShowNewFolderButton=true;
-				if (Directory.Exists(this.txtTempDir.Text))
-				{
-					dialog.SelectedPath = this.txtTempDir.Text;
-				}
-				else
-				{
-					// Used only as the starting point. The folder may not exist.
-					dialog.SelectedPath = System.IO.Path.Combine(CldObject04.InstallPath, "Temp");
-				}
-				if(dialog.ShowDialog(this) != DialogResult.OK)
-				{
-					return;
-				}
-				this.txtTempDir.Text = dialog.SelectedPath;
-				// Written straight to the settings object, because programmatic Text changes are
-				// not relied on to update it.
-				CldObject04.TempDir = this.txtTempDir.Text;
-			}
-			catch(Exception exp)
-			{
-				MessageBox.Show(exp.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
-			finally
-			{
-				if (dialog != null)
-				{
-					dialog.Dispose();
-					dialog = null;
+					objDialog.Dispose();
+					objDialog = null;
 				}
 			}
 		}
 
 		#endregion
-
-		#region ドキュメントの出力・コントロールのデータ変動時
-
-		/// <summary>
-		/// バージョンチェック変更時
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void chkVersionCheck_CheckedChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.VersionCheck = this.chkVersionCheck.Checked;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// WebDAV自動再起動イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void chkRestartWebDAV_CheckedChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.RestartWebDAV = this.chkRestartWebDAV.Checked;
-				this.txtRestartDelayTime.Enabled = this.chkRestartWebDAV.Checked;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// 最低保持世代数 変動時イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtKeepGenerations_TextChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				// An empty box falls back to the default. Text that is not a number, such as
-				// pasted text, makes Convert throw, and the error is shown while the previous
-				// value is kept.
-				CldObject04.KeepGenerations = this.txtKeepGenerations.Text != string.Empty ? Convert.ToInt32(this.txtKeepGenerations.Text) : CldObject04.DefaultKeepGenerations;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-		/// <summary>
-		/// ログ表示保持世代数 変動時イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportLineMax_TextChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.ReportLineMax = this.txtReportLineMax.Text != string.Empty ? Convert.ToDecimal(this.txtReportLineMax.Text) : CldObject04.DefaultReportLineMax;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// ログ保存日数 変動時イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportSaveDateMax_TextChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.ReportSaveDateMax = this.txtReportSaveDateMax.Text != string.Empty ? Convert.ToInt32(this.txtReportSaveDateMax.Text) : CldObject04.DefaultReportSaveDateMax;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// 最低保持世代数入力フォーカス離脱イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtKeepGenerations_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				// Leading zeros are stripped: "007" becomes "7". If only zeros were typed, for
-				// example "000", the box becomes empty and the default is restored.
-				this.txtKeepGenerations.Text = this.txtKeepGenerations.Text == string.Empty ? Convert.ToString(CldObject04.DefaultKeepGenerations) : this.txtKeepGenerations.Text;
-				if(this.txtKeepGenerations.Text.Length != 1)
-				{
-					while(this.txtKeepGenerations.Text.StartsWith("0"))
-					{
-						this.txtKeepGenerations.Text = this.txtKeepGenerations.Text.Remove(0, 1);
-					}
-					//桁数が1桁以上で0が消え、空になった場合
-					if( this.txtKeepGenerations.Text.Equals(string.Empty) )
-					{
-						this.txtKeepGenerations.Text = CldObject04.KeepGenerations.ToString();
-					}
-				}
-				else 	//最低保持世代数の値が1桁
-				{
-					// A single "0" is not stripped and is rejected with a message, since at least
-					// one generation must be kept.
-					string	sMsg = "確認";
-					//1桁で0で入った場合の警告。
-					if(String.Compare(this.txtKeepGenerations.Text, "0", true)==0)
-					{
-						MessageBox.Show("最低保持世代数は1世代以上を設定して下さい。", sMsg, MessageBoxButtons.OK, MessageBoxIcon.Information);
-						this.txtKeepGenerations.Text = Convert.ToString(CldObject04.DefaultKeepGenerations);
-					}
-				}
-
-				//価チェンジ
-				BackColorChangeEvent((Control)sender, false);
-
-				// Saved on leaving the box rather than on every keystroke.
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-
-		/// <summary>
-		/// アーカイブ方法コンボボックス選択変更時イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void cmbArchiveMode_SelectionChangeCommitted(object sender, System.EventArgs e)
-		{
-			// The items are "number:label", and only the number before the colon is stored. There
-			// is no try here, so an item without a numeric prefix throws.
-			CldObject04.ArchiveMode=Convert.ToInt32(cmbArchiveMode.SelectedItem.ToString().Split(':')[0]);
-			if (!CldObject04.UpdateEnvSetting())
-			{
-				MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
-			}
-		}
-
-		/// <summary>
-		/// ログ表示最大保持数入力フォーカス離脱イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportLineMax_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				this.txtReportLineMax.Text = this.txtReportLineMax.Text == string.Empty ? Convert.ToString(CldObject04.DefaultReportLineMax) : this.txtReportLineMax.Text;
-				if(this.txtReportLineMax.Text.Length != 1)
-				{
-					while(this.txtReportLineMax.Text.StartsWith("0"))
-					{
-						this.txtReportLineMax.Text = this.txtReportLineMax.Text.Remove(0, 1);
-					}
-					//0が消え、空になった場合
-					if( this.txtReportLineMax.Text.Equals(string.Empty) )
-					{
-						this.txtReportLineMax.Text = Convert.ToString(CldObject04.DefaultReportLineMax);
-					}
-				}
-				// Clamps to the range ReportLineMax_Lower to ReportLineMax_Upper. A value below
-				// the range becomes the lower bound and one above it the upper bound.
-				this.txtReportLineMax.Text = Convert.ToDecimal(this.txtReportLineMax.Text) < CldObject04.ReportLineMax_Lower ? Convert.ToString(CldObject04.ReportLineMax_Lower) : this.txtReportLineMax.Text;		// 自動で適切な最低値にする
-				this.txtReportLineMax.Text = Convert.ToDecimal(this.txtReportLineMax.Text) > CldObject04.ReportLineMax_Upper ? Convert.ToString(CldObject04.ReportLineMax_Upper) : this.txtReportLineMax.Text;		// 自動で適切な最高値にする
-
-				//価チェンジ
-				BackColorChangeEvent((Control)sender, false);
-
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// ログ保存日数入力フォーカス離脱イベント
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportSaveDateMax_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				this.txtReportSaveDateMax.Text = this.txtReportSaveDateMax.Text == string.Empty ? Convert.ToString(CldObject04.DefaultReportSaveDateMax) : this.txtReportSaveDateMax.Text;
-				if(this.txtReportSaveDateMax.Text.Length != 1)
-				{
-					while(this.txtReportSaveDateMax.Text.StartsWith("0"))
-					{
-						this.txtReportSaveDateMax.Text = this.txtReportSaveDateMax.Text.Remove(0, 1);
-					}
-					//0が消え、空になった場合
-					if( this.txtReportSaveDateMax.Text.Equals(string.Empty) )
-					{
-						this.txtReportSaveDateMax.Text = Convert.ToString(CldObject04.DefaultReportSaveDateMax);
-					}
-				}
-				// The same clamping for the number of days. Convert.ToInt32 throws on a value
-				// beyond Int32, and the catch reports it.
-				this.txtReportSaveDateMax.Text = Convert.ToInt32(this.txtReportSaveDateMax.Text) < CldObject04.ReportSaveDateMax_Lower ? Convert.ToString(CldObject04.ReportSaveDateMax_Lower) : this.txtReportSaveDateMax.Text;		// 自動で適切な最低値にする
-				this.txtReportSaveDateMax.Text = Convert.ToInt32(this.txtReportSaveDateMax.Text) > CldObject04.ReportSaveDateMax_Upper ? Convert.ToString(CldObject04.ReportSaveDateMax_Upper) : this.txtReportSaveDateMax.Text;		// 自動で適切な最高値にする
-
-				//価チェンジ
-				BackColorChangeEvent((Control)sender, false);
-
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		/// <summary>
-		/// 最低保持世代数キープレスイベント
-		/// ※TextBoxで利用
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtKeepGenerations_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
-		{
-			try
-			{
-				// Only typed characters are filtered. Pasted text can still contain other
-				// characters and is caught later by the TextChanged conversion.
-				if ((e.KeyChar < '0' || e.KeyChar > '9') && (e.KeyChar != '\b')) 		// 数字とバックスペース以外は無視
-				{
-					e.Handled = true;
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// ログ表示最大保持数キープレスイベント
-		/// ※TextBoxで利用
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportLineMax_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
-		{
-			try
-			{
-				if ((e.KeyChar < '0' || e.KeyChar > '9') && (e.KeyChar != '\b')) 		// 数字とバックスペース以外は無視
-				{
-					e.Handled = true;
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// ログ保存日数キープレスイベント
-		/// ※TextBoxで利用
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtReportSaveDateMax_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
-		{
-			try
-			{
-				if ((e.KeyChar < '0' || e.KeyChar > '9') && (e.KeyChar != '\b')) 		// 数字とバックスペース以外は無視
-				{
-					e.Handled = true;
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtBeforeExecPath_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				// The colour is switched on entering the box and switched back in the matching
-				// Leave handler.
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtAfterExecPath_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtTempDir_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtKeepGenerations_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtReportLineMax_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void txtReportSaveDateMax_Enter(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, true);
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// バックアップ前オプションパスデータフォーカス喪失時（TEXTBOX）
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtBeforeExecPath_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, false);
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-		private void txtBeforeExecPath_TextChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				// The value is kept in memory on every change and saved only in the Leave handler.
-				CldObject04.BeforeExecPath = this.txtBeforeExecPath.Text;
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// バックアップ後オプションパスデータフォーカス喪失時（TEXTBOX）
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtAfterExecPath_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, false);
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-		private void txtAfterExecPath_TextChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.AfterExecPath = this.txtAfterExecPath.Text;
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// 作業フォルダーはデータフォーカス喪失時（TEXTBOX）
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void txtTempDir_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				BackColorChangeEvent((Control)sender, false);
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		/// <summary>
-		/// バックアップ結果の内容チェック
-		/// </summary>
-		/// <param name="sender"></param>
-		/// <param name="e"></param>
-		private void chkVerification_CheckedChanged(object sender, System.EventArgs e)
-		{
-			try
-			{
-				CldObject04.Verification = this.chkVerification.Checked;
-			}
-			catch(Exception exp)
-			{
-				ShowException(exp.Message);
-			}
-		}
-
-		#endregion
-
-		private void chkVersionCheck_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void chkRestartWebDAV_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
-
-		private void chkVerification_Leave(object sender, System.EventArgs e)
-		{
-			try
-			{
-				if(!CldObject04.UpdateEnvSetting())
-				{
-					MessageBox.Show(CldObject04.LastErrorMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
-			}
-			catch (Exception exp)
-			{
-				ShowException(exp.Message);
-			} 
-		}
 	}
 }
