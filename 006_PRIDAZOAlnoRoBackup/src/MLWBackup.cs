@@ -176,7 +176,7 @@ namespace PRIDAZO.AlnoRo.Backup
                 tcTaskClient = new MSSSTaskManagerClientClass();
                 if (!tcTaskClient.RegisterTask(sMYTASK_NAME))
                 {
-                    DetailLogOutE(-46, tcTaskClient.GetLastErrorMessage());
+                    DetailLogOutE((int)MLWErrorDefineClass.Common.M46_TASKMANAGER, tcTaskClient.GetLastErrorMessage());
                     return;
                 }
 
@@ -193,7 +193,7 @@ namespace PRIDAZO.AlnoRo.Backup
             }
             catch (Exception e)
             {
-                DetailLogOutE(-46, e.Message);
+                DetailLogOutE((int)MLWErrorDefineClass.Common.M46_TASKMANAGER, e.Message);
                 return;
             }
 
@@ -220,13 +220,13 @@ namespace PRIDAZO.AlnoRo.Backup
                 // release do not run.
                 if (!tcTaskClient.LockWait(MSSSTaskManagerClientClass.LockType.Task, "", 1, out bLockFlag))
                 {
-                    DetailLogOutE(-49, tcTaskClient.GetLastErrorMessage());
+                    DetailLogOutE((int)MLWErrorDefineClass.Common.M49_TASKMANAGER_LOCK, tcTaskClient.GetLastErrorMessage());
                     return;
                 }
                 if (bLockFlag == true)
                 {
                     //既に起動中
-                    DetailLogOutE(-38, "他で起動中です。");
+                    DetailLogOutE((int)MLWErrorDefineClass.Common.M38_BUSY_ERROR, "他で起動中です。");
                     return;
                 }
 
@@ -375,7 +375,7 @@ namespace PRIDAZO.AlnoRo.Backup
                         msg = err.GetErrorMessage(-7969); //"データセンターのメンテナンス中です";
                         if (biPrm.sDCMaintenanceMsg.Length > 0)
                             msg = biPrm.sDCMaintenanceMsg;
-                        DetailLogOutE(-7969, msg);
+                        DetailLogOutE((int)MLWErrorDefineClass.Dav.FAIL_DC_MAINTENANCE, msg);
                         UpdateAccountInfo(true, -1, biPrm.lUsedSizeCA);
                         return;
                     }
@@ -785,12 +785,12 @@ namespace PRIDAZO.AlnoRo.Backup
                         ReportOutN("排他制御終了　開始");
                         if (!tcTaskClient.LockRelease())
                         {
-                            DetailLogOutE(-48, tcTaskClient.GetLastErrorMessage());
+                            DetailLogOutE((int)MLWErrorDefineClass.Common.M48_TASKMANAGER_RELEASE, tcTaskClient.GetLastErrorMessage());
                         }
                     }
                     catch (Exception e)
                     {
-                        DetailLogOutE(-48, e.Message);
+                        DetailLogOutE((int)MLWErrorDefineClass.Common.M48_TASKMANAGER_RELEASE, e.Message);
                     }
 
                     //最適化が行われた場合は使用容量の再計算を行う
@@ -908,12 +908,12 @@ namespace PRIDAZO.AlnoRo.Backup
                     // Always attempted last, even when registration or locking failed earlier.
                     if (!tcTaskClient.UnregisterTask())
                     {
-                        DetailLogOutE(-45, tcTaskClient.GetLastErrorMessage());
+                        DetailLogOutE((int)MLWErrorDefineClass.Common.M45_TASKMANAGER_UNREGIST, tcTaskClient.GetLastErrorMessage());
                     }
                 }
                 catch (Exception e)
                 {
-                    DetailLogOutE(-45, e.Message);
+                    DetailLogOutE((int)MLWErrorDefineClass.Common.M45_TASKMANAGER_UNREGIST, e.Message);
                 }
 
                 ReportOutN("バックアップ処理　終了");
@@ -1295,13 +1295,13 @@ namespace PRIDAZO.AlnoRo.Backup
             try
             {
                 MLWFundamentalNSClass fundNS = new MLWFundamentalNSClass(biPrm.szInstallPath);
-                ((MLWFundamentalBaseClass)fundNS).GetParam();
+                fundNS.GetParam();
                 MLWDataBaseSet.NetworkSettingRow nsRow = fundNS.Row;
                 // Commit is a decimal; it is compared with the upload counter in UploadFiles.
                 dCommitInterval = nsRow.Commit;
 
                 MLWFundamentalESClass fundES = new MLWFundamentalESClass(biPrm.szInstallPath);
-                ((MLWFundamentalBaseClass)fundES).GetParam();
+                fundES.GetParam();
                 MLWDataBaseSet.EnvSettingRow esRow = fundES.Row;
                 sBeforeExecPath = esRow.BeforeExecPath;
                 sAfterExecPath = esRow.AfterExecPath;
@@ -1775,7 +1775,7 @@ namespace PRIDAZO.AlnoRo.Backup
 
                         MLWFundamentalFSClass fundFS = new MLWFundamentalFSClass(biPrm.szInstallPath);
                         ArrayList lstFilters = null;
-                        ((MLWFundamentalBaseClass)fundFS).GetParams(ref lstFilters);
+                        fundFS.GetParams(ref lstFilters);
                         // Runs backwards so RemoveAt does not shift entries that are still to be
                         // checked.
                         for (int i = lstFilters.Count - 1; i >= 0; i--)
@@ -1786,7 +1786,7 @@ namespace PRIDAZO.AlnoRo.Backup
                                 lstFilters.RemoveAt(i);
                             }
                         }
-                        ((MLWFundamentalBaseClass)fundFS).SetParams(lstFilters);
+                        fundFS.SetParams(lstFilters);
 
                         DetailLogOutW(-36, "[" + sFolder + "]バックアップ対象フォルダが存在しません。バックアップ設定から削除しました。");
                     }
@@ -1796,7 +1796,7 @@ namespace PRIDAZO.AlnoRo.Backup
 
                         MLWFundamentalFSClass fundFS = new MLWFundamentalFSClass(biPrm.szInstallPath);
                         ArrayList lstFilters = null;
-                        ((MLWFundamentalBaseClass)fundFS).GetParams(ref lstFilters);
+                        fundFS.GetParams(ref lstFilters);
                         for (int i = 0; i < lstFilters.Count; i++)
                         {
                             MLWFundamentalFSClass.FilterSetting filter = (MLWFundamentalFSClass.FilterSetting)lstFilters[i];
@@ -2496,7 +2496,7 @@ namespace PRIDAZO.AlnoRo.Backup
                 MLWFundamentalMDClass fundMD = new MLWFundamentalMDClass(false);
                 // A failed parameter read is logged but not fatal; AutoAdd is still read from the
                 // row.
-                if (!((MLWFundamentalBaseClass)fundMD).GetParam())
+                if (!fundMD.GetParam())
                 {
                     DetailLogOutE(-6996, "パラメータの取得に失敗しました(Fundamental)");
                 }
@@ -2565,9 +2565,9 @@ namespace PRIDAZO.AlnoRo.Backup
             try
             {
                 MLWFundamentalESClass fundES = new MLWFundamentalESClass(biPrm.szInstallPath);
-                if (!((MLWFundamentalBaseClass)fundES).GetParam())
+                if (!fundES.GetParam())
                 {
-                    int iErrorCode = ((MLWFundamentalBaseClass)fundES).ErrorCode;
+                    int iErrorCode = fundES.ErrorCode;
                     DetailLogOutE(-6995, "サービス停止設定フラグの取得に失敗しました(" + iErrorCode.ToString() + ")");
                     return false;
                 }

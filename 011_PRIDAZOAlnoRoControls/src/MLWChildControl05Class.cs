@@ -2168,7 +2168,7 @@ namespace PRIDAZO.AlnoRo.Controls
 
             try
             {
-                VersionNumer = (int)Convert.ToInt32(Version, 10);
+                VersionNumer = Convert.ToInt32(Version, 10);
             }
             catch (Exception)
             {
@@ -2184,8 +2184,8 @@ namespace PRIDAZO.AlnoRo.Controls
                     // Column 7 holds the row's own version and column 8 the newest incomplete
                     // version folded into it. If either fails to parse it stays 0, and the row
                     // then matches no version above 0.
-                    StartVersion = (int)Convert.ToInt32(item.SubItems[7].Text, 10);
-                    EndVersion = (int)Convert.ToInt32(item.SubItems[8].Text, 10);
+                    StartVersion = Convert.ToInt32(item.SubItems[BackupInfoList_StartVersionColumn].Text, 10);
+                    EndVersion = Convert.ToInt32(item.SubItems[BackupInfoList_EndVersionColumn].Text, 10);
                 }
                 catch (Exception)
                 {
@@ -2226,7 +2226,7 @@ namespace PRIDAZO.AlnoRo.Controls
                                     BackupVersionSizeCalc = lvBackupInfoList.Items[(i + 1)].SubItems[BackupInfoList_SizeCalcWork].Text;
                                     if (BackupVersionSizeCalc.Length > 0)
                                     {
-                                        NextVersionCalcWork = (long)Convert.ToInt64(BackupVersionSizeCalc, 10);
+                                        NextVersionCalcWork = Convert.ToInt64(BackupVersionSizeCalc, 10);
                                         NextVersionCalcWork = OptimizeSize - NextVersionCalcWork;
                                         DifferenceSize = NextVersionCalcWork == 0 ? 0 : NextVersionCalcWork / 1024;
                                         if ((NextVersionCalcWork > 0) && (DifferenceSize == 0))
@@ -2329,10 +2329,10 @@ namespace PRIDAZO.AlnoRo.Controls
                     long DifferenceSize = 0;
                     try
                     {
-                        BackupVersionSizeCalc = lvBackupInfoList.Items[(int)1].SubItems[BackupInfoList_SizeCalcWork].Text;
+                        BackupVersionSizeCalc = lvBackupInfoList.Items[1].SubItems[BackupInfoList_SizeCalcWork].Text;
                         if (BackupVersionSizeCalc.Length > 0)
                         {
-                            NextVersionCalcWork = (long)Convert.ToInt64(BackupVersionSizeCalc, 10);
+                            NextVersionCalcWork = Convert.ToInt64(BackupVersionSizeCalc, 10);
                             // Row 0 uses the measured UseDCSize instead of a calculated total. Its
                             // DC usage is what remains after subtracting row 1's cumulative size.
                             NextVersionCalcWork = UseDCSize - NextVersionCalcWork;
@@ -2368,7 +2368,7 @@ namespace PRIDAZO.AlnoRo.Controls
                         BackupVersionSizeCalc = lvBackupInfoList.Items[i].SubItems[BackupInfoList_SizeCalcWork].Text;
                         if (BackupVersionSizeCalc.Length > 0)
                         {
-                            BackupVersionSizeCalcWork = (long)Convert.ToInt64(BackupVersionSizeCalc, 10);
+                            BackupVersionSizeCalcWork = Convert.ToInt64(BackupVersionSizeCalc, 10);
 
                             // 一番末尾の画面のキャッシュ使用容量は実使用容量とみなし、この値を基準に計算を行う
                             if (i == 0)
@@ -2386,7 +2386,7 @@ namespace PRIDAZO.AlnoRo.Controls
                                 NextVersionSizeCalc = lvBackupInfoList.Items[(i + 1)].SubItems[BackupInfoList_SizeCalcWork].Text;
                                 if (NextVersionSizeCalc.Length > 0)
                                 {
-                                    NextVersionSizeCalcWork = (long)Convert.ToInt64(NextVersionSizeCalc, 10);
+                                    NextVersionSizeCalcWork = Convert.ToInt64(NextVersionSizeCalc, 10);
                                     // Each row contributes its cumulative size minus the next
                                     // older row's. Over consecutive rows, the sum reduces to
                                     // UseDCSize minus the cumulative size of the row after the

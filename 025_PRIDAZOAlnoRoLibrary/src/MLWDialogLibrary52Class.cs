@@ -71,7 +71,7 @@ namespace PRIDAZO.AlnoRo.Library
                 if (System.IO.File.Exists(Path.Combine(oBaseInfo.InstallPath, @"DataBase\EnvSetting.xml")) == true)
                 {
                     /* 相对路径变量对象创建方式*/
-                    oMLWES = new MLWFundamentalESClass((string)oBaseInfo.InstallPath);
+                    oMLWES = new MLWFundamentalESClass(oBaseInfo.InstallPath);
                 }
                 else
                 {
@@ -133,7 +133,7 @@ namespace PRIDAZO.AlnoRo.Library
                 if (System.IO.File.Exists(Path.Combine(oBaseInfo.InstallPath, @"DataBase\EnvSetting.xml")) == true)
                 {
                     /* 相对路径变量对象创建方式*/
-                    oMLWES = new MLWFundamentalESClass((string)oBaseInfo.InstallPath);
+                    oMLWES = new MLWFundamentalESClass(oBaseInfo.InstallPath);
                 }
                 else
                 {

@@ -39,12 +39,12 @@ namespace PRIDAZO.AlnoRo.Library
     public bool GetFilterSetting(out ArrayList dataArray)
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
       // Assigned before the try so the out parameter is set even if construction throws; GetParams
       // may still have filled it before failing.
-      dataArray = (ArrayList) null;
+      dataArray = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -68,11 +68,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }
@@ -83,9 +83,9 @@ namespace PRIDAZO.AlnoRo.Library
     public bool SetFilterSetting(ArrayList dataArray)
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -105,11 +105,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }
@@ -121,10 +121,10 @@ namespace PRIDAZO.AlnoRo.Library
     public bool GetFilterSetting(out MLWDataBaseSet dataArray)
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
-      dataArray = (MLWDataBaseSet) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
+      dataArray = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -147,11 +147,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }
@@ -162,9 +162,9 @@ namespace PRIDAZO.AlnoRo.Library
     public bool SetFilterSetting(MLWDataBaseSet dataArray)
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -184,11 +184,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }
@@ -200,9 +200,9 @@ namespace PRIDAZO.AlnoRo.Library
     public bool InitializeFilterSetting()
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -222,11 +222,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }
@@ -238,9 +238,9 @@ namespace PRIDAZO.AlnoRo.Library
     public bool InitializeRegularExpFilterSetting()
     {
       bool flag = false;
-      MLWBaseInfoClass mlwBaseInfoClass = (MLWBaseInfoClass) null;
-      MLWErrorDefineClass mlwErrorDefineClass = (MLWErrorDefineClass) null;
-      MLWFundamentalFSClass fundamentalFsClass = (MLWFundamentalFSClass) null;
+      MLWBaseInfoClass mlwBaseInfoClass = null;
+      MLWErrorDefineClass mlwErrorDefineClass = null;
+      MLWFundamentalFSClass fundamentalFsClass = null;
       try
       {
         mlwBaseInfoClass = new MLWBaseInfoClass();
@@ -260,11 +260,11 @@ namespace PRIDAZO.AlnoRo.Library
       finally
       {
         if (mlwBaseInfoClass != null)
-          mlwBaseInfoClass = (MLWBaseInfoClass) null;
+          mlwBaseInfoClass = null;
         if (mlwErrorDefineClass != null)
-          mlwErrorDefineClass = (MLWErrorDefineClass) null;
+          mlwErrorDefineClass = null;
         if (fundamentalFsClass != null)
-          fundamentalFsClass = (MLWFundamentalFSClass) null;
+          fundamentalFsClass = null;
       }
       return flag;
     }

@@ -61,9 +61,7 @@ namespace PRIDAZO.AlnoRo.Library
             try
             {
                 TaskInfoSet = TaskManClient.GetTaskInfoList();
-                // The cast to object makes this a plain reference check, so any == overload on the
-                // set type is not used.
-                if ((object)TaskInfoSet == null)
+                if (TaskInfoSet == null)
                 {
                     LastError = TaskManClient.GetLastErrorMessage();
                     return TaskInfoSet;

@@ -61,8 +61,7 @@ namespace PRIDAZO.AlnoRo.Library
         {
             get
             {
-                // The cast to long drops any fractional part of the stored capacity.
-                return (long)this.EnvSettingInfo.Row.CapacityMaxCA;
+                return this.EnvSettingInfo.Row.CapacityMaxCA;
             }
         }
         public string FormattedCapacityMax

@@ -115,11 +115,11 @@ namespace PRIDAZO.AlnoRo.Library
 					{
 							// 分単位
 						case MLWDefineClass.SS_INTERVAL_MINUTE:
-							ss.ScheduleInterval = (decimal)mssr.ExecSeparate;
+							ss.ScheduleInterval = mssr.ExecSeparate;
 							break;
 							// 曜日
 						case MLWDefineClass.SS_INTERVAL_WEEK:
-							decimal weekFlg = (decimal)mssr.ExecWeek;
+							decimal weekFlg = mssr.ExecWeek;
 							// The lowest bit maps to the last index. For example, ExecWeek 5
 							// (binary 101) sets flags 6 and 4.
 							for(int j = 0; j < 7; j++)
@@ -134,7 +134,7 @@ namespace PRIDAZO.AlnoRo.Library
 							break;
 							// 月
 						case MLWDefineClass.SS_INTERVAL_MONTH:
-							decimal monthFlg = (decimal)mssr.ExecMonth;
+							decimal monthFlg = mssr.ExecMonth;
 							for(int j = 0; j < 12; j++)
 							{
 								// Same order as weekdays: month value 1 sets only flag 11.

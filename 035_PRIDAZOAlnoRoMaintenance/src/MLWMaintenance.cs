@@ -1093,7 +1093,7 @@ namespace PRIDAZO.AlnoRo.Maintenance
                         {
                             sMaintenanceMsg = biPrm.sDCMaintenanceMsg;
                         }
-                        DetailLogOutE((Int32)(-7969), sMaintenanceMsg);
+                        DetailLogOutE((Int32)MLWErrorDefineClass.Dav.FAIL_DC_MAINTENANCE, sMaintenanceMsg);
                         return;
                     }
                     // Progress.Step

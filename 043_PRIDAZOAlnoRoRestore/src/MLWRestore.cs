@@ -736,7 +736,7 @@ namespace PRIDAZO.AlnoRo.Restore
 					tcTaskClient = new MSSSTaskManagerClientClass();
 					if(!tcTaskClient.RegisterTask(sMYTASK_NAME))
 					{
-						DetailLogOutE( -46, tcTaskClient.GetLastErrorMessage() );
+						DetailLogOutE( (int)MLWErrorDefineClass.Common.M46_TASKMANAGER, tcTaskClient.GetLastErrorMessage() );
 						return;
 					}
 
@@ -744,27 +744,27 @@ namespace PRIDAZO.AlnoRo.Restore
 					ReportOutN( string.Format("パラメータ個数:{0}", args.Length ) );
 					if ( args.Length < 2 )
 					{
-						DetailLogOutE( -50, "パラメータの指定に誤りがあります。" );
+						DetailLogOutE( (int)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR, "パラメータの指定に誤りがあります。" );
 						return;
 					}
-					sRestoreFolder = (string)args[0];
-					sRestoreVersion = (string)args[1];
+					sRestoreFolder = args[0];
+					sRestoreVersion = args[1];
 					ReportOutN( string.Format("リストアフォルダ[{0}]", sRestoreFolder ) );
 					ReportOutN( string.Format("リストア対象バージョン[{0}]", sRestoreVersion ) );
 
 					if ( args.Length > 2 )
 					{
-						sShareMemKey = (string)args[2];
+						sShareMemKey = args[2];
 						dsSharedMem = tcTaskClient.GetSharedMemory( sShareMemKey );
 						if(dsSharedMem == null)
 						{
-							DetailLogOutE( -50, "共有メモリにアクセス出来ませんでした。" ); 
+							DetailLogOutE( (int)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR, "共有メモリにアクセス出来ませんでした。" ); 
 							return;
 						}
 
 						if(!tcTaskClient.DeleteSharedMemory( sShareMemKey ))
 						{
-							DetailLogOutE( -50, "共有メモリの解放に失敗しました。" ); 
+							DetailLogOutE( (int)MLWErrorDefineClass.Common.M50_INTERNAL_ERROR, "共有メモリの解放に失敗しました。" ); 
 							return;
 						}
 
@@ -776,7 +776,7 @@ namespace PRIDAZO.AlnoRo.Restore
 				}
 				catch ( Exception e )
 				{
-					DetailLogOutE( -46, e.Message );
+					DetailLogOutE( (int)MLWErrorDefineClass.Common.M46_TASKMANAGER, e.Message );
 					return;
 				}
 				BeginProgress("リストア処理中です...", "初期処理を行っています...", 4);	// リストア処理中です。
@@ -791,7 +791,7 @@ namespace PRIDAZO.AlnoRo.Restore
 						bLockFlag = false;	// 共有ロック取得要求
 						if(!tcTaskClient.LockWait(MSSSTaskManagerClientClass.LockType.Read, "", 1, out bLockFlag))
 						{
-							DetailLogOutE( -49, tcTaskClient.GetLastErrorMessage() );
+							DetailLogOutE( (int)MLWErrorDefineClass.Common.M49_TASKMANAGER_LOCK, tcTaskClient.GetLastErrorMessage() );
 							return;
 						}
 						if(bLockFlag)
@@ -802,7 +802,7 @@ namespace PRIDAZO.AlnoRo.Restore
 					}
 					catch ( Exception e )
 					{
-						DetailLogOutE( -46, e.Message );
+						DetailLogOutE( (int)MLWErrorDefineClass.Common.M46_TASKMANAGER, e.Message );
 						return;
 					}
 					if(UpdateProgress()) {StopLogOut();return;}
@@ -847,12 +847,12 @@ namespace PRIDAZO.AlnoRo.Restore
 							ReportOutN("排他制御終了　開始");
 							if(!tcTaskClient.LockRelease())
 							{
-								DetailLogOutE( -48, tcTaskClient.GetLastErrorMessage() );
+								DetailLogOutE( (int)MLWErrorDefineClass.Common.M48_TASKMANAGER_RELEASE, tcTaskClient.GetLastErrorMessage() );
 							}
 						}
 						catch ( Exception e )
 						{
-							DetailLogOutE( -48, e.Message );
+							DetailLogOutE( (int)MLWErrorDefineClass.Common.M48_TASKMANAGER_RELEASE, e.Message );
 						}
 					}
 				}
@@ -864,12 +864,12 @@ namespace PRIDAZO.AlnoRo.Restore
 					ReportOutN( "タスク登録解除　開始" );
 					if(!tcTaskClient.UnregisterTask())
 					{
-						DetailLogOutE( -45, tcTaskClient.GetLastErrorMessage() );
+						DetailLogOutE( (int)MLWErrorDefineClass.Common.M45_TASKMANAGER_UNREGIST, tcTaskClient.GetLastErrorMessage() );
 					}
 				}
 				catch ( Exception e )
 				{
-					DetailLogOutE( -45, e.Message );
+					DetailLogOutE( (int)MLWErrorDefineClass.Common.M45_TASKMANAGER_UNREGIST, e.Message );
 				}
 				ReportOutN( "リストア処理　終了" );
 			}

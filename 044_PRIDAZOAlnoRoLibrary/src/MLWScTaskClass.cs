@@ -54,7 +54,7 @@ namespace PRIDAZO.AlnoRo.Library
         /// </summary>
         private void DataToBuffer(MLWDataBaseSet.ScheduleSettingRow row, ref ScheduleList ScList)
         {
-            ScList.ID = (decimal)row.ID;
+            ScList.ID = row.ID;
             ScList.ExecTime = row.ExecTime;
             ScList.ExecType = row.ExecType;
             ScList.ExecSeparate = row.ExecSeparate;

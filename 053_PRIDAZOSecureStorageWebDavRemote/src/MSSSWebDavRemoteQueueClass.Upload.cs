@@ -49,7 +49,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                         // The mutex is created unowned and then waited on, so ownership comes only
                         // from a successful WaitOne.
                         CtrlMutex = new System.Threading.Mutex(
-                            false, (string)MSSSWebDavAccessManageClass.MethodBlockName);
+                            false, MSSSWebDavAccessManageClass.MethodBlockName);
                         // The wait bound is 60 seconds plus one WebDAV timeout per retry, and a
                         // Retry of 0 counts as 1. For example, TimeOut 30000 and Retry 3 give
                         // 60000 + 30000 * 3 = 150000 ms, and Retry 0 gives 90000 ms. This lets a
@@ -454,7 +454,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                         // The mutex has the same name as in the other upload methods, so a backup
                         // upload, a normal upload and a text write never overlap across processes.
                         CtrlMutex = new System.Threading.Mutex(
-                            false, (string)MSSSWebDavAccessManageClass.MethodBlockName);
+                            false, MSSSWebDavAccessManageClass.MethodBlockName);
                         // The bound is 60000 + TimeOut * max(Retry, 1) ms. For example, TimeOut
                         // 20000 and Retry 2 give 100000 ms.
                         if (!CtrlMutex.WaitOne(WaitTime, false)) {
@@ -772,7 +772,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
 
                         int WaitTime = 60000 + (SettingInfoSet.WebDavSetting[0].TimeOut * (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1));
                         CtrlMutex = new System.Threading.Mutex(
-                            false, (string)MSSSWebDavAccessManageClass.MethodBlockName);
+                            false, MSSSWebDavAccessManageClass.MethodBlockName);
                         // The wait bound is 60000 + TimeOut * max(Retry, 1) ms, the same as in the
                         // upload methods.
                         if (!CtrlMutex.WaitOne(WaitTime, false)) {
