@@ -407,7 +407,7 @@ namespace PRIDAZO.AlnoRo.Restore
 			}
 			catch (Exception e)
 			{
-				DetailLogOutE( 42, string.Format( "[{0}] ローカルフォルダの作成に失敗しました({1})", sChkStr, e.Message ) );
+				DetailLogOutE( (int)MLWErrorDefineClass.Common.FAIL_MAKE_FOLDER, string.Format( "[{0}] ローカルフォルダの作成に失敗しました({1})", sChkStr, e.Message ) );
 				return false;
 			}
 			return true;
