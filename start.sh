@@ -25,9 +25,9 @@ cp -n stubs/install/DataBase/NetworkSetting.xml "$INSTALL/DataBase/"
 </values>
 XML
 
-# The partner product (036 CheckEnvironment): its server folder with PRIDAZOServerInfo.ini (an ACELINK NAVI
+# The partner product (MLWPridazoEnvironmentClass.CheckEnvironment): its server folder with PRIDAZOServerInfo.ini (an ACELINK NAVI
 # install), registered as its installer does (HKLM\SOFTWARE\PRIDAZO\MJSNC\MJSOFFE1); HKCU's Internet
-# Settings key (014, 027 read the proxy there).
+# Settings key (MLWChildLibrary04Class and MLWDialogLibrary61Class read the proxy there).
 PARTNERDB_DIR="$STATE/mjsnc-server"
 mkdir -p "$PARTNERDB_DIR/ENV1"
 printf '[SERVER]\r\nAceLinkType=2\r\nObjectType=0\r\n' >"$PARTNERDB_DIR/ENV1/PRIDAZOServerInfo.ini"

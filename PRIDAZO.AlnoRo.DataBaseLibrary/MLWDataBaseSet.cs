@@ -1,4 +1,4 @@
-// Completes the typed DataSet MLWDataBaseSet (017 MLWDataBaseSet.Designer.cs holds part of
+// Completes the typed DataSet MLWDataBaseSet (MLWDataBaseSet.Designer.cs holds part of
 // EnvSettingDataTable): the data set, every settings table and its rows. One XML file per table is
 // read and written by the MLWDataBaseClass subclasses; Namespace is empty so the files stay plain.
 using System;

@@ -23,7 +23,7 @@ namespace PRIDAZO.AlnoRo.LogManagerLightLibrary
 		public const int LogMaxCount = 1000;
 
 		Mutex MethodBlock;
-		// 033 の MLWLogManagerClass と同じファイルを書くため、同じ名前のミューテクスを使う
+		// LogManagerLibrary の MLWLogManagerClass と同じファイルを書くため、同じ名前のミューテクスを使う
 		string MethodBlockName = "_MLW_LogManagerClassAccessMethodBlock_Mtx_";
 
 		string logFilePath;

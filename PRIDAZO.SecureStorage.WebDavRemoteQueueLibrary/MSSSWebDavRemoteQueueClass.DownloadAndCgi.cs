@@ -26,7 +26,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
             else
             {
                 WebDav = new MSSSWebDavClass(InfoSet.WebDavSetting[0].ConnectUrl, InfoSet.WebDavSetting[0].UserID, InfoSet.WebDavSetting[0].Password);
-                // A plain WebDAV client (no versioning URL) keeps its CGI URL: 007 lists activities through one.
+                // A plain WebDAV client (no versioning URL) keeps its CGI URL: MLWBackupInfoClass lists activities through one.
                 WebDav.SetConnectBaseURLEx(InfoSet.WebDavSetting[0].ConnectUrl, "", InfoSet.WebDavSetting[0].ConnectCgiUrl);
             }
             WebDav.SetProxy(GetProxySetting(InfoSet));

@@ -1,6 +1,6 @@
 // Stand-in for the Windows service control manager's System.ServiceProcess.ServiceController,
 // which throws NotImplementedException on Mono. Compiled into the programs that control the
-// services (040, 006); the type in their own source wins over the referenced one (CS0436).
+// services (MLWRebootService, MLWBackup); the type in their own source wins over the referenced one (CS0436).
 // The services run as `mono-service -l:<dir>/<exe>.lock -d:<dir> <dir>/<exe>.exe` in the
 // caller's own install folder; the lock file holds the service's PID.
 using System;

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>The drives offered for the backup tree and the check of a chosen folder (014 over GetDriveType).</summary>
+    /// <summary>The drives offered for the backup tree and the check of a chosen folder (MLWChildLibrary04Class over GetDriveType).</summary>
     public class BackupDriveTests
     {
         [Fact]

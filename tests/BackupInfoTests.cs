@@ -11,7 +11,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>Backup history (007) over the versioning stand-in.</summary>
+    /// <summary>Backup history (MLWBackupInfoClass) over the versioning stand-in.</summary>
     public class BackupInfoTests : IClassFixture<WebDavServiceHost>
     {
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("/dav/", "/");

@@ -44,7 +44,7 @@ namespace PRIDAZO.Tests
         }
     }
 
-    /// <summary>MLWBackup (006): its start up to the licence refusal, and its backup steps behind the check.</summary>
+    /// <summary>MLWBackup: its start up to the licence refusal, and its backup steps behind the check.</summary>
     public class BackupTests : IClassFixture<BackupHost>
     {
         private static readonly string Root = WebDavServiceHost.DavUrl.Replace("/dav/", "/");

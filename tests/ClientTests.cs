@@ -11,7 +11,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>The client MLWSSSClient (046) run from an install folder under Xvfb, driven with xdotool.</summary>
+    /// <summary>The client MLWSSSClient run from an install folder under Xvfb, driven with xdotool.</summary>
     public class ClientTests : IClassFixture<WebDavServiceHost>, IClassFixture<TaskManagerService>
     {
         /// <summary>An install folder with the built programs and the registration site preset; serial as stored locally.</summary>
@@ -179,7 +179,7 @@ namespace PRIDAZO.Tests
                 client.Kill();
             }
 
-            // behind the check: 015 with the param the client would have loaded
+            // behind the check: MLWChildLibrary05Class with the param the client would have loaded
             MLWBackupInfoParamClass param = null;
             Assert.True(new MLWGenericDSClass(true).LoadData(ref param, false));
             MLWChildLibrary05Class library = new MLWChildLibrary05Class();

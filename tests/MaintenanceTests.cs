@@ -15,7 +15,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>MLWMaintenance (035): the program up to the licence refusal, and each job's routine behind it.</summary>
+    /// <summary>MLWMaintenance: the program up to the licence refusal, and each job's routine behind it.</summary>
     public class MaintenanceTests : IClassFixture<WebDavServiceHost>, IClassFixture<TaskManagerService>
     {
         private static readonly Type Program = Assembly.Load("MLWMaintenance").GetType("PRIDAZO.AlnoRo.Maintenance.MLWMaintenance");
@@ -37,7 +37,7 @@ namespace PRIDAZO.Tests
             return task;
         }
 
-        // 035 ExecRepair(mode, start, end) for p with the program's statics set as Main sets them.
+        // MLWMaintenance.ExecRepair(mode, start, end) for p with the program's statics set as Main sets them.
         internal static void Job(MLWBackupInfoParamClass p, params string[] args)
         {
             Directory.CreateDirectory(p.szInstallPath + "Log");

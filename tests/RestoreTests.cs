@@ -15,7 +15,7 @@ using Xunit;
 
 namespace PRIDAZO.Tests
 {
-    /// <summary>MLWRestore (043): the program up to the licence refusal, and its restore routine behind it.</summary>
+    /// <summary>MLWRestore: the program up to the licence refusal, and its restore routine behind it.</summary>
     public class RestoreTests : IClassFixture<WebDavServiceHost>, IClassFixture<TaskManagerService>
     {
         private static readonly Type Program = Type.GetType("PRIDAZO.AlnoRo.Restore.MLWRestore, MLWRestore", true);

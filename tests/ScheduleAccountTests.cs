@@ -4,7 +4,7 @@ using Xunit;
 namespace PRIDAZO.Tests
 {
     /// <summary>
-    /// The schedule dialog's account check (019 over 023): the account and password through LogonUser,
+    /// The schedule dialog's account check (MLWDialogControl31Class over MLWImpersonation): the account and password through LogonUser,
     /// then Administrators. .ci/run makes the local account mlwtask (password mlwtask-pass1) in group
     /// root, which is Administrators to Mono.
     /// </summary>

@@ -1,6 +1,6 @@
 /*
  * Stand-in for MSSSWrapper.DLL, the product's wrapper over the Windows Task Scheduler
- * (TaskEntry, TaskDelete as 048 MSSSTaskClass calls them). Mapped by Mono's
+ * (TaskEntry, TaskDelete as MSSSTaskClass calls them). Mapped by Mono's
  * <dllmap> in PRIDAZO.AlnoRo.Library.dll.config. Each task is a file <dir>/<job>.job, where
  * <dir> is $MSSS_TASK_DIR (default /var/tmp/MSSSTasks). Built with -DMSSS_TASK_RUNNER it is
  * MSSSTaskRunner, the scheduler's loop (the start script starts it): at each task's times it

@@ -1,5 +1,5 @@
 # Shared part of the data center's CGI stand-ins (cgi/*.cgi): the posted form, the folders of a
-# collection and the HTML replies the client parsers of 052 read.
+# collection and the HTML replies the client parsers of MSSSWebDavQueueClientClass read.
 # DATACENTER_DIR holds dav/ (WebDAV folders), svn/ (repositories), dump/, cache/, mail/.
 import base64
 import html

@@ -1,5 +1,5 @@
 /*
- * Stand-in for advapi32.dll as 023 MLWImpersonation (the schedule account check of 019) calls
+ * Stand-in for advapi32.dll as MLWImpersonation (the schedule account check of MLWDialogControl31Class) calls
  * it: LogonUser, DuplicateToken, GetTokenInformation. Part of libwinapi.so, mapped by <dllmap>.
  * LogonUser checks the account and password through this machine's PAM (service "mlwlogon",
  * which PAM serves by its "other" rules unless /etc/pam.d/mlwlogon exists). A token is the

@@ -1,7 +1,7 @@
 /*
- * Stand-in for kernel32.dll as the library calls it: GetDriveType (014 MLWChildLibrary04Class,
- * drive kinds of the backup tree), GetPrivateProfileString (036 MLWPridazoEnvironmentClass,
- * the partner product's PRIDAZOServerInfo.ini) and CloseHandle (023, the tokens of advapi32.c).
+ * Stand-in for kernel32.dll as the library calls it: GetDriveType (MLWChildLibrary04Class,
+ * drive kinds of the backup tree), GetPrivateProfileString (MLWPridazoEnvironmentClass,
+ * the partner product's PRIDAZOServerInfo.ini) and CloseHandle (MLWImpersonation, the tokens of advapi32.c).
  * Part of libwinapi.so, mapped by <dllmap> in PRIDAZO.AlnoRo.Library.dll.config.
  */
 #include <stdio.h>

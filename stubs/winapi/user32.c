@@ -1,5 +1,5 @@
 /*
- * Stand-in for user32.dll PostMessage as 009 MLWChildControl01Class calls it (WM_CLOSE to its
+ * Stand-in for user32.dll PostMessage as MLWChildControl01Class calls it (WM_CLOSE to its
  * own window after it opens the update page). Part of libwinapi.so, mapped by <dllmap>. The
  * windows are Mono's WinForms windows, whose message queues live in the managed runtime, so the
  * message is posted there: through Mono's embedding API (the running mono exports it) to
