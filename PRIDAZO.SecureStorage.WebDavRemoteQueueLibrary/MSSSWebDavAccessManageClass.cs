@@ -52,6 +52,8 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 		public int TotalCount;
 		public bool EndFlag;
 		public bool AbortFlag;
+		// This call's own end signal: only its callback handler sets it.
+		public AutoResetEvent EndEvent = new AutoResetEvent(false);
 
 		/// <summary>
 		/// コンストラクタ

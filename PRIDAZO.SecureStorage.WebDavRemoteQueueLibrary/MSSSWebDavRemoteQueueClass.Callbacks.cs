@@ -56,10 +56,9 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                                     asyncCallback, CallBackData);
  
                     // Blocks for 60000 ms plus TimeOut times Retry, with a Retry of zero or less
-                    // counted as 1; e.g. TimeOut 30000 and Retry 3 gives 150000 ms. EndEvent is
-                    // one shared static event, so any callback handler's Set releases whichever
-                    // caller is waiting.
-                    if (!MSSSWebDavAccessManageClass.EndEvent.WaitOne(60000 + (TimeOut * (Retry > 0 ? Retry : 1)), false))
+                    // counted as 1; e.g. TimeOut 30000 and Retry 3 gives 150000 ms. EndEvent
+                    // belongs to this call, so only its own callback handler releases it.
+                    if (!CallBackData.EndEvent.WaitOne(60000 + (TimeOut * (Retry > 0 ? Retry : 1)), false))
                     {
                         throw new Exception("データ受信がタイムアウトしました。");
                     }
@@ -143,7 +142,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
             CallBackData.DataBuffer = null;
             // Set runs on both the success and the failure path; without it NotifyCallbackEvent
             // would wait for the full timeout.
-            MSSSWebDavAccessManageClass.EndEvent.Set();
+            CallBackData.EndEvent.Set();
         }
 
         // ■ファイルアップロード非同期コールバックイベントハンドラー
@@ -220,7 +219,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
             }
             // EndEvent is set whatever the outcome, so a waiting caller never has to run into its
             // timeout because of a failure here.
-            MSSSWebDavAccessManageClass.EndEvent.Set();
+            CallBackData.EndEvent.Set();
         }
 
         // ■ファイルダウンロード非同期コールバックイベントハンドラー
@@ -245,7 +244,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                 CallBackData.ErrorMessage = e.Message;
             }
             CallBackData.DataBuffer = null;
-            MSSSWebDavAccessManageClass.EndEvent.Set();
+            CallBackData.EndEvent.Set();
         }
 
         // ■CGI通信コールバックイベントハンドラー
@@ -291,7 +290,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 
                     // Same wait rule as NotifyCallbackEvent: 60000 ms plus TimeOut times Retry,
                     // with a non-positive Retry counted as 1.
-                    if (!MSSSWebDavAccessManageClass.EndEvent.WaitOne(60000 + (TimeOut * (Retry > 0 ? Retry : 1)), false))
+                    if (!CallBackData.EndEvent.WaitOne(60000 + (TimeOut * (Retry > 0 ? Retry : 1)), false))
                     {
                         throw new Exception("データ受信がタイムアウトしました。");
                     }
@@ -376,7 +375,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                 }
                 CallBackData.ErrorMessage = e.Message;
             }
-            MSSSWebDavAccessManageClass.EndEvent.Set();
+            CallBackData.EndEvent.Set();
         }
     }
 }

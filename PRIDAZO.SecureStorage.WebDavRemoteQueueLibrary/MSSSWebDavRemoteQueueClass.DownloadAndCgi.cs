@@ -120,7 +120,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
                 CallBackData.WebDavFileName = DownloadFileName;
                 // クライアントへデータを渡す (書込み先はクライアントのローカルファイル名)
                 DownloadDelegate.BeginInvoke(ref DataBuffer, LocalFileName, new AsyncCallback(DownloadFileAsyncCallbackHandler), CallBackData);
-                if (!MSSSWebDavAccessManageClass.EndEvent.WaitOne(60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry > 0 ? InfoSet.WebDavSetting[0].Retry : 1)), false))
+                if (!CallBackData.EndEvent.WaitOne(60000 + (InfoSet.WebDavSetting[0].TimeOut * (InfoSet.WebDavSetting[0].Retry > 0 ? InfoSet.WebDavSetting[0].Retry : 1)), false))
                 {
                     throw new Exception("データ受信がタイムアウトしました。");
                 }

@@ -86,7 +86,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                             // This uses the same bound as the mutex wait. If the client does not
                             // finish within it, the method fails through the outer catch, and the
                             // temp file is neither uploaded nor deleted.
-                            if (!MSSSWebDavAccessManageClass.EndEvent.WaitOne(60000 +
+                            if (!RemoteExecuteInfo.EndEvent.WaitOne(60000 +
                                 (SettingInfoSet.WebDavSetting[0].TimeOut *
                                 (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1)),
                                 false)) {
@@ -482,7 +482,7 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary {
                             // signalled.
                             RemoteDelegateUpload.BeginInvoke(out OutDataBuffer, RemoteCallback, RemoteExecuteInfo);
 
-                            if (!MSSSWebDavAccessManageClass.EndEvent.WaitOne(60000 +
+                            if (!RemoteExecuteInfo.EndEvent.WaitOne(60000 +
                                 (SettingInfoSet.WebDavSetting[0].TimeOut *
                                 (SettingInfoSet.WebDavSetting[0].Retry > 0 ? SettingInfoSet.WebDavSetting[0].Retry : 1)),
                                 false)) {
