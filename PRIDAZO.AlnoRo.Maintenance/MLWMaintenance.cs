@@ -466,9 +466,10 @@ namespace PRIDAZO.AlnoRo.Maintenance
                 }
 
                 // QueueThreadEnd is reached only on success. On an exception the thread is aborted
-                // instead.
+                // instead. A deletion the queue reported as failed, or an abort the user asked for
+                // meanwhile, fails the initialization.
                 wdavClient.QueueThreadEnd();
-                return true;
+                return !(bDavErrFlg || bAbortFlag);
             }
             catch (Exception ex)
             {
@@ -613,9 +614,13 @@ namespace PRIDAZO.AlnoRo.Maintenance
                 ReportOutN("容量計算：日付順にソート完了");
 
                 ReportOutN("容量計算：データセンター使用容量取得開始");
-                // GetUsageSize returns -1 or -2 on failure. These negative values are not rejected
-                // here and flow into the rate calculation as usage.
+                // GetUsageSize returns -1 or -2 on failure, already logged; the calculation ends
+                // there and nothing is sent.
                 long lUsageSize = GetUsageSize();
+                if (lUsageSize < 0)
+                {
+                    return false;
+                }
                 ReportOutN("容量計算：データセンター使用容量取得完了");
 
                 ReportOutN("容量計算：データセンター使用容量割合計算開始");

@@ -40,16 +40,23 @@ namespace PRIDAZO.Tests
         // MLWMaintenance.ExecRepair(mode, start, end) for p with the program's statics set as Main sets them.
         internal static void Job(MLWBackupInfoParamClass p, params string[] args)
         {
+            Assert.True(Run(null, p, args), string.Join("\n", Directory.GetFiles(p.szInstallPath + "Log").Select(f => File.ReadAllText(f).Replace("\0", ""))));
+        }
+
+        // ExecRepair's result; before gets the job's registered task first (an abort request, say).
+        private static bool Run(Action<MSSSTaskManagerClientClass> before, MLWBackupInfoParamClass p, params string[] args)
+        {
             Directory.CreateDirectory(p.szInstallPath + "Log");
             MSSSTaskManagerClientClass task = Task(false);
-            object[] statics = { "log", new MLWLogManagerClass(), "err", new MLWErrorDefineClass(), "biPrm", p, "tcTaskClient", task, "sMode", args[0], "sProcName", args[0] };
+            object[] statics = { "log", new MLWLogManagerClass(), "err", new MLWErrorDefineClass(), "biPrm", p, "tcTaskClient", task, "sMode", args[0], "sProcName", args[0],
+                "bAbortFlag", false, "bDavErrFlg", false };
             for (int i = 0; i < statics.Length; i += 2)
                 Program.GetField((string)statics[i], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, statics[i + 1]);
             try
             {
-                bool done = (bool)Program.GetMethod("ExecRepair", BindingFlags.Static | BindingFlags.NonPublic)
+                if (before != null) before(task);
+                return (bool)Program.GetMethod("ExecRepair", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { args[0], args.Length > 2 ? args[1] : "", args.Length > 2 ? args[2] : "" });
-                Assert.True(done, string.Join("\n", Directory.GetFiles(p.szInstallPath + "Log").Select(f => File.ReadAllText(f).Replace("\0", ""))));
             }
             finally
             {
@@ -154,6 +161,12 @@ namespace PRIDAZO.Tests
             Assert.True(dav.UploadTextData("/CCInfo", System.Text.Encoding.UTF8, ""));
             dav.QueueThreadEnd();
 
+            string coll = p.szCollection;
+            p.szCollection = "missing"; // the usage query fails: nothing is sent
+            Assert.False(Run(null, p, "-CALC"));
+            p.szCollection = coll;
+            string sent;
+            Assert.False(dav.GetProperty("/CCInfo", "DCUsedSize", out sent) && sent.Length > 0);
             Job(p, "-CALC");
             long[] sizes = new[] { "DCUsedSize", "BackupSize", "CanOptimizeSize" }.Select(name =>
             {
@@ -172,6 +185,7 @@ namespace PRIDAZO.Tests
             Assert.True(opt.GetOptimizeInfo(out version, out activity, out count), opt.GetLastErrorMessage());
             Assert.Equal(new object[] { "2", "20240501000000002", 1 }, new object[] { version, activity, count });
 
+            Assert.False(Run(task => task.SetProgressAbortFlag("", true), p, "-INITIALIZE")); // aborted by the user
             Job(p, "-INITIALIZE");
             Assert.Equal(new[] { "/", "/CCInfo" }, dav.FileList("/", "", false, false).WebDavFileList.Rows.Cast<MSSSWebDavFileListSet.WebDavFileListRow>().Select(r => r.FileName));
             string error = "";
