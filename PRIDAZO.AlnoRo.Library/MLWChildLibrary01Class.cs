@@ -295,9 +295,9 @@ namespace PRIDAZO.AlnoRo.Library
                 if (!QueueClient.GetProperties("/" + SerialCode, PropDef.fcInfoNames, out EncodeFCInfo))
                 {
                     LastError = QueueClient.GetLastErrorMessage();
-                    // On any failure this method returns the current time and leaves the reason in
-                    // LastError. Callers cannot tell a failure from a backup that has just run.
-                    return DateTime.Now; ;
+                    // On any failure this method returns DateTime.MinValue (no backup known) and
+                    // leaves the reason in LastError.
+                    return DateTime.MinValue;
                 }
                 // The loop keeps going after a decode failure. It overwrites LastError each time,
                 // so only the last failure is reported, and that entry keeps its encoded value.
@@ -322,13 +322,13 @@ namespace PRIDAZO.AlnoRo.Library
                 if (!QueueClient.GetProperty("/CCInfo", "LastBackupDateTimeCA", out PropertyValue))
                 {
                     LastError = QueueClient.GetLastErrorMessage();
-                    return DateTime.Now; ;
+                    return DateTime.MinValue;
                 }
             }
             catch (Exception e)
             {
                 LastError = e.Message;
-                return DateTime.Now; ;
+                return DateTime.MinValue;
             }
             finally
             {
@@ -338,7 +338,7 @@ namespace PRIDAZO.AlnoRo.Library
             }
             // Convert.ToDateTime parses PropertyValue under the current culture, because a format
             // specifier has no effect on a string argument. This line is outside the try block, so
-            // an unparseable value throws to the caller instead of returning DateTime.Now.
+            // an unparseable value throws to the caller instead of returning DateTime.MinValue.
             return Convert.ToDateTime(String.Format("{0:yyyy/MM/dd HH:mm:ss}", PropertyValue));
         }
         #endregion

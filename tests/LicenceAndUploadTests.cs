@@ -82,5 +82,12 @@ namespace PRIDAZO.Tests
             Assert.Equal("http://127.0.0.1/update", lib.UpdateUrl);
             Assert.Equal("3.1.0", lib.History.Tables["History"].Rows[0]["Version"]);
         }
+
+        [Fact]
+        public void LastBackupDateTimeIsNoneWhenTheSiteHasNoEntry()
+        {
+            TestInstall.Create(Root, "lobby", "ABCDEFGH12345678");
+            Assert.Equal(DateTime.MinValue, new MLWChildLibrary01Class().LastBackupDateTime);
+        }
     }
 }
