@@ -78,9 +78,8 @@ namespace PRIDAZO.AlnoRo.Library
 
             try
             {
-                // This uses the parameterless constructor, not the file name and folder given to
-                // this class, so the rows may come from a different source than GetLogData.
-                ClsLogManager = new MLWLogManagerClass();
+                // The same file name and folder as GetLogData, so the rows are the ones listed.
+                ClsLogManager = new MLWLogManagerClass( logFileName, logReadPath );
                 DsLogManager = new MLWLogManagerDataSet();
 
                 // The instance built just above is replaced here, so only the returned set is

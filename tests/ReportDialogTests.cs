@@ -26,6 +26,14 @@ namespace PRIDAZO.Tests
                 Assert.EndsWith("[" + index + "] のプロパティ", dialog.Text);
                 dialog.Close();
             }
+
+            // A log of its own file and folder: the record is looked up there
+            string other = Path.Combine(log, "other");
+            Directory.CreateDirectory(other);
+            MLWLogManagerClass otherLog = new MLWLogManagerClass("Other.xml", other);
+            Assert.True(otherLog.DetailLogOut("Backup", "1", "first", "first report", MLWLogManagerClass.LogType.Normal));
+            Assert.True(otherLog.DetailLogOut("Backup", "2", "second", "second report", MLWLogManagerClass.LogType.Normal));
+            Assert.True(new MLWChildLibrary03Class("Other.xml", other).GetReportFileInfo(1, out name, out index));
         }
     }
 }
