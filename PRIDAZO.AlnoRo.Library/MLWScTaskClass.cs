@@ -154,15 +154,14 @@ namespace PRIDAZO.AlnoRo.Library
             ScList.ID = newSchedule.ID;
 
             // The task is registered only after the store is written, so a failed write leaves no
-            // scheduler task behind. The return value ignores SetBackupTask2, so true can mean the
-            // entry was saved while the task registration failed.
+            // scheduler task behind. A failed task registration returns false, although the entry
+            // stays saved.
             if (clSchedule.WriteDataBase())
             {
                 // Task name is "MSSS3-" plus the store's ID, e.g. ID 12 gives "MSSS3-12"; Update
                 // and Delete rebuild this name to find the task, so the prefix must stay identical
                 // in all three places.
-                SetBackupTask2(@"MSSS3-" + ScList.ID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + ScList.ID.ToString(), AccountUser, AccountPassword, ScList);
-                return true;
+                return SetBackupTask2(@"MSSS3-" + ScList.ID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + ScList.ID.ToString(), AccountUser, AccountPassword, ScList);
             }
 
             return false;
@@ -203,8 +202,7 @@ namespace PRIDAZO.AlnoRo.Library
                         // The command-line argument comes from the stored row's ID, so the backup
                         // executable always receives the real schedule ID even when ScList.ID
                         // differs.
-                        SetBackupTask2(@"MSSS3-" + nScheduleID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + dbRows[0]["ID"], AccountUser, AccountPassword, ScList);                        
-                        return true;
+                        return SetBackupTask2(@"MSSS3-" + nScheduleID.ToString(), "\"" + InstallPath + @"MLWBackup.exe" + "\" " + dbRows[0]["ID"], AccountUser, AccountPassword, ScList);
                     }
                 }
             }

@@ -70,5 +70,17 @@ namespace PRIDAZO.Tests
                 runner.Kill();
             }
         }
+
+        [Fact]
+        public void AnEntryWhoseTaskCannotBeRegisteredFails()
+        {
+            string install = Install();
+            File.WriteAllText(install + "Tasks", ""); // the scheduler's folder can't be made
+            MLWScTaskClass.ScheduleList s = new MLWScTaskClass.ScheduleList();
+            s.ExecType = (sbyte)MLWDataBaseClass.ScheduleExecType.Daily;
+            s.ExecTime = s.ExecDay = s.ExecDate = s.LastExecTime = DateTime.Today;
+            s.Comment = "";
+            Assert.False(new MLWScTaskClass().AddScXMLs("user", "pw", s));
+        }
     }
 }
