@@ -131,6 +131,13 @@ namespace PRIDAZO.SecureStorage.ZipLibrary
 			// The joined file keeps the archive's file name but is placed in MergeFolder.
 			string MergeFileName = System.IO.Path.Combine(MergeFolder, System.IO.Path.GetFileName(TargetArchiveFile));
 
+			// An unsplit archive that already lies in MergeFolder is itself the joined file.
+			if (!System.IO.File.Exists(TargetArchiveFile + ".000000") &&
+				System.IO.Path.GetFullPath(MergeFileName) == System.IO.Path.GetFullPath(TargetArchiveFile))
+			{
+				return;
+			}
+
 			//1つへ結合したファイル
 			System.IO.FileStream fsDest =
 				new System.IO.FileStream(MergeFileName, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);

@@ -175,8 +175,47 @@ namespace PRIDAZO.Tests
                 Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "back", "data.bin")));
                 Directory.Delete(Path.Combine(dir, "back"), true);
                 foreach (string part in parts) File.Delete(part);
+
+                zip.SetSplitSize(16); // one piece, extracted into the folder where it lies
+                parts = zip.ArchiveFileMode(source, Path.Combine(dir, "out"), mode);
+                Assert.True(zip.ExtractFileMode(Assert.Single(parts), Path.Combine(dir, "out"), mode), zip.GetLastErrorMessage());
+                Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "out", "data.bin")));
             }
             Directory.Delete(dir, true);
+        }
+    }
+
+    public class RemoteQueueCallbackTests
+    {
+        private class Client : MarshalByRefObject, IMSSSRemoteQueueClient
+        {
+            public readonly ManualResetEvent Entered = new ManualResetEvent(false), Gate = new ManualResetEvent(true);
+            public object NotifyEvent(string EventMessage, int Count, int TotalCount)
+            {
+                Entered.Set();
+                Gate.WaitOne();
+                if (EventMessage == "fail") throw new Exception("client failed");
+                return null;
+            }
+            public object UploadFileEvent(out byte[] DataBuffer) { DataBuffer = null; return null; }
+            public object DownloadFileEvent(ref byte[] DataBuffer, string DownloadFileName) { return null; }
+            public object CgiCallEvent(string RecvMessage, bool EndFlag, out bool AbortFlag) { AbortFlag = false; return null; }
+        }
+
+        [Fact]
+        public void EachNotifyWaitsForItsOwnClientsAnswer()
+        {
+            Client slow = new Client(), fast = new Client();
+            slow.Gate.Reset();
+            bool slowResult = true;
+            Thread waiting = new Thread(() => slowResult = MSSSWebDavRemoteQueueClass.NotifyCallbackEvent(slow, "fail", 1, 2, 0, 0));
+            waiting.Start();
+            Assert.True(slow.Entered.WaitOne(10000));
+            Thread.Sleep(300);
+            Assert.True(MSSSWebDavRemoteQueueClass.NotifyCallbackEvent(fast, "ok", 1, 2, 0, 0));
+            slow.Gate.Set();
+            Assert.True(waiting.Join(70000));
+            Assert.False(slowResult);
         }
     }
 }
