@@ -20,8 +20,6 @@ namespace PRIDAZO.SecureStorage.WebDavRemoteQueueLibrary
 		/// <summary>
 		/// クラス固有な大域変数
 		/// </summary>
-		//WebDAVマネージャーイベント用
-		public static AutoResetEvent EndEvent = new AutoResetEvent(false);
 		//ログ用
 		public static string LogTaskName = "MSSSWebDavService";
 		//排他制御用
